@@ -1,0 +1,34 @@
+#!/usr/bin/env bash
+# Builds the solution (with the native stand-ins) and, with "test", runs the tests under Mono and Xvfb.
+set -euo pipefail
+cd "$(dirname "$0")"
+export MONO_IOMAP=all
+CONFIG=Debug
+# Parts that compile so far; the others are left out of the build (see README).
+WITH_RM=${WITH_RM:-false}
+WITH_PE=${WITH_PE:-false}
+PROPS="-p:WithReportManager=$WITH_RM -p:WithPanelExpress=$WITH_PE -p:PE_NO_RM=$([ $WITH_RM = true ] && echo false || echo true)"
+
+dotnet build tests/PanelExpress.Tests/PanelExpress.Tests.csproj -c $CONFIG $PROPS -nologo -v:q
+if [ $WITH_PE = true ]; then
+  dotnet build 003_PanelExpress/PanelExpress.csproj -c $CONFIG $PROPS -nologo -v:q
+fi
+# PE_BUILD_DIR (see Directory.Build.props) moves obj/ and bin/ elsewhere.
+if [ -n "${PE_BUILD_DIR:-}" ]; then
+  TESTDIR=$PE_BUILD_DIR/bin/PanelExpress.Tests/$CONFIG/net48
+  PEDIR=$PE_BUILD_DIR/bin/PanelExpress/$CONFIG/net48
+else
+  TESTDIR=tests/PanelExpress.Tests/bin/$CONFIG/net48
+  PEDIR=003_PanelExpress/bin/$CONFIG/net48
+fi
+# Native stand-ins (kernel, INI functions): built next to PanelExpress.exe and the tests.
+for dir in $PEDIR $TESTDIR; do
+  [ -d "$dir" ] || continue
+  [ -f stubs/kernel/kernel.c ] && gcc -shared -fPIC -O2 -o "$dir/KernelV3_PE.dll" stubs/kernel/kernel.c
+  [ -f stubs/ini/ini.c ] && gcc -shared -fPIC -O2 -o "$dir/libpeini.so" stubs/ini/ini.c
+done
+
+if [ "${1:-}" = test ]; then
+  PKGS=$(dotnet nuget locals global-packages --list | sed 's/^[^:]*: *//')
+  xvfb-run -a mono "$PKGS/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" "$TESTDIR/PanelExpress.Tests.dll" -noappdomain -parallel none "${@:2}"
+fi
