@@ -24,8 +24,8 @@ fi
 # Native stand-ins (kernel, INI functions): built next to PanelExpress.exe and the tests.
 for dir in $PEDIR $TESTDIR; do
   [ -d "$dir" ] || continue
-  [ -f stubs/kernel/kernel.c ] && gcc -shared -fPIC -O2 -o "$dir/KernelV3_PE.dll" stubs/kernel/kernel.c
-  [ -f stubs/ini/ini.c ] && gcc -shared -fPIC -O2 -o "$dir/libpeini.so" stubs/ini/ini.c
+  if [ -f stubs/kernel/kernel.c ]; then gcc -shared -fPIC -O2 -o "$dir/KernelV3_PE.dll" stubs/kernel/kernel.c; fi
+  if [ -f stubs/ini/ini.c ]; then gcc -shared -fPIC -O2 -o "$dir/libpeini.so" stubs/ini/ini.c; fi
 done
 
 if [ "${1:-}" = test ]; then
