@@ -321,6 +321,8 @@ namespace ACCTRLLib
 		public extern virtual void Options();
 		[MethodImpl(MethodImplOptions.InternalCall), DispId(34)]
 		public extern virtual void Help();
+		[DispId(35)]
+		public extern virtual string ActiveSheet { [MethodImpl(MethodImplOptions.InternalCall), DispId(35)][return: MarshalAs(UnmanagedType.BStr)] get; [MethodImpl(MethodImplOptions.InternalCall), DispId(35)][param: In, MarshalAs(UnmanagedType.BStr)] set; }
 		[MethodImpl(MethodImplOptions.InternalCall), DispId(36)]
 		public extern virtual bool CheckAutocadActiveState();
 		[MethodImpl(MethodImplOptions.InternalCall), DispId(37)]
@@ -343,6 +345,8 @@ namespace ACCTRLLib
 		public extern virtual void VisualStyle_Conceptual();
 		[MethodImpl(MethodImplOptions.InternalCall), DispId(44)]
 		public extern virtual void SetPc3File([In, MarshalAs(UnmanagedType.BStr)] string pc3File);
+		public virtual extern event _IAcCtrlEvents_OnFileResolveEventHandler OnFileResolve;
+		public virtual extern event _IAcCtrlEvents_OnImageResolveEventHandler OnImageResolve;
 	}
 
 	/// <summary>
@@ -421,6 +425,8 @@ namespace ACCTRLLib
 		void Options();
 		[MethodImpl(MethodImplOptions.InternalCall), DispId(34)]
 		void Help();
+		[DispId(35)]
+		string ActiveSheet { [MethodImpl(MethodImplOptions.InternalCall), DispId(35)][return: MarshalAs(UnmanagedType.BStr)] get; [MethodImpl(MethodImplOptions.InternalCall), DispId(35)][param: In, MarshalAs(UnmanagedType.BStr)] set; }
 		[MethodImpl(MethodImplOptions.InternalCall), DispId(36)]
 		bool CheckAutocadActiveState();
 		[MethodImpl(MethodImplOptions.InternalCall), DispId(37)]
