@@ -1,13 +1,14 @@
 using System.Management;
 using System.Threading;
 using System.Windows.Forms;
+using ObriNix;
 
 namespace PanelExpress
 {
     /// <summary>
     /// Hosts the DWG TrueView ActiveX viewer. The viewer is created only when the product is found
-    /// installed. Otherwise axAcCtrls stays null, and only the CADFilePath setter and
-    /// ControlsMethod check the flag before using it.
+    /// installed. Otherwise axAcCtrls stays null: the CADFilePath setter says so, ControlsMethod
+    /// does nothing, and the viewer calls are skipped.
     /// </summary>
     public class ECtrl_AutoCAD : UserControlEx
     {
@@ -64,7 +65,7 @@ namespace PanelExpress
             }
             get
             {
-                return axAcCtrls.GetSourcePath();
+                return axAcCtrls?.GetSourcePath();
             }
         }
 
@@ -103,16 +104,16 @@ namespace PanelExpress
         public void Pan(bool realTime)
         {
             if (realTime)
-                axAcCtrls.Pan_Realtime();
+                axAcCtrls?.Pan_Realtime();
             else
-                axAcCtrls.Pan_Point();
+                axAcCtrls?.Pan_Point();
         }
         /// <summary>
         /// Zoom in on a view
         /// </summary>
         public void ZoomIn()
         {
-            axAcCtrls.Zoom_In();
+            axAcCtrls?.Zoom_In();
         }
         
         /// <summary>
@@ -120,7 +121,7 @@ namespace PanelExpress
         /// </summary>
         public void ZoomOut()
         {
-            axAcCtrls.Zoom_Out();
+            axAcCtrls?.Zoom_Out();
         }
 
         /// <summary>
@@ -128,7 +129,7 @@ namespace PanelExpress
         /// </summary>
         public void ZoomWindow()
         {
-            axAcCtrls.Zoom_Window();
+            axAcCtrls?.Zoom_Window();
         }
 
         /// <summary>
@@ -136,7 +137,7 @@ namespace PanelExpress
         /// </summary>
         public void ZoomCenter()
         {
-            axAcCtrls.Zoom_Center();
+            axAcCtrls?.Zoom_Center();
         }
         
         /// <summary>
@@ -144,7 +145,7 @@ namespace PanelExpress
         /// </summary>
         public void ZoomAll()
         {
-            axAcCtrls.Zoom_All();
+            axAcCtrls?.Zoom_All();
         }
         
         /// <summary>
@@ -152,7 +153,7 @@ namespace PanelExpress
         /// </summary>
         public void ZoomExtents()
         {
-            axAcCtrls.Zoom_Extents();
+            axAcCtrls?.Zoom_Extents();
         }
 		
         public void OpenFile()
@@ -170,22 +171,11 @@ namespace PanelExpress
         #endregion
 
         /// <summary>
-        /// Returns the AddressWidth of the last processor reported, e.g. "64", or null when no
-        /// processor is returned.
+        /// Returns the system's address width as text, "64" or "32" (WMI's Win32_Processor is not
+        /// available under Mono).
         /// </summary>
         public string DetectSystem32or64() {
-            ConnectionOptions oConn = new ConnectionOptions();
-            ManagementScope scope = new ManagementScope("\\\\localhost", oConn);
-            //query system for Operating System information
-            ObjectQuery query = new ObjectQuery("select AddressWidth from Win32_Processor");
-            ManagementObjectSearcher searcher = new ManagementObjectSearcher(scope, query);
-            ManagementObjectCollection queryCollection = searcher.Get();
-            string addressWidth = null;
-            foreach (ManagementObject mo in queryCollection)
-            {
-                addressWidth = mo["AddressWidth"].ToString();
-            }
-            return addressWidth;
+            return System.Environment.Is64BitOperatingSystem ? "64" : "32";
         }
 
 

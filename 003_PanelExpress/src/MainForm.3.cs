@@ -14,21 +14,8 @@ using Microsoft.Win32;
 using System.Management;
 using System.Data;
 using System.IO;
-using peD020012041700;
 using ReportManager;
 using System.Data.SqlClient;
-
-using peD150305221708190417;
-using Oracle.DataAccess.Client;
-
-using peD130505111208181618_2;
-using peD130505111208181618;
-using peD110411111116;
-using peD110411111116_1;
-using peD110411111116_2;
-using peD110813101900011104_1;
-using peD110807141600_2;
-using peD110813101900011104_2;
 
 using System.IO.Ports;
 
@@ -244,7 +231,7 @@ namespace PanelExpress
             para.proc.WaitForExit();
             // Offset 12 is the result field of RunExeMsg (two Int32, one UInt16 and two bytes come
             // before it), so the exit code lands there before the runtime is told.
-            Marshal.WriteInt32(new IntPtr(para.runExeMsg.ToInt32() + 12), para.proc.ExitCode);
+            Marshal.WriteInt32(IntPtr.Add(para.runExeMsg, 12), para.proc.ExitCode);
             // Notify only after the exit code is written, so the runtime reads a final result.
             PanelSim.psRunExeDone(para.runExeMsg);
         }
@@ -638,22 +625,12 @@ namespace PanelExpress
 
         #region Processor Type
         /// <summary>
-        /// Returns the AddressWidth of the last processor listed as text such as "64", or null when
-        /// none is listed.
+        /// Returns the system's address width as text, "64" or "32" (WMI's Win32_Processor is not
+        /// available under Mono).
         /// </summary>
         private static string DetectSystem32or64()
         {
-            ConnectionOptions theConnection = new ConnectionOptions();
-            ManagementScope theScope = new ManagementScope(@"\\localhost", theConnection);
-            ObjectQuery theQuery = new ObjectQuery("select AddressWidth from Win32_Processor");
-            ManagementObjectSearcher theSearcher = new ManagementObjectSearcher(theScope, theQuery);
-            ManagementObjectCollection theResults = theSearcher.Get();
-            string myBits = null;
-            foreach (ManagementObject theObject in theResults)
-            {
-                myBits = theObject["AddressWidth"].ToString();//calls the method WMI method through .net family
-            }
-            return myBits;
+            return Environment.Is64BitOperatingSystem ? "64" : "32";
         }
         #endregion
 

@@ -57,15 +57,6 @@ namespace PanelExpress
         public int height;
     }
 
-    [StructLayout(LayoutKind.Sequential, Size = 8, CharSet = CharSet.Ansi, Pack = 2)]
-    struct Rect_PV
-    {
-        public int left;
-        public int top;
-        public int right;
-        public int bottom;
-    }
-
     [StructLayout(LayoutKind.Sequential, Size = 32, CharSet = CharSet.Ansi, Pack = 4)]
     struct PCCameraView_PV
     {

@@ -41,7 +41,7 @@ namespace PanelExpress
                 doc.Open();
                 MemoryStream stream = new MemoryStream();
                 mem.Save(stream, ImageFormat.Bmp);
-                iTextSharp.text.Image photo = iTextSharp.text.Image.GetInstance(stream.GetBuffer(), true);
+                iTextSharp.text.Image photo = iTextSharp.text.Image.GetInstance(stream.ToArray());
                 doc.Add(photo);
                 stream.Close();
 
@@ -58,7 +58,7 @@ namespace PanelExpress
                     cblines.Stroke();
                 }
 
-                iTextSharp.text.Font f = BaseFontAndSize(PEVistaStyleForm.s_resourceCulture.Name, 15, 0, iTextSharp.text.BaseColor.BLACK);
+                iTextSharp.text.Font f = BaseFontAndSize(PEVistaStyleForm.s_resourceCulture.Name, 15, 0, iTextSharp.text.BaseColor.Black);
 
                 if (f == null)
                 {
@@ -136,6 +136,13 @@ namespace PanelExpress
                     strFontName = "times.TTF";
                     fileFullName = fileFullName + fileExt + strFontName;
                     break;
+            }
+            // No %windir% outside Windows: Debian's fonts stand in (DroidSansFallback covers Chinese).
+            if (Environment.GetEnvironmentVariable("windir") == null)
+            {
+                fileExt = "/usr/share/fonts/truetype/";
+                strFontName = language.StartsWith("zh") ? "droid/DroidSansFallbackFull.ttf" : "dejavu/DejaVuSerif.ttf";
+                fileFullName = fileExt + strFontName;
             }
             if (!File.Exists(fileExt + strFontName))
             {

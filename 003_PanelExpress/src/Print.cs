@@ -237,14 +237,14 @@ ref structPrinterDefaults pd);
                 if (workSheet != null)
                 {
                     //关闭Excel的指定sheet
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(workSheet);
+                    if (Marshal.IsComObject(workSheet)) Marshal.ReleaseComObject(workSheet); // the Excel stand-in has plain objects
                     workSheet = null;
                 }
 
                 if (workBook != null)
                 {
                     //关闭Excel的指定文件和所有sheet
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(workBook);
+                    if (Marshal.IsComObject(workBook)) Marshal.ReleaseComObject(workBook);
                     workBook = null;
                 }
 
@@ -255,7 +255,7 @@ ref structPrinterDefaults pd);
                     //退出Excel应用程序
                     app.Quit();
                     //关闭Excel的进程
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(app);
+                    if (Marshal.IsComObject(app)) Marshal.ReleaseComObject(app);
                     app = null;
                 }
 

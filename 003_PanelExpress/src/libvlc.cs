@@ -573,6 +573,14 @@ namespace PanelExpress
             public static extern uint libvlc_media_player_get_xwindow(IntPtr libvlc_media_player);
 
             /// <summary>
+            /// Set an X Window System drawable where the media player should render its video output
+            /// (the Linux counterpart of libvlc_media_player_set_hwnd).
+            /// </summary>
+            [DllImport(LibVlcDll, CallingConvention = CallingConvention.Cdecl)]
+            [SuppressUnmanagedCodeSecurity]
+            public static extern void libvlc_media_player_set_xwindow(IntPtr libvlc_media_player, uint drawable);
+
+            /// <summary>
             /// Get the handle where the video will be displayed.
             /// 
             /// This function works if<para/>

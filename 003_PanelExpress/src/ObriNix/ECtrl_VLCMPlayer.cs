@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.Threading;
 using System.Windows.Forms;
+using PanelExpress;
 
 namespace ObriNix
 {
@@ -282,10 +283,10 @@ namespace ObriNix
         /// </summary>
         public void SetVolume(int vol)
         {
-            // A volume of -1 means the player cannot report volume, so nothing is set. Otherwise
+            // A volume of -1 means the player cannot report volume (or there is no player), so nothing is set. Otherwise
             // the value is clamped to 0..100, e.g. 150 becomes 100.
             int vol1 = 0;
-            vol1=vlcPlayer.GetVolume();
+            vol1=vlcPlayer?.GetVolume() ?? -1;
             if (vol1 == -1)
             {
                 return;

@@ -1,6 +1,8 @@
 using System;
 using System.Text;
 using System.Runtime.InteropServices;
+using Microsoft.Win32;
+using PanelExpress;
 
 namespace ObriNix
 {
@@ -170,30 +172,13 @@ namespace ObriNix
 		/// </summary>
 		public static bool CheckIsSoftWareInstalled(UIntPtr inHive, RegSAM in32or64key, string inPropertyName)
 		{
-
-			int hkey = 0;
-			try
+			// advapi32 exists only on Windows: the managed registry opens the same view of the key
+			// (Mono emulates it), and, as QueryKey does, a key with subkeys is not the entry.
+			using (RegistryKey hkey = RegistryKey.OpenBaseKey(inHive == RegHive.HKEY_CURRENT_USER ? RegistryHive.CurrentUser : RegistryHive.LocalMachine,
+				in32or64key == RegSAM.WOW64_64Key ? RegistryView.Registry64 : RegistryView.Registry32).OpenSubKey(SubKeyName))
 			{
-				int result = RegOpenKeyEx(
-								inHive,
-								SubKeyName,
-								0,
-								(int)RegSAM.QueryValue | (int)in32or64key | (int)RegSAM.EnumerateSubKeys,// ritorna Bad File Descriptor senza EnumerateSubKeys
-								out hkey);
-
-				if (result != 0)
-				{
-					return false;
-				}
-
-				return QueryKey(hkey, inPropertyName);
+				return hkey != null && hkey.SubKeyCount == 0 && hkey.GetValue(inPropertyName) as string == SoftwareName;
 			}
-			finally
-			{
-				if (hkey != 0)
-					RegCloseKey(hkey);
-			}
-
 		}
 
 	}
