@@ -90,7 +90,7 @@ namespace Microsoft.Reporting.WinForms
         public List<ReportLayoutText> PageFooter { get; private set; }
         public List<ReportLayoutColumn> Columns { get; private set; }
         public bool ShowTable = true;
-        public float TableX;
+        public float TableX, TableY;
         public Font HeaderFont, DataFont;
         public float HeaderRowHeight, DataRowHeight;
         public Color GridColor;
@@ -159,7 +159,7 @@ namespace Microsoft.Reporting.WinForms
             };
             newPage();
             Place(page, Body, left, y);
-            y += Bottom(Body);
+            y += Math.Max(Bottom(Body), TableY);
 
             DataTable table = Table();
             if (ShowTable && Columns.Count > 0)

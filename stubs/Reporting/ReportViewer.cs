@@ -75,7 +75,8 @@ namespace Microsoft.Reporting.WinForms
             set
             {
                 int total = localReport.GetTotalPages();
-                if (value < 1 || value > total) throw new ArgumentOutOfRangeException("value");
+                if (total == 0) return;
+                value = Math.Max(1, Math.Min(value, total));
                 if (value == currentPage) return;
                 currentPage = value;
                 LayoutCanvas();
@@ -98,16 +99,18 @@ namespace Microsoft.Reporting.WinForms
         /// <summary>Text matched by the last Find/FindNext, highlighted on its page.</summary>
         public string HighlightText { get { return findText; } }
 
+        /// <summary>Changing the mode renders the report again, like the real control.</summary>
         public void SetDisplayMode(DisplayMode mode)
         {
+            if (mode == displayMode) return;
             displayMode = mode;
             LayoutCanvas();
+            RaiseRenderingComplete(null);
         }
 
         /// <summary>Lays the report out again from its data and shows page 1, then raises RenderingComplete.</summary>
         public void RefreshReport()
         {
-            Warning[] warnings = new Warning[0];
             Exception error = null;
             try
             {
@@ -122,7 +125,18 @@ namespace Microsoft.Reporting.WinForms
             findText = "";
             findPage = 0;
             LayoutCanvas();
-            if (RenderingComplete != null) RenderingComplete(this, new RenderingCompleteEventArgs(warnings, error));
+            RaiseRenderingComplete(error);
+        }
+
+        /// <summary>As with the real control, RenderingComplete comes after the call that started the
+        /// render has returned (through the message loop); without a window handle it comes at once.</summary>
+        private void RaiseRenderingComplete(Exception error)
+        {
+            RenderingCompleteEventArgs e = new RenderingCompleteEventArgs(new Warning[0], error);
+            if (IsHandleCreated)
+                BeginInvoke((MethodInvoker)delegate { if (RenderingComplete != null) RenderingComplete(this, e); });
+            else if (RenderingComplete != null)
+                RenderingComplete(this, e);
         }
 
         /// <summary>Rendering is synchronous here, so there is never anything to cancel.</summary>
@@ -131,11 +145,10 @@ namespace Microsoft.Reporting.WinForms
             return true;
         }
 
-        /// <summary>Drops the rendered pages; the data stays for the next RefreshReport.</summary>
+        /// <summary>Drops the rendered pages (the page number stays); the data stays for the next RefreshReport.</summary>
         public void Clear()
         {
             localReport.ClearPages();
-            currentPage = 0;
             findText = "";
             findPage = 0;
             LayoutCanvas();
@@ -211,7 +224,7 @@ namespace Microsoft.Reporting.WinForms
 
         private void LayoutCanvas()
         {
-            if (currentPage < 1)
+            if (currentPage < 1 || localReport.GetTotalPages() == 0)
             {
                 canvas.Visible = false;
                 return;
