@@ -11,7 +11,7 @@ namespace ReportManager
     /// Holds one report definition and converts it to and from XML. Placeholders in text items are
     /// turned into report expressions through the static helpers.
     /// </summary>
-    internal class Report
+    internal partial class Report
     {
         /// <summary>
         /// ReadDataSet and ReadChartValueGroup put these in place of the names XAxis and YAxis, and
