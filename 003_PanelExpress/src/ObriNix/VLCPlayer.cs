@@ -64,18 +64,12 @@ namespace ObriNix
             LibVLC.libvlc_audio_set_volume(libvlc_media_player_, volume);
         }
 
-        /// <summary>Length of the current media in seconds (0 when unknown).</summary>
+        /// <summary>Length of the current media in seconds (0 until the player knows it).</summary>
         public double MediaDuration
         {
             get
             {
-                IntPtr media = LibVLC.libvlc_media_player_get_media(libvlc_media_player_);
-                if (media == IntPtr.Zero)
-                {
-                    return 0;
-                }
-                long ms = LibVLC.libvlc_media_get_duration(media);
-                LibVLC.libvlc_media_release(media);
+                long ms = LibVLC.libvlc_media_player_get_length(libvlc_media_player_).ToInt64();
                 return ms > 0 ? ms / 1000.0 : 0;
             }
         }
@@ -151,7 +145,6 @@ namespace ObriNix
             {
                 WithUtf8(option, p => { LibVLC.libvlc_media_add_option(media, p); return 0; });
             }
-            LibVLC.libvlc_media_parse(media);
             LibVLC.libvlc_media_player_set_media(libvlc_media_player_, media);
             LibVLC.libvlc_media_release(media);
             hwnd_ = hwnd;
