@@ -14,11 +14,11 @@ namespace PanelExpress
         */
         public static bool IsDbFileExist(DBLoginInfo dbLoginInfo)
         {
-            if (dbLoginInfo.dbType == (int)Database.DBType.ACCESS)
+            if (dbLoginInfo.dbType == (int)DBType.Access)
             {
                 // Append '\' if result doesn't end with '\'
-                if (!dbLoginInfo.dbPath.Substring(dbLoginInfo.dbPath.Length - 1, 1).Equals("\\"))
-                    dbLoginInfo.dbPath += "\\";
+                if (!dbLoginInfo.dbPath.Substring(dbLoginInfo.dbPath.Length - 1, 1).Equals(Path.DirectorySeparatorChar.ToString()))
+                    dbLoginInfo.dbPath += Path.DirectorySeparatorChar;
 
                 // Append suffix to db name
                 // [Access] OK if .mdb exist
@@ -230,6 +230,14 @@ namespace PanelExpress
 
         protected override bool Connect(string password)
         {
+            // Mono has no OLE DB: its OleDbConnection constructor throws, and the half-built
+            // object's finalizer then ends the process, so no connection is constructed there.
+            if (Type.GetType("Mono.Runtime") != null)
+            {
+                m_lastErrorMsg = "Connect Failed - Microsoft Access (OLE DB) is not available on this system.";
+                return false;
+            }
+
             // Get db type
             var pos = m_dbLoginInfo.dbName.LastIndexOf('.');
             if (pos == -1) { return false; }

@@ -273,7 +273,7 @@ namespace PanelExpress
 				nameLen = Marshal.ReadInt32(attr, offset);
 				offset += SIZE_OF_INT;
 				// Name
-				szName = Marshal.PtrToStringAuto(new IntPtr(attr.ToInt32() + offset), nameLen);
+				szName = Marshal.PtrToStringUni(IntPtr.Add(attr, offset), nameLen);
 				// Names take two bytes per character, so nameLen 6 moves the offset by 12.
 				offset += nameLen * 2;
 				switch (dataType)
@@ -750,7 +750,7 @@ namespace PanelExpress
 
 							for (int i = 2; i < sSubFieldData.Length; i++)
 							{
-								szAccess = String.Format("{0}" + PEDB_SEPARATOR + "'{1}'", szAccess, sSubFieldData[i]);
+								szAccess = String.Format("{0}" + PEDB_SEPARATOR + "'{1}'", szAccess, sSubFieldData[i].Replace("'", "''"));
 							}
 						}
 						else
@@ -783,10 +783,10 @@ namespace PanelExpress
 						{
 							// Alarm rows carry one field before the date and time, so the
 							// timestamp is fields 1 and 2.
-							szAccess = String.Format("'{0}'" + PEDB_SEPARATOR + "'20{1} {2}'", sSubFieldData[0], sSubFieldData[1], sSubFieldData[2]);
+							szAccess = String.Format("'{0}'" + PEDB_SEPARATOR + "'20{1} {2}'", sSubFieldData[0].Replace("'", "''"), sSubFieldData[1], sSubFieldData[2]);
 							for (int i = 3; i < sSubFieldData.Length; i++)
 							{
-								szAccess = String.Format("{0}" + PEDB_SEPARATOR + "'{1}'", szAccess, sSubFieldData[i]);
+								szAccess = String.Format("{0}" + PEDB_SEPARATOR + "'{1}'", szAccess, sSubFieldData[i].Replace("'", "''"));
 							}
 						}
 						else
@@ -881,13 +881,13 @@ namespace PanelExpress
 								break;
 							case "Float":
 								Single[] siVal = new float[1];
-								Marshal.Copy(new IntPtr(data.ToInt32() + ptr), siVal, 0, 1);
+								Marshal.Copy(IntPtr.Add(data, ptr), siVal, 0, 1);
 								bata1 += siVal[0];
 								ptr += SIZE_OF_INT16;
 								break;
 							case "Double":
 								Single[] douVal = new float[1];
-								Marshal.Copy(new IntPtr(data.ToInt32() + ptr), douVal, 0, 1);
+								Marshal.Copy(IntPtr.Add(data, ptr), douVal, 0, 1);
 								bata1 += douVal[0];
 								ptr += SIZE_OF_INT;
 								break;
@@ -895,22 +895,22 @@ namespace PanelExpress
 								//The string length must be even length. Including '\0'.
 								if (m_dbLoginInfo.dbType == (int)DBType.Access || m_dbLoginInfo.dbType == (int)DBType.MySQL)
 								{
-									bata1 += String.Format("'{0}'", Marshal.PtrToStringAnsi(new IntPtr(data.ToInt32() + ptr), ((DBColumn)tbAttr.columnList[j]).strLen).Replace("\0", ""));
+									bata1 += String.Format("'{0}'", Marshal.PtrToStringAnsi(IntPtr.Add(data, ptr), ((DBColumn)tbAttr.columnList[j]).strLen).Replace("\0", "").Replace("'", "''"));
 								}
 								else
 								{
-									bata1 += String.Format("{0}", Marshal.PtrToStringAnsi(new IntPtr(data.ToInt32() + ptr), ((DBColumn)tbAttr.columnList[j]).strLen).Replace("\0", ""));
+									bata1 += String.Format("{0}", Marshal.PtrToStringAnsi(IntPtr.Add(data, ptr), ((DBColumn)tbAttr.columnList[j]).strLen).Replace("\0", ""));
 								}
 								ptr += (((DBColumn)tbAttr.columnList[j]).strLen + 1) / 2 * 2;
 								break;
 							case "Unicode":
 								if (m_dbLoginInfo.dbType == (int)DBType.Access || m_dbLoginInfo.dbType == (int)DBType.MySQL)
 								{
-									bata1 += String.Format("'{0}'", Marshal.PtrToStringUni(new IntPtr(data.ToInt32() + ptr), ((DBColumn)tbAttr.columnList[j]).strLen).Replace("\0", ""));
+									bata1 += String.Format("'{0}'", Marshal.PtrToStringUni(IntPtr.Add(data, ptr), ((DBColumn)tbAttr.columnList[j]).strLen).Replace("\0", "").Replace("'", "''"));
 								}
 								else
 								{
-									bata1 += String.Format("{0}", Marshal.PtrToStringUni(new IntPtr(data.ToInt32() + ptr), ((DBColumn)tbAttr.columnList[j]).strLen).Replace("\0", ""));
+									bata1 += String.Format("{0}", Marshal.PtrToStringUni(IntPtr.Add(data, ptr), ((DBColumn)tbAttr.columnList[j]).strLen).Replace("\0", ""));
 								}
 								ptr += ((DBColumn)tbAttr.columnList[j]).strLen * 2;
 								break;
@@ -1095,7 +1095,7 @@ namespace PanelExpress
 					sbData += "\r\n";
 
 					//copy the bytes from string to the buffer
-					Marshal.Copy(System.Text.Encoding.Unicode.GetBytes(sbData), 0, new IntPtr(data.ToInt32() + ptr), sbData.Length * 2);
+					Marshal.Copy(System.Text.Encoding.Unicode.GetBytes(sbData), 0, IntPtr.Add(data, ptr), sbData.Length * 2);
 
 					ptr += sbData.Length * 2;
 				}
@@ -1170,7 +1170,7 @@ namespace PanelExpress
 							case "UInt16":
 								if (!isDBNull)
 								{
-									Marshal.Copy(BitConverter.GetBytes(Convert.ToUInt16(dataTable.Rows[i].ItemArray[j])), 0, new IntPtr(data.ToInt32() + ptr), SIZE_OF_INT16);
+									Marshal.Copy(BitConverter.GetBytes(Convert.ToUInt16(dataTable.Rows[i].ItemArray[j])), 0, IntPtr.Add(data, ptr), SIZE_OF_INT16);
 								}
 								ptr += SIZE_OF_INT16;
 								break;
@@ -1188,7 +1188,7 @@ namespace PanelExpress
 							case "UInt32":
 								if (!isDBNull)
 								{
-									Marshal.Copy(BitConverter.GetBytes(Convert.ToUInt32(dataTable.Rows[i].ItemArray[j])), 0, new IntPtr(data.ToInt32() + ptr), SIZE_OF_INT);
+									Marshal.Copy(BitConverter.GetBytes(Convert.ToUInt32(dataTable.Rows[i].ItemArray[j])), 0, IntPtr.Add(data, ptr), SIZE_OF_INT);
 								}
 								ptr += SIZE_OF_INT;
 								break;
@@ -1197,7 +1197,7 @@ namespace PanelExpress
 							case "Float":
 								if (!isDBNull)
 								{
-									Marshal.Copy(BitConverter.GetBytes(Convert.ToSingle(dataTable.Rows[i].ItemArray[j])), 0, new IntPtr(data.ToInt32() + ptr), SIZE_OF_INT16);
+									Marshal.Copy(BitConverter.GetBytes(Convert.ToSingle(dataTable.Rows[i].ItemArray[j])), 0, IntPtr.Add(data, ptr), SIZE_OF_INT16);
 								}
 								ptr += SIZE_OF_INT16;
 								break;
@@ -1206,7 +1206,7 @@ namespace PanelExpress
 							case "Double":
 								if (!isDBNull)
 								{
-									Marshal.Copy(BitConverter.GetBytes(Convert.ToSingle(dataTable.Rows[i].ItemArray[j])), 0, new IntPtr(data.ToInt32() + ptr), SIZE_OF_INT);
+									Marshal.Copy(BitConverter.GetBytes(Convert.ToSingle(dataTable.Rows[i].ItemArray[j])), 0, IntPtr.Add(data, ptr), SIZE_OF_INT);
 								}
 								ptr += SIZE_OF_INT;
 								break;
@@ -1217,7 +1217,7 @@ namespace PanelExpress
 								{
 									sVal = dataTable.Rows[i].ItemArray[j].ToString();
 									//The string length must be even length. Including '\0'.
-									Marshal.Copy(System.Text.Encoding.ASCII.GetBytes(sVal), 0, new IntPtr(data.ToInt32() + ptr), sVal.Length);
+									Marshal.Copy(System.Text.Encoding.ASCII.GetBytes(sVal), 0, IntPtr.Add(data, ptr), sVal.Length);
 								}
 								ptr += ((column.strLen) + 1) / 2 * 2;
 								break;
@@ -1234,7 +1234,7 @@ namespace PanelExpress
 								if (!isDBNull)
 								{
 									sbVal = dataTable.Rows[i].ItemArray[j].ToString();
-									Marshal.Copy(System.Text.Encoding.Unicode.GetBytes(sbVal), 0, new IntPtr(data.ToInt32() + ptr), sbVal.Length * 2);
+									Marshal.Copy(System.Text.Encoding.Unicode.GetBytes(sbVal), 0, IntPtr.Add(data, ptr), sbVal.Length * 2);
 								}
 								ptr += (column.strLen) * 2;
 								break;

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
+using System.IO;
 using System.Windows.Forms;
 using System.Security.Cryptography;
 using System.Resources;
@@ -134,6 +135,12 @@ namespace PanelExpress
 
         private void btnConnect_Click(object sender, EventArgs e)
         {
+            if (cmbDBPath.Text.Length == 0)
+            {
+                MessageBox.Show(this, m_resource.GetString("IDS_EMPTY_SERVER", s_resourceCulture), PanelSim.titleName, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                cmbDBPath.Focus();
+                return;
+            }
             m_dbLoginInfo.dbPath = cmbDBPath.Text;
             m_dbLoginInfo.userName = txtUserName.Text;
 
@@ -170,8 +177,8 @@ namespace PanelExpress
             databaseId = (Owner as MainForm).RegUsingDatabase(m_dbLoginInfo, strPassword);
             this.Cursor = Cursors.Arrow;
 
-            // A negative id means registration failed. The dialog stays open with the password
-            // selected for retyping.
+            // A negative id means registration failed. The dialog says why and stays open with the
+            // password selected for retyping.
             if (databaseId >= 0)
             {
                 this.DialogResult = DialogResult.OK;
@@ -179,6 +186,9 @@ namespace PanelExpress
             }
             else
             {
+                // -4: the user declined to create the database.
+                if (databaseId != -4)
+                    MessageBox.Show(this, (Owner as MainForm).m_dbErrorMsg, PanelSim.titleName, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 this.txtPassWord.Focus();
                 this.txtPassWord.SelectAll();
             }
@@ -196,7 +206,7 @@ namespace PanelExpress
                         string dbPath = folderBrowserDialog1.SelectedPath;
                         if (dbPath.Length != 0)
                         {
-                            m_dbLoginInfo.dbPath = dbPath + "\\";
+                            m_dbLoginInfo.dbPath = dbPath + Path.DirectorySeparatorChar;
                             // The list is rebuilt as path then browse entry. Selecting index 0
                             // re-enters this handler, which returns at once because index 0 is not
                             // the last item.

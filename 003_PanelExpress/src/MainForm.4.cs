@@ -6,8 +6,6 @@ using System.Collections.Generic;
 using System.Threading;
 using System.Resources;
 using System.Runtime.InteropServices;
-using peD110813101900011104_1;
-using peD110813101900011104_2;
 using System.IO;
 using System.Security.Cryptography;
 using System.ComponentModel;
@@ -20,6 +18,27 @@ namespace PanelExpress
 {
     public partial class MainForm : PEVistaStyleForm
     {
+        /// <summary>
+        /// The databases in use (DatabaseList.m_list, indexed by database id) and the saved logins.
+        /// </summary>
+        public DatabaseList m_dbList = new DatabaseList();
+        /// <summary>
+        /// The DBDataTable entries registered by RegUsingDataTable.
+        /// </summary>
+        public System.Collections.ArrayList m_dataTableList = new System.Collections.ArrayList();
+        public int m_databaseID = -1;
+        /// <summary>
+        /// The last reason RegUsingDatabase failed, for the login dialog.
+        /// </summary>
+        public string m_dbErrorMsg = string.Empty;
+        /// <summary>
+        /// Encrypts the remembered database password in the project's .xml file: TripleDES with
+        /// this program's own key and IV.
+        /// </summary>
+        private SymmetricAlgorithm mCSP = new TripleDESCryptoServiceProvider();
+        private const string _KeyGen = "A5odsTihYIHNok9I861okpdhGx1nEVbm";
+        private const string _IVGen = "7aa5G59pUxU=";
+
         private void _method_ConnectDatabase()
         {
             if (m_isConnectingDb)
@@ -72,9 +91,9 @@ namespace PanelExpress
             {
                 //Access
                 string s = dbLoginInfo.dbPath.Substring(dbLoginInfo.dbPath.Length - 1, 1);
-                if (!s.Equals("\\"))
+                if (!s.Equals(Path.DirectorySeparatorChar.ToString()))
                 {
-                    dbLoginInfo.dbPath += "\\";
+                    dbLoginInfo.dbPath += Path.DirectorySeparatorChar;
                 }
 
                 if (File.Exists(dbLoginInfo.dbPath + dbLoginInfo.dbName + ".mdb"))
@@ -121,6 +140,10 @@ namespace PanelExpress
                         db = new SQL();
                         break;
 
+                    case DBType.Oracle:
+                        db = new Oracle();
+                        break;
+
                     default:
                         MessageBox.Show(this, "RegUsingDatabase - ASSERT", s_strPanelExpressTitle,
                                         MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -144,10 +167,12 @@ namespace PanelExpress
                     {
                         if (false == db.Create())
                         {
+                            m_dbErrorMsg = db.m_lastErrorMsg;
                             return -5;
                         }
                         if (false == db.Open())
                         {
+                            m_dbErrorMsg = db.m_lastErrorMsg;
                             return -6;
                         }
                     }
@@ -161,12 +186,14 @@ namespace PanelExpress
                     //database or file exists
                     if (false == db.Open())
                     {
+                        m_dbErrorMsg = db.m_lastErrorMsg;
                         return -6;
                     }
                 }
             }
             else
             {
+                m_dbErrorMsg = db.m_lastErrorMsg;
                 return -3;
             }
 
@@ -237,7 +264,7 @@ namespace PanelExpress
             string dbNameString;
             DBLoginInfo dbLoginInfo = new DBLoginInfo();
 
-            dbNameString = Marshal.PtrToStringAuto(dbName, sLength);
+            dbNameString = Marshal.PtrToStringUni(dbName, sLength);
 
             dbLoginInfo.dbType = dbType;
             if (dbNameString == string.Empty)
@@ -251,7 +278,7 @@ namespace PanelExpress
                 dbLoginInfo.dbName += dbNameString;
                 if (options == 0)
                 {
-                    dbLoginInfo.dbPath = _opnFDlg.FileName.Substring(0, _opnFDlg.FileName.LastIndexOf('\\')) + "\\";
+                    dbLoginInfo.dbPath = Path.GetDirectoryName(_opnFDlg.FileName) + Path.DirectorySeparatorChar;
                     if (false == IsDbFileExist(dbLoginInfo))
                     {
                         return -1;
@@ -282,6 +309,13 @@ namespace PanelExpress
                 dbLoginInfo.dbName = dbNameString;
             }
 
+            // The login saved in the project's .xml file (OpenXMLFile) fills in the server, user and remembered password.
+            int loginIndex = m_dbList.IsUserLoginInfoExist(dbLoginInfo);
+            if (dbType != (int)DBType.Access && loginIndex >= 0)
+            {
+                dbLoginInfo = (DBLoginInfo)m_dbList.m_userLoginInfoList[loginIndex];
+            }
+
             if (dbType != (int)DBType.Access || (options == 1 && dbType == (int)DBType.Access))
             {
                 //MySQL and SQL must show login window
@@ -295,7 +329,7 @@ namespace PanelExpress
                 }
                 else
                 {
-                    FmDatabaseLogin fmDB = new FmDatabaseLogin(dbLoginInfo);
+                    FmDatabaseLogin fmDB = new FmDatabaseLogin(ref dbLoginInfo);
                     fmDB.ShowDialog(this);
                     if (fmDB.DialogResult != DialogResult.OK)
                     {
@@ -379,11 +413,11 @@ namespace PanelExpress
             string tableNameString = null;
             if(db.m_dbLoginInfo.dbType == (int)DBType.MySQL)
             {
-                tableNameString = Marshal.PtrToStringAuto(tableName, sLength).ToLower();
+                tableNameString = Marshal.PtrToStringUni(tableName, sLength).ToLower();
             }
             else
             {
-                tableNameString = Marshal.PtrToStringAuto(tableName, sLength);
+                tableNameString = Marshal.PtrToStringUni(tableName, sLength);
             }
             if (tableNameString == string.Empty)
             {
@@ -518,6 +552,14 @@ namespace PanelExpress
                     break;
                 }
             }
+        }
+
+        /// <summary>
+        /// The kernel's peUpdateDataTable callback passes the table type first.
+        /// </summary>
+        public int UpdateDataTable(int type, int dataTableId)
+        {
+            return UpdateDataTable(dataTableId);
         }
 
         public int UpdateDataTable(int dataTableId)

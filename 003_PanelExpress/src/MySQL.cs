@@ -122,7 +122,8 @@ namespace PanelExpress
                         dtRowIdx++;
                     }
 
-                    ExecuteNonQuery(strCmd.ToString());
+                    if (ExecuteNonQuery(strCmd.ToString()) < 0)
+                        return -3;
                     remainRowNum -= rowNum;
                 }
             }
@@ -146,7 +147,7 @@ namespace PanelExpress
                 m_lastErrorMsg = "ExecuteNonQuery: " + strCmd + " Failed - " + e.Message;
             }
 
-            return -1;
+            return -2;
         }
 
         public override bool Fill(String strCmd, ref DataTable dt)

@@ -183,7 +183,7 @@ namespace PanelExpress
                 m_lastErrorMsg = "ExecuteNonQuery: " + strCmd + " Failed - " + e.Message;
             }
 
-            return -1;
+            return -2;
         }
 
         public override bool Fill(String strCmd, ref DataTable dt)
