@@ -12,6 +12,9 @@ namespace PanelExpress
 	/// </summary>
 	public class LinkParameter : PEVistaStyleForm
 	{
+		// Kind of project file OpenPE3File reports: the current format, or an older (e3) one.
+		public enum LINK_FILE_TYPE { LINK_BACK_eD = 0, LINK_FRONT_e3 = 1 }
+
 		public LinkParameter()
 		{
 		}

@@ -15,171 +15,7 @@ namespace PanelExpress
     public partial class MainForm : PEVistaStyleForm
     {
 
-        #region MainForm
-        private void MainForm_Deactivate(object sender, EventArgs e)
-        {
-            // While minimized, Minimize is grayed and Restore gets no gray flag, so only Restore
-            // stays usable.
-            if (this.WindowState == FormWindowState.Minimized)
-            {
-                int hMenu = Win32.GetSystemMenu(this.Handle.ToInt32(), 0);
-
-                Win32.EnableMenuItem(hMenu, ID_CMD_MINIMIZE, (int)Win32.WindowSetMenuItem.MF_GRAYED | (int)Win32.WindowSetMenuItem.MF_INSERT);
-                Win32.EnableMenuItem(hMenu, ID_CMD_RESTORE, (int)Win32.WindowSetMenuItem.MF_INSERT | (int)Win32.WindowSetMenuItem.MF_INSERT);
-            }
-        } 
-        private void MainForm_KeyUp(object sender, KeyEventArgs e)
-        {
-            if (!m_bRun)
-                return;
-
-            // While more than one character is buffered, the input is treated as a scanner burst
-            // and the special keys are not forwarded.
-            if (m_nChars > 1)                    //skip Usb scanner input
-                return;
-
-            switch (e.KeyCode)
-            {
-                case Keys.Escape: //1
-                case Keys.Delete: //2
-                case Keys.F1: //3
-                case Keys.F2: //4
-                case Keys.F3: //5
-                case Keys.F4: //6
-                case Keys.F5: //7
-                case Keys.F6: //8
-                case Keys.F7: //9
-                case Keys.F8: //10
-                case Keys.F9: //11
-                case Keys.F10: //12
-                case Keys.F11: //13
-                case Keys.F12://14
-                    // The sign bit is set on the key code, and -1 is passed as the character, to
-                    // send a special key rather than a typed character.
-                    PanelSim.psAddKbdInput((int)PanelSim.PsKeyEv.KT_UP, (int)e.KeyCode | int.MinValue, -1);
-                    break;
-                default:
-                    break;
-            }
-        }
-        private void MainForm_KeyDown(object sender, KeyEventArgs e)
-        {
-            if (!m_bRun)
-                return;
-
-            if (m_nChars > 1)                    //skip Usb scanner input
-                return;
-
-            switch (e.KeyCode)
-            {
-                case Keys.Escape:
-                case Keys.Delete:
-                case Keys.F1:
-                case Keys.F2:
-                case Keys.F3:
-                case Keys.F4:
-                case Keys.F5:
-                case Keys.F6:
-                case Keys.F7:
-                case Keys.F8:
-                case Keys.F9:
-                case Keys.F10:
-                case Keys.F11:
-                case Keys.F12:
-                    // Encoded the same way as in KeyUp, so each down pairs with its up.
-                    PanelSim.psAddKbdInput((int)PanelSim.PsKeyEv.KT_DOWN, (int)e.KeyCode | int.MinValue, -1);
-                    break;
-                
-                default:
-                    break;
-            }
-        }
-        /// <summary>
-        /// Runs once typing pauses, because KeyPress restarts this timer on every character. More
-        /// than 5 buffered characters count as a scanner read, and the length passed drops the last
-        /// one: 9 buffered characters send a length of 8. With 1 to 5 characters, only the first is
-        /// sent, as a single key-down.
-        /// </summary>
-        public static void _clkKeyPress_Tick(object source, System.Timers.ElapsedEventArgs e)
-        {
-            if (m_nChars > 5)
-            {
-                PanelSim.psAddUsbScannerInput(m_nChars - 1, new string(m_barCode));
-            }
-            else
-            {
-                PanelSim.psAddKbdInput((int)PanelSim.PsKeyEv.KT_DOWN, -1, m_barCode[0]);
-            }
-            
-            // The count is cleared before the timer stops, so the next KeyPress starts filling the
-            // buffer again from index 0.
-            m_nChars = 0;
-
-            _clkKeyPress.Stop();
-        }
-        private void MainForm_KeyPress(object sender, KeyPressEventArgs e)
-        {
-            if (!m_bRun)
-                return;
-
-            // Stop then Start restarts the interval, so the tick fires only after a gap between
-            // characters. A fast burst from a scanner stays in one buffer.
-            _clkKeyPress.Stop();
-            _clkKeyPress.Start();
-            m_barCode[m_nChars++] = e.KeyChar;
-        }
-        #endregion
-        #region _ChildFrame
-        private void _ChildFrame_Paint(object sender, PaintEventArgs e)
-        {
-            if (m_bgBrush == null)
-                return;
-
-            e.Graphics.FillRectangle(m_bgBrush, new Rectangle(0, 0, _ChildFrame.Width, _ChildFrame.Height));
-        }
-        private void _ChildFrame_MouseClick(object sender, MouseEventArgs e)
-        {
-            // The context menu appears only on right clicks in the maximized window. Restore is
-            // offered unless the app is running in always-full-screen mode.
-            if (e.Button == MouseButtons.Right && this.WindowState == FormWindowState.Maximized)
-            {
-                if (sender is Control)
-                {
-                    _popItemStop.Visible = m_bRun;
-                    _popItemLink.Visible = _opnFDlg.FileName != String.Empty;
-                    _popItemRestore.Visible = !m_bAlwayFullScreen || !m_bRun;
-                    _popItemReport.Visible = m_bRun;
-                    _popMnuPnlSimRClk.Show(sender as Control, e.Location);
-                }
-            }
-        }
-        #endregion
         #region _ToolBar
-        private void _ToolBar_MouseDown(object sender, MouseEventArgs e)
-        {
-            if(e.Button == MouseButtons.Left)
-                OnDropperToolMouseDown(sender, e);
-        }
-        private void _Toolbar_btn_MouseHover(object sender, EventArgs e)
-        {
-            ToolStripButton btn = sender as ToolStripButton;
-
-            // Only White and MidnightBlue are swapped, so buttons drawn in any other colour keep
-            // it.
-            if (btn.ForeColor == Color.White)
-            {
-                btn.ForeColor = Color.MidnightBlue;
-            }
-        }
-        private void _Toolbar_btn_MouseLeave(object sender, EventArgs e)
-        {
-            ToolStripButton btn = sender as ToolStripButton;
-
-            if (btn.ForeColor == Color.MidnightBlue)
-            {
-                btn.ForeColor = Color.White;
-            }
-        }
         public void _btnMain_Click(object sender, EventArgs e)
         {
             // The wait cursor is set while stopping hands off to CloseThreads. Clicks are ignored
@@ -225,7 +61,7 @@ namespace PanelExpress
                                 {
                                     if (nWaitCount++ > 200)
                                         break;
-                                    Thread.Sleep(PEVistaStyleForm.CLKPANEL_INTERVAL);
+                                    Thread.Sleep(CLKPANEL_INTERVAL);
                                 }
                                 if (m_bAlwayFullScreen == true)
                                     m_isFullScreen = true;
@@ -233,7 +69,7 @@ namespace PanelExpress
                         }
                         try
                         {
-                            if (!PanelSim.psInit(_ChildView.Handle, m_bSimulate))
+                            if (!PanelSim.psInit(_ChildView.Handle, m_bSimulate, false, 0, 0))
                                 return;
 
                             // License type 0 opens activation before the engine goes further.
@@ -552,7 +388,7 @@ namespace PanelExpress
                         {
                             if (nWaitCount++ > 200)
                                 break;
-                            Thread.Sleep(PEVistaStyleForm.CLKPANEL_INTERVAL);
+                            Thread.Sleep(CLKPANEL_INTERVAL);
                         }
                     }
                     m_nRandomCount = 0;
@@ -633,7 +469,7 @@ namespace PanelExpress
                 // The engine is told the window is ready before it draws.
                 PanelSim.psSetWindowReady(true);
                 Rectangle childrect = _ChildView.ClientRectangle;
-                PanelSim.psDraw(childrect);
+                PanelSim.psDraw(0, childrect);
                 if (m_bFirstDraw)
                 {
                     // Only the first paint after a run starts is delayed.

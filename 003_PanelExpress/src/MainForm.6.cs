@@ -1,6 +1,6 @@
 namespace PanelExpress
 {
-    using KernelImportTable;
+    using static KernelImportTable;
     using ReportManager;
     using System.Collections;
     using System.ComponentModel;
@@ -160,12 +160,12 @@ namespace PanelExpress
         private peInitEObject m_callBackPEInitEObject;
         private peDrawEObject m_callBackPEDrawEObject;
         private peOperateEObject m_callBackPEOperateEObject;
-        private peKillEObject m_callBackPEKillEObject;
+        private peKillEObjects m_callBackPEKillEObjects;
         private peDisplayUnicodeKeypad m_callBackPEDisplayUnicodeKeypad;
         private RunEXE m_callBackRunEXE;
         private RunEXE_W m_callBackRunEXE_W;
         private ExitAP m_callBackExitAP;
-        private RunAP m_callBackRunAP;
+        private RunAnotherAP m_callBackRunAnotherAP;
         private peCreateDatabase m_callBackPECreateDatabase;
         private peOpenDatabase m_callBackPEOpenDatabase;
         private peCloseDatabase m_callBackPECloseDatabase;
@@ -180,6 +180,15 @@ namespace PanelExpress
         private peOpenReport m_callBackPEOpenReport;
         private peSavePic2Pdf m_callBackPESavePic2Pdf;
         private peLoadPicFromFile m_callBackPELoadPicFromFile;
+        private FolderDialog m_callBackFolderDialog;
+        private PickDateTimeDialog m_callBackPickDateTimeDialog;
+        private peDestroyEObject m_callBackPEDestroyEObject;
+        private RunEXE_Para m_callBackRunEXE_Para;
+        private RunEXE_Para_W m_callBackRunEXE_Para_W;
+        private peCreateWindowScreenFrame m_callBackPECreateWindowScreenFrame;
+        private peGetWindowScreenHandle m_callBackPEGetWindowScreenHandle;
+        private peMoveWindowScreenFrame m_callBackPEMoveWindowScreenFrame;
+        private peCloseWindowScreenFrame m_callBackPECloseWindowScreenFrame;
         public string m_strlkpPath;
         private PEReportManager _fmReportManager;
         private const int ID_REPORT_REFRESH = 0x2715;
@@ -208,23 +217,184 @@ namespace PanelExpress
         /// </summary>
         private static KernelImportTable.SetLED m_callBackSetLED;
 
-        /// <summary>
-        /// Runs on both the disposing and the finalizer path. The registry key close and
-        /// psDeleteAll happen whatever the flag is, and before the designer components are
-        /// released.
-        /// </summary>
-        protected override void Dispose(bool disposing)
+        public static Microsoft.Win32.RegistryKey g_regKeyCU = null;
+        // Programs started by the RunEXE_Para callbacks (ExeInfo), kept to place, hide or close them.
+        private ArrayList attachedExes = new ArrayList();
+        // Keyboard layout ids of the UI languages: English (US), Chinese (Simplified), Chinese (Traditional).
+        private int[] m_nLangIDs = { 1033, 2052, 1028 };
+        public string[] m_strSerialPorts = new string[System.IO.Ports.SerialPort.GetPortNames().Length];
+        // The form's own window: the target of the messages the callbacks post to themselves.
+        public System.IntPtr m_hMainWindowHandle;
+        public uint m_u32KeyHandle;
+        private int _width_MainForm = 800;
+        private int _height_MainForm = 600;
+        private int m_nShow;
+        private int m_nSecurityRandom;
+        private bool m_bCatch;
+        private bool m_bOnGoing;
+        private bool m_bFirstDraw;
+        private bool m_bFirstResize = true;
+        private Color m_bgColor;
+        private bool m_bShowTitleBar = true;
+        public bool m_bPsw2Stop;
+        public bool m_bDisableHotkey;
+        public bool m_bDisablePopupMenu;
+        public bool m_bDirectConnectDb;
+        public int m_nConnectDbInterval = 5;
+
+        public bool IsShowTitleBar
         {
-            this.CloseRegKey_CU();
-            PanelSim.psDeleteAll();
-            // components stays null when the designer added no components, and this check keeps
-            // disposal from throwing in that case.
-            if (disposing && (this.components != null))
-            {
-                this.components.Dispose();
-            }
-            // The base form is disposed last, after this form's own cleanup has run.
-            base.Dispose(disposing);
+            get { return m_bShowTitleBar; }
+            set { m_bShowTitleBar = value; }
         }
+
+        public bool IsRunning
+        {
+            get { return m_bRun; }
+        }
+
+        // Commands of a second start (program.cs), carried by WM_COPYDATA or, for a bare run, as the message.
+        private const int WM_COPYDATA = 0x004A;
+        private const int WM_SYSCOMMAND = 0x0112;
+        private const int SYSCOMMAND_TO_RESTORE_WINDOW = 1237;
+        private const int CMD_RUN_FILE = 1239;
+        private const int CMD_STOP_RUNNING = 1240;
+        private const int CMD_CLOSE_APP = 1241;
+        private const int WM_RUN_EXE_PARA = 1246;
+        private const int WM_RENAME_FILE = 0x1E240;
+
+        public MainForm()
+        {
+            InitializeComponent();
+
+            // The keypress timer fires after a pause in typing; the progress timer reports the start-up
+            // progress to a launcher until _method_Initialize sets it to 100.
+            _clkKeyPress = new System.Timers.Timer(50);
+            _clkKeyPress.Elapsed += _clkKeyPress_Tick;
+            _clkInitProgress = new System.Timers.Timer(100);
+            _clkInitProgress.Elapsed += _clkInitProgress_Tick;
+            _clkInitProgress.Start();
+
+            OpenRegKey_CU();
+            CreateIniFile();
+
+            _method_Initialize();
+        }
+
+        public override void ResetBackgroundBrush()
+        {
+            base.ResetBackgroundBrush();
+            m_bgBrush = new SolidBrush(Color.FromArgb(m_bgColorAlpha, m_bgColor));
+        }
+
+        protected override void WndProc(ref Message m)
+        {
+            switch (m.Msg)
+            {
+                case WM_INIT_CAMERA:
+                    m.Result = (System.IntPtr)InitPCCameraView(m.WParam, m.LParam);
+                    return;
+                case WM_CLOSE_CAMERA:
+                    m.Result = (System.IntPtr)KillPCCameraView(m.WParam, m.LParam);
+                    return;
+                case 0x4df:
+                case 0x4E1:
+                case 0x4E2:
+                case 0x4E3:
+                case 0x4E4:
+                    OnContainerMessage(ref m);
+                    return;
+                case WM_RUN_EXE_PARA:
+                    OnRunExeProgram(m.WParam, m.LParam);
+                    return;
+                case ID_REPORT_OPEN:
+                    report_Open(m.WParam);
+                    return;
+                case ID_REPORT_REFRESH:
+                    report_Refresh(m.WParam);
+                    return;
+                case ID_CMD_STOP:
+                    // ExitAP: the project asks to stop, as the Stop button does.
+                    _btnStop_Click(this, System.EventArgs.Empty);
+                    return;
+                case WM_RENAME_FILE:
+                    OnRenameFile(ref m);
+                    return;
+                case CMD_RUN_FILE:
+                    // A second start with a bare /R: run the open project.
+                    RunByCommand(string.Empty);
+                    return;
+                case WM_SYSCOMMAND:
+                    if (OnSysCommand(m.WParam.ToInt32()))
+                        return;
+                    break;
+                case WM_COPYDATA:
+                    if (OnCopyData(m.WParam.ToInt32(), (Win32.CopyDataStruct)System.Runtime.InteropServices.Marshal.PtrToStructure(m.LParam, typeof(Win32.CopyDataStruct))))
+                        return;
+                    break;
+            }
+            base.WndProc(ref m);
+        }
+
+        private bool OnSysCommand(int cmd)
+        {
+            switch (cmd)
+            {
+                case (int)ID_CMD_CLOSE: OnClose(this, System.EventArgs.Empty); return true;
+                case (int)ID_CMD_FULLSCREEN: OnFullScreen(this, System.EventArgs.Empty); return true;
+                case (int)ID_CMD_MINIMIZE: OnMinimize(this, System.EventArgs.Empty); return true;
+                case (int)ID_CMD_SHOW_IN_SYSTRAY: OnShowInSystemTray(this, System.EventArgs.Empty); return true;
+                case (int)ID_CMD_RESTORE: _popItemRestore_Click(this, System.EventArgs.Empty); return true;
+                case SYSCOMMAND_TO_RESTORE_WINDOW:
+                    // A second start brings the running window back.
+                    this.Show();
+                    if (this.WindowState == FormWindowState.Minimized)
+                        this.WindowState = FormWindowState.Normal;
+                    this.Activate();
+                    return true;
+            }
+            return false;
+        }
+
+        // WM_COPYDATA of program.cs: lpData is the ANSI text, "pw", "pw?file" or "file"; for a stop,
+        // dwData 1 means a run was asked for too.
+        private bool OnCopyData(int cmd, Win32.CopyDataStruct cds)
+        {
+            string text = System.Runtime.InteropServices.Marshal.PtrToStringAnsi(cds.lpData) ?? string.Empty;
+            switch (cmd)
+            {
+                case CMD_RUN_FILE:
+                    RunByCommand(text);
+                    return true;
+                case CMD_STOP_RUNNING:
+                    int sep = text.IndexOf('?');
+                    if (m_bRun)
+                        _btnStop_Click(sep < 0 ? text : text.Substring(0, sep), null);
+                    if (cds.dwData == 1 && !m_bRun)
+                        RunByCommand(sep < 0 ? string.Empty : text.Substring(sep + 1));
+                    return true;
+                case CMD_CLOSE_APP:
+                    if (m_bRun)
+                        _btnStop_Click(text, null);
+                    if (!m_bRun)
+                        OnClose(this, System.EventArgs.Empty);
+                    return true;
+            }
+            return false;
+        }
+
+        // Runs as the main button does with a command-line /R[:file].
+        private void RunByCommand(string fileName)
+        {
+            if (m_bRun)
+                return;
+            PanelSim.peCmd.run = true;
+            PanelSim.peCmd.fileName = fileName;
+            _btnMain_Click(this, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
+        }
+
+        // There is no WOW64 file-system redirection outside 64-bit Windows.
+        public static bool Wow64DisableWow64FsRedirection(ref System.IntPtr oldValue) { return false; }
+        public static bool Wow64RevertWow64FsRedirection(System.IntPtr oldValue) { return false; }
     }
 }

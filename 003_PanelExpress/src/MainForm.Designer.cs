@@ -6,13 +6,6 @@ using System.Globalization;
 using System.Threading;
 using System.Runtime;
 
-using XceedGfx;
-using SkinSharpLib;
-using XceedGfx.Animations;
-using PEEditorWrapper;
-using PECommunication;
-using PanelManager;
-using PanelConstOes;
 using System.Reflection;
 
 namespace PanelExpress
@@ -25,7 +18,7 @@ namespace PanelExpress
         public int OpenPE3File()
         {
             int lResult = 0;
-            int nSlashIndex = _opnFDlg.FileName.LastIndexOf('\x005c');
+            int nSlashIndex = _opnFDlg.FileName.LastIndexOf(System.IO.Path.DirectorySeparatorChar);
             if (nSlashIndex > -1)
             {
                 int nOpenResult = 0;
@@ -155,7 +148,7 @@ namespace PanelExpress
 
                 PanelSim.psSetWindowReady(false);
 
-                nSlashIndex = _opnFDlg.FileName.LastIndexOf("\\");
+                nSlashIndex = _opnFDlg.FileName.LastIndexOf(System.IO.Path.DirectorySeparatorChar);
 
                 string strFileName = string.Empty;
 
@@ -256,28 +249,28 @@ namespace PanelExpress
                     {
                         PEVistaStyleForm.s_resourceCulture = new CultureInfo(PEVistaStyleForm.LANG_ID_EN);
                         Thread.CurrentThread.CurrentUICulture = PEVistaStyleForm.s_resourceCulture;
-                        PEVistaStyleForm.s_resourceFont = new Font("MS Reference Sans Serif", 8.0f);
+                        s_resourceFont = new Font("MS Reference Sans Serif", 8.0f);
                     }
                     break;
                 case 0x00000804:
                     {
                         PEVistaStyleForm.s_resourceCulture = new CultureInfo(PEVistaStyleForm.LANG_ID_CHS);
                         Thread.CurrentThread.CurrentUICulture = PEVistaStyleForm.s_resourceCulture;
-                        PEVistaStyleForm.s_resourceFont = new Font("宋体", 9f); // important, modify font of Chinese
+                        s_resourceFont = new Font("宋体", 9f); // important, modify font of Chinese
                     }
                     break;
                 case 0x00000404:
                     {
                         PEVistaStyleForm.s_resourceCulture = new CultureInfo(PEVistaStyleForm.LANG_ID_CHT);
                         Thread.CurrentThread.CurrentUICulture = PEVistaStyleForm.s_resourceCulture;
-                        PEVistaStyleForm.s_resourceFont = new Font("宋体", 9f); // important, modify font of Chinese
+                        s_resourceFont = new Font("宋体", 9f); // important, modify font of Chinese
                     }
                     break;
                 default:
                     {
                         PEVistaStyleForm.s_resourceCulture = new CultureInfo(PEVistaStyleForm.LANG_ID_EN);
                         Thread.CurrentThread.CurrentUICulture = PEVistaStyleForm.s_resourceCulture;
-                        PEVistaStyleForm.s_resourceFont = new Font("MS Reference Sans Serif", 8.0f);
+                        s_resourceFont = new Font("MS Reference Sans Serif", 8.0f);
                     }
                     break;
             }
@@ -385,7 +378,7 @@ namespace PanelExpress
             {
                 _popItemActivate.Text = m_resource.GetString("IDS_ACTIVATE", PEVistaStyleForm.s_resourceCulture);
             }
-            ChangeLanguage_ToolStripItems(_popMnuPnlSimRClk, m_resource, PEVistaStyleForm.s_resourceCulture, PEVistaStyleForm.s_resourceFont);
+            ChangeLanguage_ToolStripItems(_popMnuPnlSimRClk, m_resource, PEVistaStyleForm.s_resourceCulture, s_resourceFont);
             ChangeLanguage_ReportManager();
         }
         public void ResizeMainButton()
@@ -562,7 +555,11 @@ namespace PanelExpress
 			    return bitmap;
 		    }
 
-		    return null;
+		    // No GDI device context here (Mono): copy the screen through System.Drawing.
+		    Bitmap screenBitmap = new Bitmap(size.Width, size.Height);
+		    using (Graphics g = Graphics.FromImage(screenBitmap))
+		        g.CopyFromScreen(sourcePoint, destPoint, size);
+		    return screenBitmap;
         }
         #endregion
         /// <summary>
@@ -570,9 +567,7 @@ namespace PanelExpress
         /// </summary>
         protected override void Dispose(bool disposing)
         {
-
-
-
+            CloseRegKey_CU();
             PanelSim.psDeleteAll();
 
             if (disposing)

@@ -23,7 +23,6 @@ using System.Net.Sockets;
 using PanelExpress.Properties;
 
 using _MainFrame = PanelExpress.MainForm;
-using GraphLink;
 
 
 namespace PanelExpress
@@ -68,10 +67,10 @@ namespace PanelExpress
             // while the native engine still holds its function pointer. A delegate that is
             // reachable only through the local importTable may be collected once psInitKernel
             // returns.
-            m_callBackFileDialog = new KernelImportTable.FileDialog(this.FileSelection);
-            m_callBackFolderDialog = new KernelImportTable.FolderDialog(this.FolderSelection);
-            m_callBackPickDateTimeDialog = new KernelImportTable.PickDateTimeDialog(this.DateTimeSelection);
-            KernelImportTable.SetLED importCB_setLED = new KernelImportTable.SetLED((int port, bool enable) => { });
+            m_callBackFileDialog = new KernelImportTable.FileDialog(FileSelection);
+            m_callBackFolderDialog = new KernelImportTable.FolderDialog(FolderSelection);
+            m_callBackPickDateTimeDialog = new KernelImportTable.PickDateTimeDialog(DateTimeSelection);
+            KernelImportTable.SetLED importCB_setLED = m_callBackSetLED = new KernelImportTable.SetLED((int port, bool enable) => { });
             m_callBackGetString = new KernelImportTable.GetString(this.GetString);
             m_callBackLoadFileFromPM = new KernelImportTable.LoadFileFromPM(this.LoadFileFromPM);
             m_callBackPEInitEObject = new KernelImportTable.peInitEObject(this.InitEObject);
@@ -175,8 +174,9 @@ namespace PanelExpress
                 this.m_bAutoFullScreen = Profile.GetOption_ToBool(Resources.PE_REG_KEY_AUTO_FULL_SCREEN, false);
                 this.m_bDirectRun = Profile.GetOption_ToBool(Resources.PE_REG_KEY_DIRECT_RUN, false);
                 this.m_bForceClose = Profile.GetOption_ToBool(Resources.PE_REG_KEY_FORCE_CLOSE, false);
-                this.m_bRunOsk = Profile.GetOption_ToBool(Resources.PE_REG_KEY_RUN_OSK, false);
+                m_bRunOsk = Profile.GetOption_ToBool(Resources.PE_REG_KEY_RUN_OSK, false);
                 this.m_bDisablePopupMenu = Profile.GetOption_ToBool(Resources.PE_REG_KEY_DISABLE_POPUP_MENU, false);
+                this.m_bPsw2Stop = Profile.GetOption_ToBool(Resources.PE_REG_PSW_2_STOP, true);
 
                 // The default of 1 is used when the profile has no entry.
                 PanelSim.psPopUpCommErrMsg(Profile.GetOption_ToInt(Resources.PE_REG_KEY_ERR_MSG, 1));
@@ -382,10 +382,8 @@ namespace PanelExpress
                 this._popItemActivate.Text = this.m_resource.GetString("IDS_ACTIVATE", s_resourceCulture);
             }
 
-            Process CurrentProcess = Process.GetCurrentProcess();
-            // Process.MainWindowHandle reports a visible main window, so it is read after the form
-            // has been made visible.
-            m_hMainWindowHandle = CurrentProcess.MainWindowHandle;
+            // The process's main window is this form (Process.MainWindowHandle is 0 under Mono).
+            m_hMainWindowHandle = this.Handle;
         }
 
 

@@ -711,6 +711,7 @@ namespace PanelExpress
         public   const int LANG_ID_EN   = 1033;
         public   const int LANG_ID_CHS  = 2052;
         public   const int LANG_ID_CHT  = 1028;
+        public enum LangID { ENGLISH = LANG_ID_EN, CHINESE = LANG_ID_CHS, CHINESE_TRADITIONAL = LANG_ID_CHT }
 
         public const int WM_NCLBUTTONDOWN = 0xA1;
         public const int HT_CAPTION       = 0x02;

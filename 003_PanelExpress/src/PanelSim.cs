@@ -12,7 +12,7 @@ namespace PanelExpress
 	/// processes. CharSet.Auto marshals strings as UTF-16 on Windows NT-family systems, so native
 	/// entry points must accept wide strings.
 	/// </summary>
-	internal class PanelSim
+	internal partial class PanelSim
 	{
         public const int EOBJ_WEB_CAMERA_VIEW = 70;
         public const int EOBJ_CONTAINER = 71;

@@ -394,11 +394,10 @@ namespace PanelExpress
             // Must follow the switch so DDE registers under the chosen appName.
             PanelSim.psInitDde(PanelSim.appName);
 
-            // Folder of the executing assembly with its trailing backslash, so "C:\App\pe.exe"
+            // Folder of the executing assembly with its trailing separator, so "C:\App\pe.exe"
             // gives "C:\App\".
             string loadingPath = Assembly.GetExecutingAssembly().Location;
-            int posTemp = loadingPath.LastIndexOf('\\');
-            loadingPath = loadingPath.Substring(0, posTemp) + "\\";
+            loadingPath = System.IO.Path.GetDirectoryName(loadingPath) + System.IO.Path.DirectorySeparatorChar;
             PanelSim.psSetPanelSimPath(loadingPath);
             // When the null-buffer call returns a positive value, the path is read into userPath.
             // Otherwise userPath gets the program folder.
