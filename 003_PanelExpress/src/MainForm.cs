@@ -335,6 +335,7 @@ namespace PanelExpress
             // HMI --------------------------
             this.m_timeCallBackShowPanel = new TimerCallback(PaintPanel);
             this.m_timeCallBackConnectDb = new TimerCallback(ConnectDatabase);
+            this.InitializeDatabase();
             _clkStop.Interval = CLKSTOP_INVTERAL;
 
             this.InitCommunicationPort();
