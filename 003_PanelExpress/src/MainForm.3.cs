@@ -63,6 +63,285 @@ namespace PanelExpress
         #region tag track container feature
         static ArrayList containerList = null;
         public static Container_OP opContainer = new Container_OP();
+
+        /// <summary>
+        /// Container kinds (Container_PV.containerType), numbered in the order Container.type lists
+        /// them (video, vlc_video, w3, l3, i, s); the first commit gives no number for the CAD
+        /// viewer, so it takes the next one (inferred, like the bit-per-kind reading of
+        /// psGetUsedContainer). Both video kinds are played by ECtrl_VLCMPlayer.
+        /// </summary>
+        public const int CONTAINER_VIDEO = 0, CONTAINER_VLC_VIDEO = 1, CONTAINER_CAD = 6;
+        /// <summary>Operate code 1: apply Container_DM.para as the control's bit word.</summary>
+        public const int CONTAINER_OP_CONTROLS = 1;
+
+        /// <summary>
+        /// Called when a project is opened, with psGetUsedContainer() (a bit per container kind the
+        /// project uses): drops the previous project's containers and, when the project uses any,
+        /// starts the list that the container messages fill.
+        /// </summary>
+        public void SetupContainers(Int64 usedContainers)
+        {
+            KillContainers();
+            containerList = (usedContainers != 0) ? new ArrayList() : null;
+        }
+
+        /// <summary>
+        /// The container messages posted by InitEObject (0x4df), DestroyEObject (0x4E1),
+        /// OperateEObject (0x4E2), DrawEObject (0x4E3, a copy of the Container_PV to free here) and
+        /// KillEObjects (0x4E4), handled on the window's thread; WParam is the object, LParam its
+        /// Container_DM. The result goes to m_nLastError.
+        /// </summary>
+        public void OnContainerMessage(ref Message m)
+        {
+            try
+            {
+                switch (m.Msg)
+                {
+                    case 0x4df:
+                        m_nLastError = CreateContainer(m.WParam);
+                        break;
+                    case 0x4E1:
+                        m_nLastError = DestroyContainer(FindContainer(m.WParam)) ? 0 : -1;
+                        break;
+                    case 0x4E2:
+                        m_nLastError = OperateContainer(FindContainer(m.WParam), m.LParam);
+                        break;
+                    case 0x4E3:
+                        m_nLastError = DrawContainer(m.WParam, m.LParam);
+                        break;
+                    case 0x4E4:
+                        KillContainers();
+                        m_nLastError = 0;
+                        break;
+                }
+            }
+            finally
+            {
+                if (m.Msg == 0x4E3)
+                {
+                    Marshal.FreeHGlobal(m.WParam);
+                }
+            }
+        }
+
+        private static Rectangle ContainerBounds(Container_PV pv)
+        {
+            return Rectangle.FromLTRB(pv.rect.left, pv.rect.top, pv.rect.right + 1, pv.rect.bottom + 1);
+        }
+
+        private Container FindContainer(IntPtr obj)
+        {
+            if (containerList != null)
+            {
+                foreach (Container c in containerList)
+                {
+                    if (c.obj == obj)
+                    {
+                        return c;
+                    }
+                }
+            }
+            return null;
+        }
+
+        /// <summary>A panel at the object's rectangle on the view, holding the player or the CAD viewer.</summary>
+        private int CreateContainer(IntPtr obj)
+        {
+            if (containerList == null)
+            {
+                return -1;
+            }
+            Container_PV pv = (Container_PV)Marshal.PtrToStructure(obj, typeof(Container_PV));
+            Control control;
+            switch (pv.containerType)
+            {
+                case CONTAINER_VIDEO:
+                case CONTAINER_VLC_VIDEO:
+                    control = new ObriNix.ECtrl_VLCMPlayer();
+                    break;
+                case CONTAINER_CAD:
+                    control = new ECtrl_AutoCAD();
+                    break;
+                default:
+                    return -1;
+            }
+            Container c = new Container();
+            c.type = pv.containerType;
+            c.id = pv.containerId;
+            c.obj = obj;
+            c.control = control;
+            c.panel = new Panel();
+            c.panel.Bounds = ContainerBounds(pv);
+            control.Dock = DockStyle.Fill;
+            c.panel.Controls.Add(control);
+            _ChildView.Controls.Add(c.panel);
+            c.panel.BringToFront();
+            containerList.Add(c);
+            return 0;
+        }
+
+        /// <summary>
+        /// Moves the panel to the object's rectangle, shows or hides it by vEnabled, and gives a new
+        /// string (the media URL or the drawing's path) to the control.
+        /// </summary>
+        private int DrawContainer(IntPtr pvCopy, IntPtr dm)
+        {
+            Container_PV pv = (Container_PV)Marshal.PtrToStructure(pvCopy, typeof(Container_PV));
+            Container_DM data = (Container_DM)Marshal.PtrToStructure(dm, typeof(Container_DM));
+            Container c = null;
+            if (containerList == null)
+            {
+                return -1;
+            }
+            foreach (Container item in containerList)
+            {
+                if (item.type == pv.containerType && item.id == pv.containerId)
+                {
+                    c = item;
+                }
+            }
+            if (c == null)
+            {
+                return -1;
+            }
+            c.panel.Bounds = ContainerBounds(pv);
+            c.SetVisible(data.vEnabled != 0);
+            string str = (data.str == IntPtr.Zero) ? null : Marshal.PtrToStringUni(data.str, data.strLen);
+            if (c.Visible && !string.IsNullOrEmpty(str) && str != c.str)
+            {
+                c.str = str;
+                if (c.control is ObriNix.ECtrl_VLCMPlayer)
+                {
+                    ((ObriNix.ECtrl_VLCMPlayer)c.control).URL = str;
+                }
+                else
+                {
+                    ((ECtrl_AutoCAD)c.control).CADFilePath = str;
+                }
+            }
+            return 0;
+        }
+
+        /// <summary>opContainer.type holds the operate code OperateEObject was given.</summary>
+        private int OperateContainer(Container c, IntPtr dm)
+        {
+            opContainer.result = -1;
+            if (c != null && opContainer.type == CONTAINER_OP_CONTROLS)
+            {
+                ushort para = ((Container_DM)Marshal.PtrToStructure(dm, typeof(Container_DM))).para;
+                if (c.control is ObriNix.ECtrl_VLCMPlayer)
+                {
+                    ((ObriNix.ECtrl_VLCMPlayer)c.control).ControlsMethod(para);
+                }
+                else
+                {
+                    ((ECtrl_AutoCAD)c.control).ControlsMethod(para);
+                }
+                opContainer.result = 0;
+            }
+            return opContainer.result;
+        }
+
+        private bool DestroyContainer(Container c)
+        {
+            if (c == null)
+            {
+                return false;
+            }
+            containerList.Remove(c);
+            _ChildView.Controls.Remove(c.panel);
+            c.control.Dispose();
+            c.panel.Dispose();
+            return true;
+        }
+
+        private void KillContainers()
+        {
+            while (containerList != null && containerList.Count > 0)
+            {
+                DestroyContainer((Container)containerList[0]);
+            }
+        }
+        #endregion
+
+        #region window screen
+        /// <summary>Open pop-up frames of window screens, by window id.</summary>
+        private static Dictionary<byte, Form> windowScreenFrames = new Dictionary<byte, Form>();
+
+        private T OnWindowThread<T>(Func<T> call)
+        {
+            return this.InvokeRequired ? (T)this.Invoke(call) : call();
+        }
+
+        /// <summary>
+        /// Opens a frameless pop-up for window screen wndId at (x, y) of the view, width x height;
+        /// the kernel draws it (psDraw with its id) whenever it paints. An open frame with the same
+        /// id is replaced. Returns 0.
+        /// </summary>
+        public int CreateWindowScreenFrame(byte wndId, UInt32 scrnNo, UInt16 x, UInt16 y, UInt16 width, UInt16 height, byte kpdRemainsOpen)
+        {
+            INIT_WINDOW_SCREEN initData = new INIT_WINDOW_SCREEN();
+            initData.wndId = wndId;
+            initData.scrnNo = scrnNo;
+            initData.x = x;
+            initData.y = y;
+            initData.width = width;
+            initData.height = height;
+            initData.kpdRemainsOpen = kpdRemainsOpen;
+            PopupDialog popup = new PopupDialog(this.PopupWindowScreen);
+            return OnWindowThread(() => { popup(initData); return 0; });
+        }
+
+        private void PopupWindowScreen(INIT_WINDOW_SCREEN initData)
+        {
+            CloseWindowScreenFrame(initData.wndId);
+            initData.p = _ChildView.PointToScreen(new Point(initData.x, initData.y));
+            initData.parent = this.Handle;
+            Form frame = new Form();
+            frame.FormBorderStyle = FormBorderStyle.None;
+            frame.ShowInTaskbar = false;
+            frame.StartPosition = FormStartPosition.Manual;
+            frame.Bounds = new Rectangle(initData.p, new Size(initData.width, initData.height));
+            frame.Tag = initData;
+            frame.Paint += (sender, e) => PanelSim.psDraw(initData.wndId, e.ClipRectangle);
+            windowScreenFrames[initData.wndId] = frame;
+            frame.Show(this);
+        }
+
+        public IntPtr GetWindowScreenHandle(byte wndId)
+        {
+            return OnWindowThread(() => windowScreenFrames.ContainsKey(wndId) ? windowScreenFrames[wndId].Handle : IntPtr.Zero);
+        }
+
+        /// <summary>Moves the frame by the offset; false when no frame has that id.</summary>
+        public bool MoveWindowScreenFrame(byte wndId, int offsetX, int offsetY)
+        {
+            return OnWindowThread(() =>
+            {
+                Form frame;
+                if (!windowScreenFrames.TryGetValue(wndId, out frame))
+                {
+                    return false;
+                }
+                frame.Location = new Point(frame.Left + offsetX, frame.Top + offsetY);
+                return true;
+            });
+        }
+
+        public bool CloseWindowScreenFrame(byte wndId)
+        {
+            return OnWindowThread(() =>
+            {
+                Form frame;
+                if (!windowScreenFrames.TryGetValue(wndId, out frame))
+                {
+                    return false;
+                }
+                windowScreenFrames.Remove(wndId);
+                frame.Close();
+                return true;
+            });
+        }
         #endregion
 
         #region smartCam

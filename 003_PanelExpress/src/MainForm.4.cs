@@ -624,6 +624,9 @@ namespace PanelExpress
 
         #region PC CAMERA VIEW
 
+        /// <summary>Writes a recording's frames to its AVI file in the background.</summary>
+        private BackgroundWorker SaveAviFile = new BackgroundWorker();
+
         public bool SetupPCCameraView()
         {
             try
