@@ -292,10 +292,10 @@ namespace PanelExpress
             switch (m.Msg)
             {
                 case WM_INIT_CAMERA:
-                    m.Result = (System.IntPtr)InitPCCameraView(m.WParam, m.LParam);
+                    m.Result = (System.IntPtr)(m_nLastError = InitPCCameraView(m.WParam, m.LParam));
                     return;
                 case WM_CLOSE_CAMERA:
-                    m.Result = (System.IntPtr)KillPCCameraView(m.WParam, m.LParam);
+                    m.Result = (System.IntPtr)(m_nLastError = KillPCCameraView(m.WParam, m.LParam));
                     return;
                 case 0x4df:
                 case 0x4E1:
