@@ -459,7 +459,7 @@ namespace ReportManager
                     {
                         iPos += Marshal.SizeOf(nLen);
                         ColumnAttr columnAttr = new ColumnAttr();
-                        columnAttr.name = Marshal.PtrToStringUni(new IntPtr(ptr.ToInt32() + iPos), nLen);
+                        columnAttr.name = Marshal.PtrToStringUni(IntPtr.Add(ptr, iPos), nLen);
                         columnAttr.name.Replace(' ', '_');
                         // The length counts characters, so the offset moves by two bytes per
                         // UTF-16 character: a 5-character name moves it by 10.
@@ -545,7 +545,7 @@ namespace ReportManager
                         if (nLen > 0)
                         {
                             ptrIncr += Marshal.SizeOf(nLen);
-                            string name = Marshal.PtrToStringUni(new IntPtr(basePtr.ToInt32() + ptrIncr), nLen);
+                            string name = Marshal.PtrToStringUni(IntPtr.Add(basePtr, ptrIncr), nLen);
                             name.Replace(" ", "");
                             ptrIncr += (nLen * 2);
                             // Dictionary.Add throws on a repeated name. There is no catch here, so
@@ -565,9 +565,8 @@ namespace ReportManager
                         if (nLen > 0)
                         {
                             ptrIncr += Marshal.SizeOf(nLen);
-                            // On Windows PtrToStringAuto reads UTF-16, which keeps the
-                            // two-bytes-per-character step below consistent.
-                            string name = System.Runtime.InteropServices.Marshal.PtrToStringAuto(new IntPtr(basePtr.ToInt32() + ptrIncr), nLen);
+                            // UTF-16, which keeps the two-bytes-per-character step below consistent.
+                            string name = System.Runtime.InteropServices.Marshal.PtrToStringUni(IntPtr.Add(basePtr, ptrIncr), nLen);
                             name.Replace(' ', '_');
                             ptrIncr += (nLen * 2);
                             DataItems.Add(name, j);
