@@ -658,8 +658,8 @@ namespace PanelExpress
                                 {
                                     Win32.ShowWindow(exeInfo.MainWindowHandle, Win32.ShowWindowCmds.SW_RESTORE);
                                     // Polls every 100 ms with no time limit until the restored
-                                    // process reports a main window.
-                                    while (proc.MainWindowHandle == IntPtr.Zero)
+                                    // process reports a main window (Mono on Unix reports none).
+                                    while (Environment.OSVersion.Platform != PlatformID.Unix && proc.MainWindowHandle == IntPtr.Zero)
                                     {
                                         System.Threading.Thread.Sleep(100);
                                         proc.Refresh();
@@ -689,8 +689,8 @@ namespace PanelExpress
                     }
                     proc.Start();
                     // Same wait after a fresh start; a program that never shows a window keeps
-                    // this thread here.
-                    while (proc.MainWindowHandle == IntPtr.Zero)
+                    // this thread here (on Windows; Mono on Unix reports no main window).
+                    while (Environment.OSVersion.Platform != PlatformID.Unix && proc.MainWindowHandle == IntPtr.Zero)
                     {
                         System.Threading.Thread.Sleep(100);
                         proc.Refresh();
