@@ -993,7 +993,7 @@ namespace ReportManager
                 GetAttribute(node, "Width", ref column.width);
                 GetAttribute(node, "HText", ref column.headerText);
                 GetAttribute(node, "HCaption", ref column.headerCaption);
-                GetAttribute(node, "HTextColor", ref column.headTextColor);
+                GetAttribute(node, "HTColor", ref column.headTextColor);
                 GetAttribute(node, "HBgColor", ref column.headBgColor);
                 GetAttribute(node, "DGDColor", ref column.dataGridDataColor);
                 GetAttribute(node, "DGFColor", ref column.dataGridForeColor);

@@ -5,6 +5,8 @@ using System.Drawing;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("PanelExpress.Tests")]
+
 namespace ReportManager
 {
     // The report data model that Report.cs reads and writes, and the enums and constants it uses.
@@ -257,6 +259,9 @@ namespace ReportManager
         public float topMargin = 2;
         public float rightMargin = 2;
         public float bottomMargin = 2;
+
+        /// <summary>Shown in the paper-size row of the property pane.</summary>
+        public override string ToString() => width + " x " + height + " cm";
     }
 
     /// <summary>What the host tells about a report: id, name, data source (a ParameterDataSources value) and layout bits (Report.TITLE...).</summary>
