@@ -97,7 +97,7 @@ int psInitDataBase(void) { return -1; }                 /* the project uses no d
 int psResetDatabase(BOOL isExit) { return -1; }
 BOOL psIsUseDatabase(void) { return 0; }
 int psGetTableAttrId(int type, int sourceId) { return 0; }
-void psDraw(unsigned char wndId, RECT_PE rect) { }
+void psDraw(unsigned char wndId, RECT_PE rect) { logf_("psDraw(%u,%d,%d,%d,%d)\n", wndId, rect.x, rect.y, rect.width, rect.height); }
 void psAddTsInput(int type, int x, int y) { logf_("psAddTsInput(%d,%d,%d)\n", type, x, y); }
 void psAddKbdInput(int type, int fkCode, int skCode) { logf_("psAddKbdInput(%d,%d,%d)\n", type, fkCode, skCode); }
 void psAddUsbScannerInput(int codeLen, const char *barCode) { logf_("psAddUsbScannerInput(%d,%s)\n", codeLen, barCode ? barCode : ""); }
@@ -106,7 +106,7 @@ BOOL psResetTimer(void) { return 1; }
 BOOL ps17msTimer(void) { return 1; }
 void psCloseThread(BOOL force) { g_running = 0; logf_("psCloseThread(%d)\n", force); }
 unsigned char psCheckPassword(const char *pw) { return (pw && strcmp(pw, "1234") == 0) ? 5 : 0; }
-void psRunExeDone(void *pRunExeMsg) { }
+void psRunExeDone(void *pRunExeMsg) { logf_("psRunExeDone(%d)\n", pRunExeMsg ? *(int *)((char *)pRunExeMsg + 12) : -1); }
 int psGetLastError(void) { return 1; }
 
 /* ---- licence: always refuses ---- */
