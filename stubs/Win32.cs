@@ -113,8 +113,13 @@ namespace PanelExpress
             return index == SM_CXSCREEN ? b.Width : index == SM_CYSCREEN ? b.Height : 0;
         }
 
-        // wininet: no network here.
-        public static bool InternetGetConnectedState(ref InternetConnectionState state, int reserved) { state = InternetConnectionState.INTERNET_CONNECTION_OFFLINE; return false; }
+        // wininet: the machine's own network state (no traffic); the licence server is the kernel stand-in's.
+        public static bool InternetGetConnectedState(ref InternetConnectionState state, int reserved)
+        {
+            bool up = System.Net.NetworkInformation.NetworkInterface.GetIsNetworkAvailable();
+            state = up ? InternetConnectionState.INTERNET_CONNECTION_LAN : InternetConnectionState.INTERNET_CONNECTION_OFFLINE;
+            return up;
+        }
 
         // Placement, z-order, style and capture: nothing to do.
         public static bool GetWindowPlacement(IntPtr hWnd, ref WindowPlacement placement) { return false; }

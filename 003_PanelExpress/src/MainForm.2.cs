@@ -349,12 +349,16 @@ namespace PanelExpress
                 }
                 else if (op == PanelSim.PsFileSelection.FF_SPECIFIED_FOR_RENAME.GetHashCode())
                 {
-                    System.Diagnostics.Process[] processesByName = System.Diagnostics.Process.GetProcessesByName("peData.bin");
-                    if (processesByName.Length != 0)
+                    // The rename request goes to this program's main window (OnRenameFile); there is
+                    // no peData.bin process here.
+                    foreach (Form form in Application.OpenForms)
                     {
-                        nint hWnd = processesByName[0].MainWindowHandle;
-                        nint wParam = new System.IntPtr(System.Convert.ToInt32(cnfrm));
-                        return Win32.SendMessage(hWnd, 0x1e240, wParam, path);
+                        if (form is MainForm)
+                        {
+                            nint hWnd = form.Handle;
+                            nint wParam = new System.IntPtr(System.Convert.ToInt32(cnfrm));
+                            return Win32.SendMessage(hWnd, 0x1e240, wParam, path);
+                        }
                     }
 
                     return 0;
@@ -494,6 +498,33 @@ namespace PanelExpress
                 }
 
                 this.OpenPE3File();
+            }
+        }
+
+        /// <summary>
+        /// The rename request FileSelection sends (0x1E240): lParam is the chosen file's path
+        /// (UTF-16), wParam the kernel's confirm flag, which the rename dialog itself answers.
+        /// Result 1 when the file was renamed, 2 when cancelled or the rename failed.
+        /// </summary>
+        private void OnRenameFile(ref Message m)
+        {
+            string path = Marshal.PtrToStringUni(m.LParam);
+            FmRenameFile dlg = new FmRenameFile(System.IO.Path.GetFileName(path));
+            m.Result = (System.IntPtr)2;
+            if (dlg.ShowDialog(this) == System.Windows.Forms.DialogResult.OK && dlg.m_nNewName.Length > 0)
+            {
+                string newPath = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(path), dlg.m_nNewName);
+                if (newPath == path)
+                    return;
+                try
+                {
+                    System.IO.File.Move(path, newPath);
+                    m.Result = (System.IntPtr)1;
+                }
+                catch (System.Exception ex)
+                {
+                    MessageBox.Show(this, ex.Message, s_strPanelExpressTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                }
             }
         }
 
@@ -648,7 +679,7 @@ namespace PanelExpress
         {
             if (this._fmReportManager != null)
             {
-                this._fmReportManager.SetBackgroundColor(PEVistaStyleForm.BackGroundMaskColor);
+                this._fmReportManager.SetBackgroundColor(this.BackGroundMaskColor);
             }
         }
 
