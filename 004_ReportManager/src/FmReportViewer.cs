@@ -52,7 +52,14 @@ namespace ReportManager
                 LocalReport lr = RptViewer.LocalReport;
                 const float cm = DataConvert.CMTOPX;
                 lr.DisplayName = rpt.Attr.inputAttr.name;
-                lr.PageSizePoints = new SizeF(rpt.PageSetup.width * cm, rpt.PageSetup.height * cm);
+                // Landscape (direction 1) turns the page.
+                float width = rpt.PageSetup.width, height = rpt.PageSetup.height;
+                if (rpt.PageSetup.direction == 1 && width < height)
+                {
+                    width = rpt.PageSetup.height;
+                    height = rpt.PageSetup.width;
+                }
+                lr.PageSizePoints = new SizeF(width * cm, height * cm);
                 lr.MarginLeft = rpt.PageSetup.leftMargin * cm;
                 lr.MarginTop = rpt.PageSetup.topMargin * cm;
                 lr.MarginRight = rpt.PageSetup.rightMargin * cm;

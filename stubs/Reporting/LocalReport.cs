@@ -279,7 +279,8 @@ namespace Microsoft.Reporting.WinForms
             return doc;
         }
 
-        /// <summary>Renders the laid-out report: "PDF" or "Excel" (Excel 2003 XML spreadsheet).</summary>
+        /// <summary>Renders the laid-out report: "PDF" or "Excel" (Excel 2003 XML spreadsheet). deviceInfo is
+        /// not read: page size and margins are the layout's.</summary>
         public byte[] Render(string format, string deviceInfo, out string mimeType, out string encoding,
                              out string fileNameExtension, out string[] streams, out Warning[] warnings)
         {
@@ -373,12 +374,12 @@ namespace Microsoft.Reporting.WinForms
                 {
                     w.WriteStartDocument();
                     w.WriteProcessingInstruction("mso-application", "progid=\"Excel.Sheet\"");
-                    w.WriteStartElement("Workbook", ss);
+                    w.WriteStartElement("", "Workbook", ss);
                     w.WriteAttributeString("xmlns", "ss", null, ss);
-                    w.WriteStartElement("Worksheet", ss);
+                    w.WriteStartElement("", "Worksheet", ss);
                     string name = string.IsNullOrEmpty(DisplayName) ? "Report" : DisplayName;
-                    w.WriteAttributeString("Name", ss, name.Length > 31 ? name.Substring(0, 31) : name);
-                    w.WriteStartElement("Table", ss);
+                    w.WriteAttributeString("ss", "Name", ss, name.Length > 31 ? name.Substring(0, 31) : name);
+                    w.WriteStartElement("", "Table", ss);
                     foreach (ReportLayoutText t in Body) Row(w, ss, new string[] { Resolve(t.Text, 1, 1) });
                     DataTable table = Table();
                     if (ShowTable && Columns.Count > 0)
@@ -400,14 +401,14 @@ namespace Microsoft.Reporting.WinForms
 
         private static void Row(XmlWriter w, string ss, string[] cells)
         {
-            w.WriteStartElement("Row", ss);
+            w.WriteStartElement("", "Row", ss);
             foreach (string c in cells)
             {
                 double d;
                 bool number = double.TryParse(c, NumberStyles.Float, CultureInfo.InvariantCulture, out d);
-                w.WriteStartElement("Cell", ss);
-                w.WriteStartElement("Data", ss);
-                w.WriteAttributeString("Type", ss, number ? "Number" : "String");
+                w.WriteStartElement("", "Cell", ss);
+                w.WriteStartElement("", "Data", ss);
+                w.WriteAttributeString("ss", "Type", ss, number ? "Number" : "String");
                 w.WriteString(c);
                 w.WriteEndElement();
                 w.WriteEndElement();
