@@ -820,6 +820,7 @@ namespace ReportManager
                                 {
                                     activeViewer = reportViewers[rpt];
                                     activeViewer.parentHandle = this.Handle;
+                                    currentRptValue = rpt;
                                     // In print layout the total comes from printTotalPage, which
                                     // is counted from the PDF render, not from GetTotalPages.
                                     if (activeViewer.printDisplayMode)
@@ -895,6 +896,7 @@ namespace ReportManager
                                 {
                                     activeViewer = reportViewers[rpt];
                                     activeViewer.parentHandle = this.Handle;
+                                    currentRptValue = rpt;
                                     // A viewer that already has a handle is only activated. One
                                     // never shown is shown and rendered like a new one.
                                     if (activeViewer.IsHandleCreated)

@@ -59,6 +59,7 @@ namespace Microsoft.Reporting.WinForms
     public class LocalReport
     {
         private readonly List<List<ReportLayoutText>> pages = new List<List<ReportLayoutText>>();
+        private DataTable rows;
         private static iTextSharp.text.pdf.BaseFont pdfFont;
 
         public LocalReport()
@@ -161,7 +162,9 @@ namespace Microsoft.Reporting.WinForms
             Place(page, Body, left, y);
             y += Math.Max(Bottom(Body), TableY);
 
+            // The rows as laid out: the data source may be refilled for another report later.
             DataTable table = Table();
+            rows = table = table == null ? null : table.Copy();
             if (ShowTable && Columns.Count > 0)
             {
                 bool header = false;
@@ -381,7 +384,7 @@ namespace Microsoft.Reporting.WinForms
                     w.WriteAttributeString("ss", "Name", ss, name.Length > 31 ? name.Substring(0, 31) : name);
                     w.WriteStartElement("", "Table", ss);
                     foreach (ReportLayoutText t in Body) Row(w, ss, new string[] { Resolve(t.Text, 1, 1) });
-                    DataTable table = Table();
+                    DataTable table = rows;
                     if (ShowTable && Columns.Count > 0)
                     {
                         Row(w, ss, Columns.ConvertAll(c => c.Header).ToArray());
