@@ -168,8 +168,8 @@ namespace Microsoft.Reporting.WinForms
             if (ShowTable && Columns.Count > 0)
             {
                 bool header = false;
-                int rows = table == null ? 0 : table.Rows.Count;
-                for (int r = -1; r < rows; r++)
+                int count = table == null ? 0 : table.Rows.Count;
+                for (int r = -1; r < count; r++)
                 {
                     if (!header || y + DataRowHeight > bottom)
                     {
