@@ -652,7 +652,7 @@ namespace PanelExpress
             this.BackColor = System.Drawing.Color.Aquamarine;
             this.ClientSize = new System.Drawing.Size(800, 600);
             this.Font = new System.Drawing.Font("SimSun", 9F);
-            this.MainMenuStrip = null;
+            // MainMenuStrip keeps the base form's title-bar menu: Mono's setter throws on null.
             this.MinimizeBox = true;
             this.Name = "MainForm";
             this.ShowIcon = true;
