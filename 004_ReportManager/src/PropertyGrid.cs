@@ -47,8 +47,10 @@ namespace ReportManager
     {
         private readonly PropertySpec spec;
 
+        /// <remarks>Rows of different categories share display names (Caption, Font...); the member
+        /// name includes the category so that grids keying their rows by name keep them apart.</remarks>
         public CPropertyDescriptor(ref PropertySpec spec, Attribute[] attrs, bool unused)
-            : base(spec.Name ?? "", attrs)
+            : base(spec.Category + "\u0001" + spec.Name, attrs)
         {
             this.spec = spec;
         }
