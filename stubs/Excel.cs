@@ -69,12 +69,16 @@ namespace Microsoft.Office.Interop.Excel
             doc.PrintPage += (s, e) =>
             {
                 var g = e.Graphics;
+                // Laid out in points (margins come in 1/100 inch): Mono's printer graphics place text
+                // in points whatever the page unit, lines in the page unit.
+                g.PageUnit = GraphicsUnit.Point;
+                RectangleF m = new RectangleF(e.MarginBounds.X * 0.72f, e.MarginBounds.Y * 0.72f, e.MarginBounds.Width * 0.72f, e.MarginBounds.Height * 0.72f);
                 int nCols = Rows.Max(r => r.Length);
                 var widths = Enumerable.Range(0, nCols).Select(c => Rows.Max(r => c < r.Length ? g.MeasureString(r[c], font).Width : 0) + 8).ToArray();
-                float left = e.MarginBounds.Left, y = e.MarginBounds.Top, h = font.GetHeight(g) + 4;
+                float left = m.Left, y = m.Top, h = font.GetHeight(g) + 4;
                 if (PageSetup.CenterHorizontally)
-                    left += (e.MarginBounds.Width - widths.Sum()) / 2;
-                for (; next < Rows.Count && y + h <= e.MarginBounds.Bottom; next++, y += h)
+                    left += (m.Width - widths.Sum()) / 2;
+                for (; next < Rows.Count && y + h <= m.Bottom; next++, y += h)
                 {
                     float x = left;
                     for (int c = 0; c < nCols; x += widths[c++])
