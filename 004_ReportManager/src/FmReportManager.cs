@@ -82,6 +82,11 @@ namespace ReportManager
         {
             InitializeComponent();
             CheckForIllegalCrossThreadCalls = false;
+            // Mono sizes a tool strip text box to its text: the two boxes keep a usable width.
+            toolStripTextBox_current.TextBox.MinimumSize = new Size(40, 0);
+            toolStripTextBox_current.TextBox.PerformLayout();
+            toolStripTextBox_surch.TextBox.MinimumSize = new Size(100, 0);
+            toolStripTextBox_surch.TextBox.PerformLayout();
 
             CenterToParent();
             SetSkinStyle(1);
