@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using System.Xml;
 
@@ -113,6 +115,14 @@ namespace ReportManager
             Control c = hWnd == IntPtr.Zero ? null : Control.FromHandle(hWnd);
             if (c == null)
                 return 0;
+            // A caption press (WM_NCLBUTTONDOWN, HTCAPTION) or SC_SIZE + edge (WM_SYSCOMMAND) starts
+            // the system's move or size loop, which returns when the button is released.
+            long w = wParam.ToInt64();
+            if (c is Form f && ((msg == 0xA1 && w == 2) || (msg == 0x112 && (w & 0xFFF0) == 0xF000)))
+            {
+                MoveLoop(f, msg == 0xA1 ? 0 : (int)(w & 0xF));
+                return 0;
+            }
             object[] args = { Message.Create(hWnd, msg, wParam, new IntPtr(lParam)) };
             if (c.InvokeRequired)
                 c.Invoke(new Action(() => wndProc.Invoke(c, args)));
@@ -122,6 +132,26 @@ namespace ReportManager
         }
 
         public static int SendMessage(IntPtr hWnd, int msg, long wParam, long lParam) => SendMessage(hWnd, msg, new IntPtr(wParam), lParam);
+
+        /// <summary>Moves (edge 0) or sizes the form from a WMSZ edge (1 left ... 8 bottom-right) while the left button is down.</summary>
+        private static void MoveLoop(Form f, int edge)
+        {
+            Point start = Control.MousePosition;
+            Rectangle from = f.Bounds;
+            while ((Control.MouseButtons & MouseButtons.Left) != 0 && !f.IsDisposed)
+            {
+                int dx = Control.MousePosition.X - start.X, dy = Control.MousePosition.Y - start.Y;
+                Rectangle b = from;
+                if (edge == 0) b.Offset(dx, dy);
+                if (edge == 1 || edge == 4 || edge == 7) { b.X += dx; b.Width -= dx; }
+                if (edge == 2 || edge == 5 || edge == 8) b.Width += dx;
+                if (edge == 3 || edge == 4 || edge == 5) { b.Y += dy; b.Height -= dy; }
+                if (edge >= 6) b.Height += dy;
+                if (b != f.Bounds) f.Bounds = b;
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
+        }
 
         /// <summary>Nothing holds the mouse in this process's windows; there is nothing to release.</summary>
         public static bool ReleaseCapture() => true;
