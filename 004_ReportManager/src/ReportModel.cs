@@ -212,7 +212,8 @@ namespace ReportManager
 
     internal class ReportChart
     {
-        public enum ChartLineStyle { cNone = 0, cDotted, cDashed, cSolid, cDouble, cDashDot, cDashDotDot }
+        /// <summary>Line styles as CBLineType lists them; 3 (none) is what auto formats 2 and 3 put on the grid lines.</summary>
+        public enum ChartLineStyle { cSolid = 0, cDashed, cDotted, cNone, cDouble }
         public enum ChartGradientType { gtNone = 0, gtLeftRight, gtTopBottom, gtCenter, gtDiagonalLeft, gtDiagonalRight, gtHorizontalCenter, gtVerticalCenter }
         public enum ChartType { ctLine = 0, ctScatter, ctColumn, ctBar, ctArea, ctPie }
 
