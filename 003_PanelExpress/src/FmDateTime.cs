@@ -57,6 +57,8 @@ namespace PanelExpress
 				// ArgumentOutOfRangeException.
 				DateTime dtDate = new DateTime(slYear, slMonth, slDay);
 				_mcDate.TodayDate = dtDate;
+				// The calendar selects the given date too, which OK writes back unless changed.
+				_mcDate.SetDate(dtDate);
 
 
 				short slHour = Marshal.ReadInt16(_DateTime, nOffset);

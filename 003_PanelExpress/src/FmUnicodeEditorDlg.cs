@@ -52,7 +52,8 @@ namespace PanelExpress
 
             Marshal.Copy(curStr, bArray, 0, maxLen * 2);
 
-            this.txtUnicodeText.Text = Encoding.Unicode.GetString(bArray);
+            // The text ends at the first NUL, as in a Windows edit control.
+            this.txtUnicodeText.Text = Encoding.Unicode.GetString(bArray).Split('\0')[0];
 
             Win32.Rect r = new Win32.Rect();
 
