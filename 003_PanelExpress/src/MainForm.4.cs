@@ -453,7 +453,7 @@ namespace PanelExpress
                             ret = db.GetAlRecPtr(dbTable.dataTable, attrTable, iStart, nRecord, data);
                             if (ret > 0)
                             {
-                                Marshal.Copy(data, array, 0, ret / 4);
+                                Marshal.Copy(data, array, 0, Math.Min(ret / 4, array.Length));
                             }
                         }
                         else
