@@ -66,7 +66,8 @@ int psStandInGetImportTable(void *out)
 void psPopUpCommErrMsg(int enable) { }
 int psGetPMVersion(char *out) { return copy_out(out, "3.0.0.0"); }
 int psGetDefaultFolder(char *out) { return copy_out(out, g_path); }
-void *psGetFrameWnd(void) { return 0; }
+static void *g_frameWnd;
+void *psGetFrameWnd(void) { return g_frameWnd; }    /* the panel window psInit was given (dialog owner) */
 
 /* ---- project ---- */
 static int g_opened, g_running;
@@ -88,6 +89,7 @@ void psDeleteAll(void) { g_opened = 0; }
 /* ---- run ---- */
 BOOL psInit(void *hWnd, BOOL simulation, BOOL hmiClient, int par, int serverIpPort)
 {
+    g_frameWnd = hWnd;
     logf_("psInit(%d)\n", simulation);
     return 1;
 }
