@@ -245,7 +245,8 @@ namespace PanelExpress
             {
                 // Registry option: 0 stops normally, 1 closes the app, 2 closes and then shuts
                 // Windows down. A command stop skips this option.
-                int PE_OPTION_AFTER_STOP = (int)g_regKeyCU.GetValue(PanelExpress.Properties.Resources.PE_REG_KEY_AFTER_STOP_APP, (int)0);
+                // Without the key (it could not be opened) the stop is a normal one.
+                int PE_OPTION_AFTER_STOP = (g_regKeyCU != null) ? (int)g_regKeyCU.GetValue(PanelExpress.Properties.Resources.PE_REG_KEY_AFTER_STOP_APP, (int)0) : 0;
                 if (PE_OPTION_AFTER_STOP == 1)
                 {
                     OnClose(null, null);
@@ -817,8 +818,9 @@ namespace PanelExpress
             }
 
             ChangeSkin_ReportManager();
-            // The item index is saved as the theme number.
-            g_regKeyCU.SetValue(PanelExpress.Properties.Resources.PE_REG_KEY_THEME_COLOR_NUM, nIndex);
+            // The item index is saved as the theme number (when the key could be opened).
+            if (g_regKeyCU != null)
+                g_regKeyCU.SetValue(PanelExpress.Properties.Resources.PE_REG_KEY_THEME_COLOR_NUM, nIndex);
         }
         #endregion
         #region Timer Events
