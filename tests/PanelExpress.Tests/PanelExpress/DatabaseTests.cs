@@ -28,13 +28,10 @@ namespace PanelExpress.Tests.PanelExpress
         // The server as typed into the dialog; another port rides along in the connection string.
         static readonly string Server = Port == "3306" ? Host : Host + ";Port=" + Port;
 
-        [DllImport("KernelV3_PE.dll")]
-        static extern int psStandInGetImportTable(IntPtr[] table);
-
         readonly string dir = Path.Combine(Path.GetTempPath(), "pe-db-" + Guid.NewGuid().ToString("N"));
         readonly List<MainForm> forms = new List<MainForm>();
         readonly List<IntPtr> buffers = new List<IntPtr>();
-        readonly IntPtr[] table = new IntPtr[50];
+        KIT table;
         /// <summary>Texts of the message boxes shown; each was answered Yes.</summary>
         readonly List<string> boxes = new List<string>();
         /// <summary>What the user does in the login dialog, one step each time it is open.</summary>
@@ -55,7 +52,7 @@ namespace PanelExpress.Tests.PanelExpress
         {
             user.Dispose();
             answer.Dispose();
-            foreach (MainForm f in forms) { f.Close(); f.Dispose(); }
+            foreach (MainForm f in forms) MainFormHost.Close(f);
             foreach (IntPtr p in buffers) Marshal.FreeHGlobal(p);
             Directory.Delete(dir, true);
         }
@@ -98,16 +95,13 @@ namespace PanelExpress.Tests.PanelExpress
         /// <summary>A program start with project.pe3 open (its .xml read): a new MainForm and the callbacks it gave the kernel.</summary>
         MainForm Start()
         {
-            var form = new MainForm();
+            MainForm form = MainFormHost.Create();
             forms.Add(form);
-            form.Show();
             ((OpenFileDialog)typeof(MainForm).GetField("_opnFDlg", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form)).FileName = Path.Combine(dir, "project.pe3");
             typeof(MainForm).GetMethod("OpenXMLFile", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, null);
-            psStandInGetImportTable(table);
+            table = MainFormHost.Table;
             return form;
         }
-
-        T Slot<T>(int n) where T : class { return (T)(object)Marshal.GetDelegateForFunctionPointer(table[n], typeof(T)); }
 
         IntPtr Buffer(byte[] bytes)
         {
@@ -119,7 +113,7 @@ namespace PanelExpress.Tests.PanelExpress
 
         int CreateDatabase(DBType type, string name, int options = 0)
         {
-            return Slot<KIT.peCreateDatabase>(31)((int)type, name.Length, Buffer(Encoding.Unicode.GetBytes(name)), options);
+            return table.pPECreateDatabase((int)type, name.Length, Buffer(Encoding.Unicode.GetBytes(name)), options);
         }
 
         /// <summary>The column buffer as Database.CreateTable reads it: a count, then per column its type, string length, name length and UTF-16 name.</summary>
@@ -134,22 +128,22 @@ namespace PanelExpress.Tests.PanelExpress
                 b.AddRange(BitConverter.GetBytes(col.Length));
                 b.AddRange(Encoding.Unicode.GetBytes(col));
             }
-            return Slot<KIT.peCreateTable>(34)(db, (int)type, name.Length, Buffer(Encoding.Unicode.GetBytes(name)), Buffer(b.ToArray()));
+            return table.pPECreateTable(db, (int)type, name.Length, Buffer(Encoding.Unicode.GetBytes(name)), Buffer(b.ToArray()));
         }
 
         int WriteRecord(int db, int tableAttr, byte[] data)
         {
-            return Slot<KIT.peWriteRecord>(36)(db, tableAttr, data.Length, Buffer(data));
+            return table.pPEWriteRecord(db, tableAttr, data.Length, Buffer(data));
         }
 
         /// <summary>RegUsingDataTable, UpdateDataTable and GetRecPtr, as the kernel reads a table: the first bytes GetRecPtr fills in.</summary>
         byte[] Read(int db, int tableAttr, int type, string condition, int rows, int bytes, out int count)
         {
-            int dataTable = Slot<KIT.peRegUsingDataTable>(38)(db, tableAttr, condition);
-            count = Slot<KIT.peUpdateDataTable>(40)(type, dataTable);
+            int dataTable = table.pPERegUsingDataTable(db, tableAttr, condition);
+            count = table.pPEUpdateDataTable(type, dataTable);
             var buf = new byte[4096];
             IntPtr p = Buffer(buf);
-            int ret = Slot<KIT.peGetRecPtr>(35)(db, dataTable, 0, rows, p);
+            int ret = table.pPEGetRecPtr(db, dataTable, 0, rows, p);
             Marshal.Copy(p, buf, 0, buf.Length);
             return buf.Take(bytes < 0 ? ret : bytes).ToArray();
         }
