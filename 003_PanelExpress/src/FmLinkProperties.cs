@@ -96,7 +96,7 @@ namespace PanelExpress
             if (m_nSubLinkIndex >= 0 && m_nType == 2)
                 PanelSim.psGetSubLinkName(m_nLinkIndex, m_nSubLinkIndex, nLanguage, sbName);
             InitializeComponent();
-            _lblWndTitle.Text = "Properties - " + strNumber + " " + sbName;
+            _lblWndTitle.Text = strNumber + " " + sbName;
             Text = _lblWndTitle.Text;
         }
 

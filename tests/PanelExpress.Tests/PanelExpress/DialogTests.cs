@@ -387,5 +387,36 @@ namespace PanelExpress.Tests.PanelExpress
             Assert.False(PanelSim.psIsLinkParaModified(-1, -1));
             table.Dispose();
         }
+            [Fact]
+        public void UnicodeKeypad_Cancel_ReturnsMinus1AndLeavesTheTextAlone()
+        {
+            var keypad = host.Slot<KernelImportTable.peDisplayUnicodeKeypad>(10);
+            IntPtr cur = Marshal.StringToHGlobalUni("xyz\0\0\0"), res = Marshal.StringToHGlobalUni("old\0\0\0");
+            host.When<FmUnicodeEditorDlg>(d => Get<Button>(d, "btnCancel").PerformClick());
+            Assert.Equal(-1, keypad(cur, 3, res, 6, false, 0, 0, 0));
+            Assert.Equal("old", Marshal.PtrToStringUni(res));
+            Marshal.FreeHGlobal(cur);
+            Marshal.FreeHGlobal(res);
+        }
+
+        [Fact]
+        public void Links_ResetAllWhileRunning_IsRefusedAfterThePassword()
+        {
+            FmLinkTable table = OpenLinkTable();
+            PanelSim.psSetLinkPara(1, 9, 2500);
+            table.m_bIsRunning = true;
+            host.When<FmEnterPassword>(p =>
+                {
+                    Get<MaskedTextBox>(p, "_pwdtxtPassword").Text = "1234";
+                    Get<Button>(p, "_btnOK").PerformClick();
+                })
+                .Box("OK");
+            Call(table, "btnResetAll_Click", table, EventArgs.Empty);
+            Assert.True(host.Done, string.Join(" | ", host.Messages));
+            Assert.Equal("Stop " + PanelSim.productName + " before resetting the link parameters.", host.Messages[0]);
+            Assert.Equal(2500, PanelSim.psGetLinkPara(1, 9));
+            table.m_bIsRunning = false;
+            table.Dispose();
+        }
     }
 }
