@@ -30,7 +30,7 @@ namespace PanelExpress
         [StructLayout(LayoutKind.Sequential)]
         public struct CopyDataString { public IntPtr dwData; public int cbData; [MarshalAs(UnmanagedType.LPStr)] public string lpData; }
         [StructLayout(LayoutKind.Sequential)]
-        public struct CopyDataStruct { public int dwData; public int cbData; public IntPtr lpData; }
+        public struct CopyDataStruct { public nint dwData; public int cbData; public IntPtr lpData; }   // COPYDATASTRUCT: dwData is pointer-sized
         [StructLayout(LayoutKind.Sequential)]
         public struct WindowPlacement { public int length; public int flags; public int showCmd; public System.Drawing.Point ptMinPosition; public System.Drawing.Point ptMaxPosition; public System.Drawing.Rectangle rcNormalPosition; }
         [StructLayout(LayoutKind.Sequential)]

@@ -66,16 +66,21 @@ namespace PanelExpress.Tests.PanelExpress
         {
             Timer timer = new Timer { Interval = 100 };
             HashSet<Form> seen = new HashSet<Form>();
+            Exception failure = null;
             timer.Tick += (s, e) =>
             {
                 List<Form> open = new List<Form>();
                 foreach (Form f in Application.OpenForms) open.Add(f);
                 foreach (Form f in open)
                     if (f is T && f.Visible && seen.Add(f))
-                        act((T)f);
+                    {
+                        // A failing answer closes the form (no test hangs on a modal dialog) and fails at the end of the scope.
+                        try { act((T)f); }
+                        catch (Exception ex) { failure = failure ?? ex; f.Close(); }
+                    }
             };
             timer.Start();
-            return new Scope(() => { timer.Stop(); timer.Dispose(); });
+            return new Scope(() => { timer.Stop(); timer.Dispose(); if (failure != null) throw new InvalidOperationException("dialog answer failed", failure); });
         }
 
         /// <summary>Texts of the message boxes closed by CloseMessageBoxes scopes.</summary>
