@@ -52,14 +52,14 @@ namespace PanelExpress
             // change of culture format counts as a different time.
             TimeInfo = fn.LastWriteTime.ToString();
 
-            // An existing file with the same time but a different version is returned untouched.
+            // An existing file with the same time and the same version is returned untouched.
             // In every other case both keys are written.
             if (File.Exists(Path))
             {
                 string TimeTemp = GetString("File Information", "Create Time", Path);
                 if (String.Compare(TimeInfo, TimeTemp) == 0)
                 {
-                    if (String.Compare(GetString("File Information", "Version", Path), version) != 0)
+                    if (String.Compare(GetString("File Information", "Version", Path), version) == 0)
                     {
                         return Path;
                     }
