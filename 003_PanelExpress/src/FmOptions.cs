@@ -751,12 +751,12 @@ namespace PanelExpress
                             {
                                 //build the path of the program executable
                                 string s_strCurrentPath = System.Reflection.Assembly.GetExecutingAssembly().Location;
-                                // Keeps the assembly's directory with its trailing backslash and
+                                // Keeps the assembly's directory with a trailing separator and
                                 // appends the application name plus ".exe". For an assembly at
                                 // C:\App\Lib.dll this gives "C:\App\" + PanelSim.appName + ".exe".
                                 // The comparison below is exact and case-sensitive, so a value
                                 // with quotes or different casing reads as off.
-                                s_strCurrentPath = s_strCurrentPath.Substring(0, s_strCurrentPath.LastIndexOf('\\')) + "\\";
+                                s_strCurrentPath = Path.GetDirectoryName(s_strCurrentPath) + Path.DirectorySeparatorChar;
                                 s_strCurrentPath += (PanelSim.appName);
                                 s_strCurrentPath += ".exe";
                                 //
@@ -1074,7 +1074,7 @@ namespace PanelExpress
                                         string s_strCurrentPath = System.Reflection.Assembly.GetExecutingAssembly().Location;
 
                                         // create new path
-                                        s_strCurrentPath = s_strCurrentPath.Substring(0, s_strCurrentPath.LastIndexOf('\\')) + "\\";
+                                        s_strCurrentPath = Path.GetDirectoryName(s_strCurrentPath) + Path.DirectorySeparatorChar;
                                         s_strCurrentPath += (PanelSim.appName);
                                         s_strCurrentPath += ".exe";
 
