@@ -16,7 +16,7 @@ namespace PanelExpress
         {
             if (dbLoginInfo.dbType == (int)DBType.Access)
             {
-                // Append '\' if result doesn't end with '\'
+                // Append the directory separator if the path doesn't end with one
                 if (!dbLoginInfo.dbPath.Substring(dbLoginInfo.dbPath.Length - 1, 1).Equals(Path.DirectorySeparatorChar.ToString()))
                     dbLoginInfo.dbPath += Path.DirectorySeparatorChar;
 

@@ -183,6 +183,7 @@ namespace PanelExpress
                 m_lastErrorMsg = "ExecuteNonQuery: " + strCmd + " Failed - " + e.Message;
             }
 
+            // -2 as in Access: -1 is what SQL Server reports for a successful CREATE TABLE (Database.CreateTable).
             return -2;
         }
 
