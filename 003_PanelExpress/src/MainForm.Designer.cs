@@ -567,6 +567,8 @@ namespace PanelExpress
         /// </summary>
         protected override void Dispose(bool disposing)
         {
+            // A window closed while running ends the run-time info thread and the panel timer's work.
+            m_bRun = false;
             CloseRegKey_CU();
             PanelSim.psDeleteAll();
 
