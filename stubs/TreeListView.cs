@@ -14,11 +14,10 @@ namespace System.Windows.Forms
 
     public class TreeListViewBeforeLabelEditEventArgs : CancelEventArgs
     {
-        public TreeListViewBeforeLabelEditEventArgs(TreeListViewItem item, int columnIndex, string label)
+        public TreeListViewBeforeLabelEditEventArgs(int columnIndex, string label)
         {
-            Item = item; ColumnIndex = columnIndex; Label = label;
+            ColumnIndex = columnIndex; Label = label;
         }
-        public TreeListViewItem Item { get; }
         public int ColumnIndex { get; }
         public string Label { get; }
         public Control Editor { get; set; }
@@ -36,7 +35,6 @@ namespace System.Windows.Forms
         }
 
         public TreeListViewItemCollection Items { get; }
-        public TreeListViewItem Parent { get; internal set; }
         public bool IsExpanded { get; private set; }
 
         public void Expand()
@@ -70,7 +68,6 @@ namespace System.Windows.Forms
 
         public int Add(TreeListViewItem item)
         {
-            item.Parent = parent;
             if (owner != null)
             {
                 owner.BaseItems.Add(item);
@@ -94,16 +91,10 @@ namespace System.Windows.Forms
                     if (item.ListView != null) item.Remove();
         }
 
-        public class TreeListViewItemCollectionComparer : IComparer
+        public class TreeListViewItemCollectionComparer
         {
             public int Column { get; set; }
             public SortOrder SortOrder { get; set; }
-
-            public int Compare(object x, object y)
-            {
-                int r = string.Compare(((ListViewItem)x).SubItems[Column].Text, ((ListViewItem)y).SubItems[Column].Text, StringComparison.CurrentCulture);
-                return SortOrder == SortOrder.Descending ? -r : r;
-            }
         }
     }
 
@@ -169,7 +160,7 @@ namespace System.Windows.Forms
         void EditCell(ListViewItem item, int column, Rectangle cell)
         {
             EndEdit();
-            TreeListViewBeforeLabelEditEventArgs args = new TreeListViewBeforeLabelEditEventArgs(item as TreeListViewItem, column, item.SubItems[column].Text);
+            TreeListViewBeforeLabelEditEventArgs args = new TreeListViewBeforeLabelEditEventArgs(column, item.SubItems[column].Text);
             BeforeLabelEdit?.Invoke(this, args);
             if (args.Cancel || args.Editor == null)
                 return;
