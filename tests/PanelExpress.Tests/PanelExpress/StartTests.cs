@@ -214,15 +214,19 @@ namespace PanelExpress.Tests.PanelExpress
             finally { MainFormHost.Close(form); }
         }
 
-        // A second start sends its options to the running window (found by its title, in this process:
-        // another Mono process has no window handle to find).
-        static void SecondStart(string fileName, bool run, bool stop, string stopPassword)
+        // A second start sends its options to the running window (program.cs finds it by its title;
+        // here it is this test's window, since other tests' windows may carry the same title).
+        static void SecondStart(MainForm form, string fileName, bool run, bool stop, string stopPassword)
         {
             PanelSim.peCmd.run = run;
             PanelSim.peCmd.fileName = fileName;
-            IntPtr window = Win32.FindWindow(null, PanelSim.appName);
-            typeof(MainForm).Assembly.GetType("PanelExpress.Program").GetMethod("RunPeCommand", Any)
-                .Invoke(null, new object[] { false, window, false, "", stop, stopPassword });
+            using (MainFormHost.Answer<FmActivation>(f => f.Close()))
+            using (MainFormHost.CloseMessageBoxes())
+            {
+                typeof(MainForm).Assembly.GetType("PanelExpress.Program").GetMethod("RunPeCommand", Any)
+                    .Invoke(null, new object[] { false, form.Handle, false, "", stop, stopPassword });
+                MainFormHost.Pump(1500);    // a run's "no key" message comes a second later
+            }
         }
 
         [Fact]
@@ -232,20 +236,17 @@ namespace PanelExpress.Tests.PanelExpress
             try
             {
                 string pe3 = NewProject();
-                using (MainFormHost.Answer<FmActivation>(f => f.Close()))
-                using (MainFormHost.CloseMessageBoxes())
-                    SecondStart(pe3, true, false, "");
+                SecondStart(form, pe3, true, false, "");
                 Assert.True(form.IsRunning);
                 Assert.Equal(pe3, Field<OpenFileDialog>(form, "_opnFDlg").FileName);
 
                 // /S:pw with a password of too low a level is refused with a message; the right one stops.
                 MainFormHost.MessageTexts.Clear();
-                using (MainFormHost.CloseMessageBoxes())
-                    SecondStart("", false, true, "0000");
+                SecondStart(form, "", false, true, "0000");
                 Assert.True(form.IsRunning);
                 Assert.Contains(MainFormHost.MessageTexts, t => t.Contains("no authority"));
 
-                SecondStart("", false, true, "1234");
+                SecondStart(form, "", false, true, "1234");
                 Assert.False(form.IsRunning);
             }
             finally { MainFormHost.Close(form); }
