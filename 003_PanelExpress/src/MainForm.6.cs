@@ -278,6 +278,8 @@ namespace PanelExpress
             OpenRegKey_CU();
             CreateIniFile();
 
+            // Posts of callbacks during an automatic run at start-up already reach this window.
+            m_hMainWindowHandle = this.Handle;
             _method_Initialize();
         }
 
