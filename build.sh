@@ -4,15 +4,9 @@ set -euo pipefail
 cd "$(dirname "$0")"
 export MONO_IOMAP=all
 CONFIG=Debug
-# Parts that compile so far; the others are left out of the build (see README).
-WITH_RM=${WITH_RM:-false}
-WITH_PE=${WITH_PE:-false}
-PROPS="-p:WithReportManager=$WITH_RM -p:WithPanelExpress=$WITH_PE -p:PE_NO_RM=$([ $WITH_RM = true ] && echo false || echo true)"
 
-dotnet build tests/PanelExpress.Tests/PanelExpress.Tests.csproj -c $CONFIG $PROPS -nologo -v:q
-if [ $WITH_PE = true ]; then
-  dotnet build 003_PanelExpress/PanelExpress.csproj -c $CONFIG $PROPS -nologo -v:q
-fi
+# The tests project references the four projects of the solution: this builds them all.
+dotnet build tests/PanelExpress.Tests/PanelExpress.Tests.csproj -c $CONFIG -nologo -v:q
 # PE_BUILD_DIR (see Directory.Build.props) moves obj/ and bin/ elsewhere.
 if [ -n "${PE_BUILD_DIR:-}" ]; then
   TESTDIR=$PE_BUILD_DIR/bin/PanelExpress.Tests/$CONFIG/net48
