@@ -144,12 +144,6 @@ namespace ReportManager
             t.size = new Size(s.Width, s.Height);
             return t;
         }
-
-        public override void ChangeLanguage()
-        {
-            base.ChangeLanguage();
-            alignment.ChangeItems();
-        }
     }
 
     /// <summary>Style of one table column (FmEditColumns).</summary>

@@ -154,20 +154,15 @@ namespace ReportManager
             }
         }
 
-        /// <summary>
-        /// langId is the host's language: its index (0 English, 1 Simplified Chinese,
-        /// 2 Traditional Chinese) or its LANGID (1033, 2052, 1028).
-        /// </summary>
+        /// <summary>langId is the host's language index: 0 English, 1 Simplified Chinese, 2 Traditional Chinese.</summary>
         public void ChangeLanguage(ushort langId)
         {
             switch (langId)
             {
                 case 1:
-                case 2052:
                     language = "zh-CN";
                     break;
                 case 2:
-                case 1028:
                     language = "zh-TW";
                     break;
                 default:

@@ -55,7 +55,6 @@ namespace ReportManager
             this.spec = spec;
         }
 
-        public PropertySpec Spec => spec;
         public override string Category => spec.Category;
         public override string Description => spec.Description;
         public override string DisplayName => spec.Name;
