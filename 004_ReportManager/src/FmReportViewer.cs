@@ -113,7 +113,7 @@ namespace ReportManager
                     column.Alignment = Alignment(style.dataGridAlign);
                     column.HeaderColor = style.headTextColor;
                     column.HeaderBackColor = style.headBgColor;
-                    column.Color = style.dataGridForeColor;
+                    column.Color = style.dataGridDataColor;
                     column.BackColor = style.dataGridBackColor;
                     if (data.Columns.Contains(column.Field) && data.Columns[column.Field].DataType == typeof(DateTime))
                         column.Format = Pattern(datePatterns, style.dateFormat) + " " + Pattern(timePatterns, style.timeFormat);
