@@ -102,11 +102,11 @@ namespace PanelExpress.Tests.PanelExpress
             return field != null ? (string)field.GetValue(f) : f.Text;
         }
 
-        /// <summary>Pumps messages for about ms milliseconds.</summary>
-        public static void Pump(int ms)
+        /// <summary>Pumps messages for at most ms milliseconds, until the condition holds.</summary>
+        public static void Pump(int ms, Func<bool> until)
         {
             DateTime end = DateTime.Now.AddMilliseconds(ms);
-            while (DateTime.Now < end) { Application.DoEvents(); System.Threading.Thread.Sleep(10); }
+            while (DateTime.Now < end && !until()) { Application.DoEvents(); System.Threading.Thread.Sleep(10); }
         }
 
         public static void Close(MainForm form)

@@ -57,14 +57,18 @@ namespace PanelExpress.Tests.PanelExpress
             form.OpenPE3File();
         }
 
+        // A run's "no key" message comes a second after the start.
+        static bool NoKeyShownSince(int shown) => MainFormHost.MessageTexts.FindIndex(shown, t => t.StartsWith("No licence key")) >= 0;
+
         // Main button: runs the open project; the licence dialog and the "no key" message are closed.
         static void Run(MainForm form)
         {
+            int shown = MainFormHost.MessageTexts.Count;
             using (MainFormHost.Answer<FmActivation>(f => f.Close()))
             using (MainFormHost.CloseMessageBoxes())
             {
                 form._btnMain_Click(form, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
-                MainFormHost.Pump(1500);
+                MainFormHost.Pump(5000, () => NoKeyShownSince(shown));
             }
         }
 
@@ -220,12 +224,13 @@ namespace PanelExpress.Tests.PanelExpress
         {
             PanelSim.peCmd.run = run;
             PanelSim.peCmd.fileName = fileName;
+            int shown = MainFormHost.MessageTexts.Count;
             using (MainFormHost.Answer<FmActivation>(f => f.Close()))
             using (MainFormHost.CloseMessageBoxes())
             {
                 typeof(MainForm).Assembly.GetType("PanelExpress.Program").GetMethod("RunPeCommand", Any)
                     .Invoke(null, new object[] { false, form.Handle, false, "", stop, stopPassword });
-                MainFormHost.Pump(1500);    // a run's "no key" message comes a second later
+                MainFormHost.Pump(5000, () => !run || NoKeyShownSince(shown));
             }
         }
 
