@@ -111,29 +111,28 @@ namespace PanelExpress.Tests.PanelExpress
         [Fact]
         public void Activation_IsRefusedByTheKernel_EmptyKeyAsksFirst()
         {
+            // Without a network the dialog stops at its "no Internet" message before the key is looked at.
+            bool online = Online;
             host.When<FmActivation>(a =>
                 {
                     Get<TextBox>(a, "_txtProductKey").Text = "";
                     Get<Button>(a, "_btnActivate").PerformClick();
-                })
-                .Box("Yes")
-                .Box("OK")
-                .When<FmActivation>(a =>
-                {
-                    Get<TextBox>(a, "_txtProductKey").Text = "$ABCD1234EFGH5678";
-                    Get<Button>(a, "_btnActivate").PerformClick();
-                })
-                .Box("OK")
+                });
+            if (online)
+                host.Box("Yes").Box("OK")
+                    .When<FmActivation>(a =>
+                    {
+                        Get<TextBox>(a, "_txtProductKey").Text = "$ABCD1234EFGH5678";
+                        Get<Button>(a, "_btnActivate").PerformClick();
+                    });
+            host.Box("OK")
                 .When<FmActivation>(a => Get<Button>(a, "_btnCancel").PerformClick());
             Call(host.Form, "_popItemActivate_Click", host.Form, EventArgs.Empty);
 
-            Assert.True(host.Done || !Online);
-            if (Online)
-                Assert.Equal(new[] {
+            Assert.True(host.Done, string.Join(" | ", host.Messages));
+            Assert.Equal(online ? new[] {
                     "The product key is empty or shorter than a floating key. Activate or recover with it anyway?",
-                    "Activation failed (error 1).", "Activation failed (error 1)." }, host.Messages);
-            else
-                Assert.Equal(NoInternet, host.Messages[0]);
+                    "Activation failed (error 1).", "Activation failed (error 1)." } : new[] { NoInternet }, host.Messages);
             Assert.Equal(0, PanelSim.psGetLicenseType());
         }
 
