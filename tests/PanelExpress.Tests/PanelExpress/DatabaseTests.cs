@@ -244,7 +244,8 @@ namespace PanelExpress.Tests.PanelExpress
         {
             Query("information_schema", "DROP DATABASE IF EXISTS pe_test_after");
             Start();
-            steps.Enqueue(Login(type == DBType.Access ? dir : Host, "sa", "secret", false));
+            // No SQL Server listens here: a one-second connect timeout instead of the default 15 s.
+            steps.Enqueue(Login(type == DBType.Access ? dir : type == DBType.SQL ? Host + ";Connect Timeout=1" : Host, "sa", "secret", false));
             steps.Enqueue(Cancel);
 
             Assert.Equal(-2, CreateDatabase(type, "PE_Test_Other", type == DBType.Access ? 1 : 0));
