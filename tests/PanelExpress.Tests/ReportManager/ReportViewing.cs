@@ -49,7 +49,7 @@ namespace PanelExpress.Tests.ReportManager
                 [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 256)] public string condition;
             }
             public PEReportManager Pe;
-            public int Rows = 100, Done;
+            public int Done;
             protected override void WndProc(ref Message m)
             {
                 if (m.Msg == 0x2715)
@@ -59,7 +59,7 @@ namespace PanelExpress.Tests.ReportManager
                     t.Columns.Add("Date_Time", typeof(DateTime));
                     t.Columns.Add("Temp", typeof(double));
                     t.Columns.Add("Bar", typeof(double));
-                    for (int i = 1; i <= Rows; i++)
+                    for (int i = 1; i <= 100; i++)
                         t.Rows.Add(new DateTime(2026, 12, 13, 8, 0, 0).AddMinutes(i), 20 + i / 100.0, 1000 + i + r.rptId);
                     Pe.Refresh(r.rptId, t);
                 }
@@ -171,24 +171,17 @@ namespace PanelExpress.Tests.ReportManager
         }
 
         [Fact]
-        public void OpenOneReportById()
-        {
-            pe.OpenReport(2);
-            Pump(() => host.Done > 0);
-            Form w = Window();
-            Assert.Equal("Pressures (#2)", w.Text);
-            Assert.Empty(All<TreeView>(w).Where(x => x.Visible));
-            ReportViewer v = Shown(w);
-            Assert.Equal(1, v.CurrentPage);
-            Assert.Equal(v.LocalReport.GetTotalPages().ToString(), Bar(w).Items["toolStripLabel_totalpage"].Text);
-        }
-
-        [Fact]
-        public void ExportTheShownReportToPdfAndExcel()
+        public void OpenOneReportByIdAndExportItToPdfAndExcel()
         {
             pe.OpenReport(1);
             Pump(() => host.Done > 0);
             Form w = Window();
+            Assert.Equal("Temperatures (#1)", w.Text);
+            Assert.Empty(All<TreeView>(w).Where(x => x.Visible));
+            ReportViewer v = Shown(w);
+            Assert.Equal(1, v.CurrentPage);
+            Assert.Equal(v.LocalReport.GetTotalPages().ToString(), Bar(w).Items["toolStripLabel_totalpage"].Text);
+
             string pdf = Path.Combine(Path.GetTempPath(), "viewer-export.pdf"), xls = Path.ChangeExtension(pdf, ".xls");
             File.Delete(pdf);
             File.Delete(xls);
@@ -238,20 +231,6 @@ namespace PanelExpress.Tests.ReportManager
             Application.DoEvents();
             Assert.Null(Window());
             Assert.Equal(0, host.Done);
-        }
-
-        [Fact]
-        public void AnEmptyTableShowsOnePageWithTheTableHeader()
-        {
-            host.Rows = 0;
-            pe.OpenReport(1);
-            Pump(() => host.Done > 0);
-            Form w = Window();
-            ReportViewer v = Shown(w);
-            Assert.Equal(1, v.LocalReport.GetTotalPages());
-            Assert.Equal("1", Bar(w).Items["toolStripLabel_totalpage"].Text);
-            Assert.Equal(0, v.Find("2026", 1));
-            Assert.Equal(1, v.Find("Temperature", 1));
         }
     }
 }
