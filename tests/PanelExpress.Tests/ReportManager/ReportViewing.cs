@@ -42,12 +42,6 @@ namespace PanelExpress.Tests.ReportManager
         /// <summary>Stands where MainForm is: answers the refresh request with rows, counts 5026.</summary>
         class Host : Form
         {
-            [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
-            struct ReportRefreshMessage
-            {
-                public byte rptId, dataSource, dataSourceId;
-                [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 256)] public string condition;
-            }
             public PEReportManager Pe;
             public int Done;
             protected override void WndProc(ref Message m)

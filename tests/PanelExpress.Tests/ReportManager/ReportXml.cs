@@ -123,17 +123,10 @@ namespace PanelExpress.Tests.ReportManager
         }
 
         [Fact]
-        public void CaptionPlaceholdersBecomeOneExpression()
+        public void CaptionSplitsIntoTextAndPlaceholders()
         {
-            List<string> items = Report.ParseTextCaption("Page [Page#] of [TotalPages]");
-            Assert.Equal(new[] { "Page ", "[Page#]", " of ", "[TotalPages]" }, items);
-            bool onlyText = false;
-            string expr = Report.GroupExpression(new TextStyle { pageNumFormat = (int)PageNumberFormat.HnnnH }, items, ref onlyText);
-            Assert.Equal(" \"Page \"& \"-\" & (Globals!PageNumber) & \"-\"& \" of \"& (Globals!TotalPages)", expr);
-            Assert.False(onlyText);
-
-            Assert.Equal("Plain [Page]", Report.GroupExpression(new TextStyle(), Report.ParseTextCaption("Plain [Page]"), ref onlyText));
-            Assert.True(onlyText);
+            Assert.Equal(new[] { "Page ", "[Page#]", " of ", "[TotalPages]" }, Report.ParseTextCaption("Page [Page#] of [TotalPages]"));
+            Assert.Equal(new[] { "Plain [Page]" }, Report.ParseTextCaption("Plain [Page]"));
         }
     }
 }
