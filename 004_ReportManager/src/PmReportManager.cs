@@ -66,7 +66,20 @@ namespace ReportManager
         /// </summary>
         public bool NewReport(ReportInputAttr inputAttr, IntPtr columnsAttr) => form.NewReport(inputAttr, columnsAttr);
 
-        /// <summary>Writes the report as last drawn into elem.</summary>
+        /// <summary>A new report from a template file saved by SaveTemplateFile.</summary>
+        public bool NewReport(ReportInputAttr inputAttr, string templateFile, IntPtr columnsAttr) => form.NewReport(inputAttr, templateFile, columnsAttr);
+
+        /// <summary>Opens a report saved by SaveReport.</summary>
+        public void LoadReport(ReportInputAttr inputAttr, XmlNode node)
+        {
+            Report report = new Report();
+            report.Read(node);
+            report.Attr.inputAttr = inputAttr;
+            form.propertiesData = report;
+            form.LoadReport();
+        }
+
+        /// <summary>Writes the report as last drawn into elem (the format LoadReport reads).</summary>
         public void SaveReport(XmlElement elem, XmlDocument doc) => form.propertiesData.Write(elem, doc);
 
         /// <summary>Shows the window and draws the preview.</summary>
@@ -77,6 +90,7 @@ namespace ReportManager
         }
 
         public void SetLanguage(string cultureName) => form.SetLanguage(cultureName);
+        public void SaveTemplateFile(string filePath) => form.SaveTemplateFile(filePath);
         public void ChangeReportName(string newName) => form.ChangeReportName(newName);
 
         /// <summary>-1 when another report (other id) already has this name, else 0.</summary>
