@@ -43,7 +43,7 @@ namespace PanelExpress.Tests.ReportManager
         class Host : Form
         {
             public PEReportManager Pe;
-            public int Done;
+            public int Rows = 100, Done;
             protected override void WndProc(ref Message m)
             {
                 if (m.Msg == 0x2715)
@@ -53,7 +53,7 @@ namespace PanelExpress.Tests.ReportManager
                     t.Columns.Add("Date_Time", typeof(DateTime));
                     t.Columns.Add("Temp", typeof(double));
                     t.Columns.Add("Bar", typeof(double));
-                    for (int i = 1; i <= 100; i++)
+                    for (int i = 1; i <= Rows; i++)
                         t.Rows.Add(new DateTime(2026, 12, 13, 8, 0, 0).AddMinutes(i), 20 + i / 100.0, 1000 + i + r.rptId);
                     Pe.Refresh(r.rptId, t);
                 }
@@ -225,6 +225,19 @@ namespace PanelExpress.Tests.ReportManager
             Application.DoEvents();
             Assert.Null(Window());
             Assert.Equal(0, host.Done);
+        }
+
+        [Fact]
+        public void AnEmptyTableShowsOnePageWithTheTableHeader()
+        {
+            host.Rows = 0;
+            pe.OpenReport(1);
+            Pump(() => host.Done > 0);
+            Form w = Window();
+            ReportViewer v = Shown(w);
+            Assert.Equal("1", Bar(w).Items["toolStripLabel_totalpage"].Text);
+            Assert.Equal(0, v.Find("2026", 1));
+            Assert.Equal(1, v.Find("Temperature", 1));
         }
     }
 }
