@@ -36,15 +36,11 @@ namespace PanelExpress
             public const int eLicenseNormalLock = 1;
         }
 
-        public enum LICENSE_TYPE { NONE = 0, USB_DONGLE = 1, SINGLE = 2 }
-
         /// <summary>psGetProductInfo query types (FmUpgrade.2.cs and FmActivation.cs use the literal 4).</summary>
         public static class QueryContentType
         {
             public const int HASPQC_SERIAL_NUMBER = 4;
         }
-
-        public enum PRODUCT_INFO { PRODUCT_KEY = 4 }
 
         // psGetProductInfo attributes of the About box; PS_PRODUCT_KEY as above, the others inferred.
         public enum PS_Attribute { PS_DAYS_LEFT = 0, PS_MAX_PROGRAM = 1, PS_MAX_TAG = 2, PS_MAX_LINK = 3, PS_PRODUCT_KEY = 4, PS_ADVANCED_FEATURE = 5 }

@@ -29,10 +29,7 @@ namespace WeifenLuo.WinFormsUI.Docking
     {
         public DockContentHandler(DockContent content) { Content = content; }
         public DockContent Content { get; }
-        public Form Form => Content;
         public string TabText { get => Content.TabText; set => Content.TabText = value; }
-        public DockPanel DockPanel => Content.DockPanel;
-        public DockState DockState => Content.DockState;
     }
 
     public class DockContent : Form, IDockContent
@@ -51,12 +48,7 @@ namespace WeifenLuo.WinFormsUI.Docking
         public DockPanel DockPanel { get; private set; }
         public DockState DockState { get; private set; } = DockState.Unknown;
         public DockAreas DockAreas { get; set; }
-        public DockState ShowHint { get; set; } = DockState.Document;
-        public bool HideOnClose { get; set; }
-        public bool CloseButton { get; set; } = true;
-        public bool CloseButtonVisible { get; set; } = true;
         public string ToolTipText { get; set; }
-        public bool IsHidden => !Visible;
 
         /// <summary>Text of the tab; the form's Text when not set.</summary>
         public string TabText
@@ -69,7 +61,7 @@ namespace WeifenLuo.WinFormsUI.Docking
             }
         }
 
-        public void Show(DockPanel dockPanel) => Show(dockPanel, ShowHint == DockState.Unknown ? DockState.Document : ShowHint);
+        public void Show(DockPanel dockPanel) => Show(dockPanel, DockState.Document);
 
         public void Show(DockPanel dockPanel, DockState dockState)
         {
@@ -92,16 +84,6 @@ namespace WeifenLuo.WinFormsUI.Docking
         {
             if (DockPanel != null) DockPanel.Select(this);
             else base.Activate();
-        }
-
-        protected override void OnFormClosing(FormClosingEventArgs e)
-        {
-            base.OnFormClosing(e);
-            if (!e.Cancel && HideOnClose && e.CloseReason == CloseReason.UserClosing)
-            {
-                e.Cancel = true;
-                Hide();
-            }
         }
 
         protected override void Dispose(bool disposing)
@@ -131,7 +113,6 @@ namespace WeifenLuo.WinFormsUI.Docking
 
         public event EventHandler ActiveDocumentChanged;
         public DockPanelSkin Skin { get; set; } = new DockPanelSkin();
-        public DocumentStyle DocumentStyle { get; set; } = DocumentStyle.DockingWindow;
 
         public IDockContent ActiveDocument
         {
@@ -139,16 +120,6 @@ namespace WeifenLuo.WinFormsUI.Docking
             {
                 TabPage p = documents.SelectedTab;
                 return p == null ? null : p.Tag as IDockContent;
-            }
-        }
-
-        public IDockContent[] Documents
-        {
-            get
-            {
-                IDockContent[] r = new IDockContent[documents.TabPages.Count];
-                for (int i = 0; i < r.Length; i++) r[i] = (IDockContent)documents.TabPages[i].Tag;
-                return r;
             }
         }
 
@@ -225,8 +196,6 @@ namespace WeifenLuo.WinFormsUI.Docking
                 OnActiveDocumentChanged(EventArgs.Empty);
         }
     }
-
-    public enum DocumentStyle { DockingMdi, DockingWindow, DockingSdi, SystemMdi }
 
     // Skin classes: they keep what SkinForm sets on them; the tab font is used for the document tabs.
     public class DockPanelGradient

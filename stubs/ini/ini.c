@@ -276,7 +276,7 @@ static size_t fit(size_t n, int list, size_t size)
 {
     if (size == 0) return 0;
     if (!list) return n > size - 1 ? size - 1 : n;
-    return n > size - 2 && size >= 2 ? size - 2 : n;
+    return size < 2 ? 0 : n > size - 2 ? size - 2 : n;
 }
 
 long long WritePrivateProfileStringA(const char *section, const char *key, const char *value, const char *path)
