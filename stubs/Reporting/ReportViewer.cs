@@ -14,13 +14,8 @@ namespace Microsoft.Reporting.WinForms
 
     public enum ZoomMode { Percent, FullPage, PageWidth }
 
-    public enum Severity { Warning, Error }
-
     public sealed class Warning
     {
-        public string Code = "";
-        public string Message = "";
-        public Severity Severity = Severity.Warning;
     }
 
     public sealed class RenderingCompleteEventArgs : EventArgs
@@ -95,9 +90,6 @@ namespace Microsoft.Reporting.WinForms
             get { return zoomPercent; }
             set { zoomPercent = value; LayoutCanvas(); }
         }
-
-        /// <summary>Text matched by the last Find/FindNext, highlighted on its page.</summary>
-        public string HighlightText { get { return findText; } }
 
         /// <summary>Changing the mode renders the report again, like the real control.</summary>
         public void SetDisplayMode(DisplayMode mode)
