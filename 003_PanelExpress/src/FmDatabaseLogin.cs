@@ -177,8 +177,8 @@ namespace PanelExpress
             databaseId = (Owner as MainForm).RegUsingDatabase(m_dbLoginInfo, strPassword);
             this.Cursor = Cursors.Arrow;
 
-            // A negative id means registration failed. The dialog stays open with the password
-            // selected for retyping.
+            // A negative id means registration failed. The dialog says why and stays open with the
+            // password selected for retyping.
             if (databaseId >= 0)
             {
                 this.DialogResult = DialogResult.OK;
@@ -186,6 +186,9 @@ namespace PanelExpress
             }
             else
             {
+                // -4: the user declined to create the database.
+                if (databaseId != -4)
+                    MessageBox.Show(this, (Owner as MainForm).m_dbErrorMsg, PanelSim.titleName, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 this.txtPassWord.Focus();
                 this.txtPassWord.SelectAll();
             }

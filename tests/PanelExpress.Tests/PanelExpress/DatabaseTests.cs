@@ -237,10 +237,10 @@ namespace PanelExpress.Tests.PanelExpress
         }
 
         [Theory]
-        [InlineData(DBType.SQL)]
-        [InlineData(DBType.Access)]
-        [InlineData(DBType.Oracle)]
-        public void SqlServerAccessAndOracle_Refuse_AndTheProgramGoesOn(DBType type)
+        [InlineData(DBType.SQL, "Connect Failed")]
+        [InlineData(DBType.Access, "Access (OLE DB) is not available")]
+        [InlineData(DBType.Oracle, "Oracle client")]
+        public void SqlServerAccessAndOracle_RefuseWithTheirMessage_AndTheProgramGoesOn(DBType type, string message)
         {
             Query("information_schema", "DROP DATABASE IF EXISTS pe_test_after");
             Start();
@@ -249,14 +249,14 @@ namespace PanelExpress.Tests.PanelExpress
             steps.Enqueue(Cancel);
 
             Assert.Equal(-2, CreateDatabase(type, "PE_Test_Other", type == DBType.Access ? 1 : 0));
-            Assert.Empty(boxes);
+            Assert.Contains(message, boxes.Single());
 
             steps.Enqueue(Login(Server, User, Password, false));
             Assert.Equal(0, CreateDatabase(DBType.MySQL, "PE_Test_After"));
         }
 
         [Fact]
-        public void LoginDialog_EmptyServerOrWrongPassword_StaysOpen()
+        public void LoginDialog_EmptyServerOrWrongPassword_SaysSoAndStaysOpen()
         {
             Start();
             var open = new List<bool>();
@@ -266,7 +266,9 @@ namespace PanelExpress.Tests.PanelExpress
 
             Assert.Equal(-2, CreateDatabase(DBType.MySQL, "PE_Test_Login"));
             Assert.Equal(new[] { true, true }, open);
-            Assert.Contains("server name", boxes.Single());
+            Assert.Contains("server name", boxes[0]);
+            Assert.Contains("Access denied", boxes[1]);
+            Assert.Equal(2, boxes.Count);
         }
 
         [Fact]
