@@ -180,9 +180,9 @@ namespace PanelExpress
         }
 
         /// <summary>
-        /// Checks every number, then writes them into the kernel and the .lkp file.
+        /// The numbers typed in the value boxes; null (and the box focused) when one is not a number.
         /// </summary>
-        protected virtual void _btnSave_Click(object sender, EventArgs e)
+        protected int[] ReadValues()
         {
             int[] nValues = new int[_txtValues.Length];
             for (int i = 0; i < _txtValues.Length; i++)
@@ -191,9 +191,20 @@ namespace PanelExpress
                 {
                     MessageBox.Show(this, m_strKeys[i] + ": not a number.", Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
                     _txtValues[i].Focus();
-                    return;
+                    return null;
                 }
             }
+            return nValues;
+        }
+
+        /// <summary>
+        /// Checks every number, then writes them into the kernel and the .lkp file.
+        /// </summary>
+        protected virtual void _btnSave_Click(object sender, EventArgs e)
+        {
+            int[] nValues = ReadValues();
+            if (nValues == null)
+                return;
 
             string strSection = Convert.ToString(m_nLinkIndex + 1);
             int nPort;

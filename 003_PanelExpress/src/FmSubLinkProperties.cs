@@ -47,16 +47,9 @@ namespace PanelExpress
 
         protected override void _btnSave_Click(object sender, EventArgs e)
         {
-            int[] nValues = new int[_txtValues.Length];
-            for (int i = 0; i < _txtValues.Length; i++)
-            {
-                if (!Int32.TryParse(_txtValues[i].Text.Trim(), out nValues[i]))
-                {
-                    MessageBox.Show(this, m_strKeys[i] + ": not a number.", Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
-                    _txtValues[i].Focus();
-                    return;
-                }
-            }
+            int[] nValues = ReadValues();
+            if (nValues == null)
+                return;
 
             string strSection = Convert.ToString(m_nLinkIndex + 1) + "-" + Convert.ToString(m_nSubLinkIndex + 1);
             int nCommunication = _cmbCommunication.SelectedIndex == 0 ? 1 : 0;
