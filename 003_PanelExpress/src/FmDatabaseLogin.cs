@@ -135,12 +135,6 @@ namespace PanelExpress
 
         private void btnConnect_Click(object sender, EventArgs e)
         {
-            if (cmbDBPath.Text.Length == 0)
-            {
-                MessageBox.Show(this, m_resource.GetString("IDS_EMPTY_SERVER", s_resourceCulture), PanelSim.titleName, MessageBoxButtons.OK, MessageBoxIcon.Warning);
-                cmbDBPath.Focus();
-                return;
-            }
             m_dbLoginInfo.dbPath = cmbDBPath.Text;
             m_dbLoginInfo.userName = txtUserName.Text;
 
@@ -177,8 +171,8 @@ namespace PanelExpress
             databaseId = (Owner as MainForm).RegUsingDatabase(m_dbLoginInfo, strPassword);
             this.Cursor = Cursors.Arrow;
 
-            // A negative id means registration failed. The dialog says why and stays open with the
-            // password selected for retyping.
+            // A negative id means registration failed. The dialog stays open with the password
+            // selected for retyping.
             if (databaseId >= 0)
             {
                 this.DialogResult = DialogResult.OK;
@@ -186,9 +180,6 @@ namespace PanelExpress
             }
             else
             {
-                // -4: the user declined to create the database.
-                if (databaseId != -4)
-                    MessageBox.Show(this, (Owner as MainForm).m_dbErrorMsg, PanelSim.titleName, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 this.txtPassWord.Focus();
                 this.txtPassWord.SelectAll();
             }

@@ -28,10 +28,6 @@ namespace PanelExpress
         public System.Collections.ArrayList m_dataTableList = new System.Collections.ArrayList();
         public int m_databaseID = -1;
         /// <summary>
-        /// The last reason RegUsingDatabase failed, for the login dialog.
-        /// </summary>
-        public string m_dbErrorMsg = string.Empty;
-        /// <summary>
         /// Encrypts the remembered database password in the project's .xml file: TripleDES with
         /// this program's own key and IV.
         /// </summary>
@@ -167,12 +163,10 @@ namespace PanelExpress
                     {
                         if (false == db.Create())
                         {
-                            m_dbErrorMsg = db.m_lastErrorMsg;
                             return -5;
                         }
                         if (false == db.Open())
                         {
-                            m_dbErrorMsg = db.m_lastErrorMsg;
                             return -6;
                         }
                     }
@@ -186,14 +180,12 @@ namespace PanelExpress
                     //database or file exists
                     if (false == db.Open())
                     {
-                        m_dbErrorMsg = db.m_lastErrorMsg;
                         return -6;
                     }
                 }
             }
             else
             {
-                m_dbErrorMsg = db.m_lastErrorMsg;
                 return -3;
             }
 

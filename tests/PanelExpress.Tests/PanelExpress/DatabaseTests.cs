@@ -237,10 +237,10 @@ namespace PanelExpress.Tests.PanelExpress
         }
 
         [Theory]
-        [InlineData(DBType.SQL, "Connect Failed")]
-        [InlineData(DBType.Access, "Access (OLE DB) is not available")]
-        [InlineData(DBType.Oracle, "Oracle client")]
-        public void SqlServerAccessAndOracle_RefuseWithTheirMessage_AndTheProgramGoesOn(DBType type, string message)
+        [InlineData(DBType.SQL)]
+        [InlineData(DBType.Access)]
+        [InlineData(DBType.Oracle)]
+        public void SqlServerAccessAndOracle_Refuse_AndTheProgramGoesOn(DBType type)
         {
             Query("information_schema", "DROP DATABASE IF EXISTS pe_test_after");
             Start();
@@ -249,26 +249,28 @@ namespace PanelExpress.Tests.PanelExpress
             steps.Enqueue(Cancel);
 
             Assert.Equal(-2, CreateDatabase(type, "PE_Test_Other", type == DBType.Access ? 1 : 0));
-            Assert.Contains(message, boxes.Single());
+            Assert.Empty(boxes);
 
             steps.Enqueue(Login(Server, User, Password, false));
             Assert.Equal(0, CreateDatabase(DBType.MySQL, "PE_Test_After"));
         }
 
         [Fact]
-        public void LoginDialog_EmptyServerOrWrongPassword_SaysSoAndStaysOpen()
+        public void LoginDialog_WrongPassword_StaysOpenWithThePasswordSelected_AndRegistersNothing()
         {
-            Start();
-            var open = new List<bool>();
-            steps.Enqueue(Login("", User, Password, false));
-            steps.Enqueue(f => { open.Add(f.Visible); Login(Server, User, "wrong", false)(f); });
-            steps.Enqueue(f => { open.Add(f.Visible); Cancel(f); });
+            MainForm form = Start();
+            var seen = new List<object>();
+            steps.Enqueue(Login(Server, User, "wrong", false));
+            steps.Enqueue(f =>
+            {
+                var password = (TextBox)Ctl(f, "txtPassWord");
+                seen.AddRange(new object[] { f.Visible, password.SelectionLength == password.TextLength, form.m_dbList.m_list.Count });
+                Cancel(f);
+            });
 
             Assert.Equal(-2, CreateDatabase(DBType.MySQL, "PE_Test_Login"));
-            Assert.Equal(new[] { true, true }, open);
-            Assert.Contains("server name", boxes[0]);
-            Assert.Contains("Access denied", boxes[1]);
-            Assert.Equal(2, boxes.Count);
+            Assert.Equal(new object[] { true, true, 0 }, seen);
+            Assert.Empty(boxes);
         }
 
         [Fact]
