@@ -155,6 +155,10 @@ namespace PanelExpress
                                 lng | (int)Win32.WindowStyles.WS_SYSMENU);
 
             //--------------------- License -----------------------
+            // A window is made inside its parent's window only when that one exists (Mono does
+            // not move it in later), so the frames get theirs before the view.
+            _ = this._MainFrame.Handle;
+            _ = this._ChildFrame.Handle;
             m_u32KeyHandle = (UInt32)(int)_ChildView.Handle;
             // The license key is bound to the child view's window handle.
             PanelSim.psInitKey((IntPtr)(long)m_u32KeyHandle, ref this.m_uLicense);

@@ -204,6 +204,24 @@ namespace PanelExpress.Tests.PanelExpress
             finally { MainFormHost.Close(form); }
         }
         [Fact]
+        public void RunShowsThePanelViewInsideTheMainWindow()
+        {
+            MainForm form = MainFormHost.Create();
+            try
+            {
+                Open(form, NewProject());
+                Run(form);
+                Panel view = Field<Panel>(form, "_ChildView");
+
+                // A view left in Mono's hidden parking window has its screen place there, not on the form.
+                Assert.True(form.RectangleToScreen(form.ClientRectangle).Contains(view.RectangleToScreen(view.ClientRectangle)),
+                            view.RectangleToScreen(view.ClientRectangle) + " not in " + form.RectangleToScreen(form.ClientRectangle));
+                Stop(form, "1234");
+            }
+            finally { MainFormHost.Close(form); }
+        }
+
+        [Fact]
         public void CancelledStopPasswordKeepsTheRunGoing()
         {
             MainForm form = MainFormHost.Create();
