@@ -8,6 +8,7 @@ using System.Drawing;
 using System.Drawing.Printing;
 using System.IO;
 using System.Linq;
+using Microsoft.VisualBasic.FileIO;
 
 namespace Microsoft.Office.Interop.Excel
 {
@@ -30,7 +31,11 @@ namespace Microsoft.Office.Interop.Excel
             object writeResPassword, object ignoreReadOnlyRecommended, object origin, object delimiter, object editable,
             object notify, object converter, object addToMru, object local, object corruptLoad)
         {
-            var rows = File.ReadAllLines(filename).Select(l => l.Split(',').Select(c => c.Trim('"')).ToArray()).ToList();
+            // A quoted field (with doubled quotes inside) is one cell, commas and all.
+            var rows = new List<string[]>();
+            using (var parser = new TextFieldParser(filename) { Delimiters = new[] { "," }, HasFieldsEnclosedInQuotes = true })
+                while (!parser.EndOfData)
+                    rows.Add(parser.ReadFields());
             return new _Workbook { Worksheets = new[] { null, new Worksheet { Rows = rows } } };
         }
         public void Close() { }

@@ -376,6 +376,8 @@ namespace PanelExpress
                     // Blocks _btnMain_Click until the cursor is changed back.
                     Cursor = Cursors.WaitCursor;
 
+                    // Programs started with ROF_AUTO_CLOSE end with the run.
+                    CloseAttachedProcs();
                     _thread_CloseThreads = new Thread(new ThreadStart(CloseThreads));
                     _thread_CloseThreads.Start();
 

@@ -467,8 +467,10 @@ namespace PanelExpress
         public int RunExeProgram_Wait(string fileName, IntPtr pRunExeMsg)
         {
             RunExeMsg runMsg = (RunExeMsg)Marshal.PtrToStructure(pRunExeMsg, typeof(RunExeMsg));
-            // The name must contain a NUL; without one IndexOf returns -1 and Substring throws.
-            fileName = fileName.Substring(0, fileName.IndexOf('\0'));
+            // The name ends at its first NUL; one marshalled from the kernel's char* has none and is
+            // taken whole.
+            if (fileName.IndexOf('\0') >= 0)
+                fileName = fileName.Substring(0, fileName.IndexOf('\0'));
             string full_path = GetFilePath(fileName);
 
             // GetFilePath hands back its input when nothing is found, so this only catches an

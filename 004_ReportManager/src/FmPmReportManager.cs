@@ -1072,6 +1072,13 @@ namespace ReportManager
             template.Chart = propertiesData.Chart;
             template.Tail = propertiesData.Tail;
             template.Footer = propertiesData.Footer;
+            // Write writes only the sections whose show flag is set.
+            template.showHeader = propertiesData.showHeader;
+            template.showTitle = propertiesData.showTitle;
+            template.showTable = propertiesData.showTable;
+            template.showChart = propertiesData.showChart;
+            template.showTail = propertiesData.showTail;
+            template.showFooter = propertiesData.showFooter;
             template.Write(root, xd);
             xd.AppendChild(root);
             xd.Save(filePath);

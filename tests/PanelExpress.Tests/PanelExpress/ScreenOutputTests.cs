@@ -187,8 +187,11 @@ namespace PanelExpress.Tests.PanelExpress
             return ScreenHost.Alloc(para);
         }
 
+        [DllImport("KernelV3_PE.dll", EntryPoint = "psStandInGetImportTable")]
+        static extern int ImportSlots([Out] IntPtr[] slots);
+
         [Fact]
-        public void RunExe_StartsTheProgramsAndReportsExitCodesWhereAsked()
+        public unsafe void RunExe_StartsTheProgramsAndReportsExitCodesWhereAsked()
         {
             string marker = Path.Combine(dir, "ran"), script = Path.Combine(dir, "job.sh");
             File.WriteAllText(script, "#!/bin/sh\necho ran > " + marker + "\nexit 7\n");
@@ -198,7 +201,11 @@ namespace PanelExpress.Tests.PanelExpress
 
             host.Table.pRunEXE(script);                                        // no wait
             Assert.True(host.Pump(5000, () => File.Exists(marker)));
-            Assert.Equal(1, host.Table.pRunEXE_W(script + "\0", msgW));        // waits: exit code 7
+            // RunEXE_W as the kernel calls it: through the table's function pointer, a char* name without NUL.
+            var slots = new IntPtr[50];
+            ImportSlots(slots);
+            var runExeW = (delegate* unmanaged[Cdecl]<IntPtr, IntPtr, int>)slots[(int)Marshal.OffsetOf(typeof(KernelImportTable), "pRunEXE_W") / IntPtr.Size];
+            Assert.Equal(1, runExeW(Marshal.StringToHGlobalAnsi(script), msgW));   // waits: exit code 7
             host.Table.pRunEXE_Para(RunPara(arg, "/bin/sh", "-c \"echo para > " + marker + "2\""));
             Assert.Equal(1, host.Table.pRunEXE_Para_W(RunPara(arg, "/bin/sh", "-c \"exit 5\""), msgParaW));
 

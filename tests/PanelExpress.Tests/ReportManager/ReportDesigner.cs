@@ -1,4 +1,6 @@
 using System;
+using System.IO;
+using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Text;
 using System.Windows.Forms;
@@ -57,6 +59,44 @@ namespace PanelExpress.Tests.ReportManager
             {
                 Marshal.FreeHGlobal(columns);
                 designer.Form.Dispose();
+            }
+        }
+
+        [Fact]
+        public void SavedTemplateKeepsItsSections_ANewReportFromItHasTheChangedTitle()
+        {
+            string template = Path.Combine(Path.GetTempPath(), "pe-template-" + Guid.NewGuid().ToString("N") + ".xml");
+            PmReportManager designer = new PmReportManager(IntPtr.Zero), next = new PmReportManager(IntPtr.Zero);
+            IntPtr columns = Columns("Time", "Operation");
+            try
+            {
+                ReportInputAttr attr = new ReportInputAttr
+                {
+                    rptId = 3, name = "Operations", layout = Report.TITLE | Report.TABLE,
+                    dataSource = (byte)PmReportManager.ParameterDataSources.Watchdog
+                };
+                Assert.True(designer.NewReport(attr, columns));
+                designer.ShowReport();
+                // The title caption edited in the property pane.
+                var pane = (FmReportProperties)typeof(FmPmReportManager).GetField("properties", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(designer.Form);
+                Report data = pane.GetData();
+                data.Title.primary.caption = "Boiler log";
+                pane.SetData(data);
+
+                designer.SaveTemplateFile(template);
+                Assert.True(next.NewReport(attr, template, columns));
+                XmlDocument doc = new XmlDocument();
+                XmlElement root = doc.CreateElement("Report");
+                next.SaveReport(root, doc);
+                Assert.Equal("Boiler log", root.SelectSingleNode("Title/TextItem/@TCaption")?.Value);
+                Assert.NotNull(root.SelectSingleNode("Table"));
+            }
+            finally
+            {
+                Marshal.FreeHGlobal(columns);
+                designer.Form.Dispose();
+                next.Form.Dispose();
+                File.Delete(template);
             }
         }
 
