@@ -3,10 +3,12 @@
 // shown right below it; items keep the order they were added in (the comparer is kept, not applied).
 // A click on the selected row raises BeforeLabelEdit for the clicked column when LabelEdit is set;
 // the editor the handler supplies is laid over the cell, and its text goes into the cell when the
-// choice is made or the editor loses focus.
+// choice is made or the editor loses focus. A combo editor shows the cell's value without raising its
+// SelectedIndexChanged: only a choice the user makes raises it.
 using System.Collections;
 using System.ComponentModel;
 using System.Drawing;
+using System.Reflection;
 
 namespace System.Windows.Forms
 {
@@ -167,7 +169,7 @@ namespace System.Windows.Forms
             editor = args.Editor;
             ComboBox combo = editor as ComboBox;
             if (combo != null)
-                combo.SelectedIndex = combo.FindStringExact(args.Label);
+                SelectQuietly(combo, combo.FindStringExact(args.Label));
             else
                 editor.Text = args.Label;
             editItem = item;
@@ -183,6 +185,18 @@ namespace System.Windows.Forms
             editor.Visible = true;
             editor.BringToFront();
             editor.Focus();
+        }
+
+        // The combo's SelectedIndexChanged handlers (Mono keeps them under ComboBox.SelectedIndexChangedEvent)
+        // are set aside while the cell's value is selected.
+        static void SelectQuietly(ComboBox combo, int index)
+        {
+            object key = typeof(ComboBox).GetField("SelectedIndexChangedEvent", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+            EventHandlerList events = (EventHandlerList)typeof(Component).GetProperty("Events", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(combo, null);
+            Delegate handlers = events[key];
+            events.RemoveHandler(key, handlers);
+            combo.SelectedIndex = index;
+            events.AddHandler(key, handlers);
         }
 
         void EndEdit()

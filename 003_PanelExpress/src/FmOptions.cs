@@ -652,8 +652,8 @@ namespace PanelExpress
             //
             ShowVistaIcon = false;
 
-            // Load initialization values from the registry and set up the dialog
-            // to match.
+            // Load initialization values where MainForm reads them (PanelExpress.ini; the after-stop
+            // and command-line options in the registry) and set up the dialog to match.
             //
             int nAfterStopApp;
 
@@ -692,17 +692,17 @@ namespace PanelExpress
                 }
                 else
                 {
-                    // Each value is cast to int, so a value stored as anything other than a DWORD
-                    // throws InvalidCastException. The catch below reports it, and the controls
-                    // not yet set keep their designer state.
-                    _chkDisableHotkey.Checked = ((int)MainForm.g_regKeyCU.GetValue(Properties.Resources.PE_REG_KEY_DISABLE_HOT_KEY, 0) > 0);
-                    _chkDisableSystemHotkey.Checked = ((int)MainForm.g_regKeyCU.GetValue(Properties.Resources.PE_REG_KEY_DISABLE_SYSTEM_HOT_KEY, 0) > 0);
-                    _chkAutoFullScreen.Checked = ((int)MainForm.g_regKeyCU.GetValue(Properties.Resources.PE_REG_KEY_AUTO_FULL_SCREEN, 0) > 0);
-                    _chkbDirectRun.Checked = ((int)MainForm.g_regKeyCU.GetValue(Properties.Resources.PE_REG_KEY_DIRECT_RUN, 0) > 0);
+                    // A value that is not a number throws (FormatException from the ini file,
+                    // InvalidCastException from a registry value that is not a DWORD). The catch
+                    // below reports it, and the controls not yet set keep their designer state.
+                    _chkDisableHotkey.Checked = Profile.GetOption_ToBool(Properties.Resources.PE_REG_KEY_DISABLE_HOT_KEY, false);
+                    _chkDisableSystemHotkey.Checked = Profile.GetOption_ToBool(Properties.Resources.PE_REG_KEY_DISABLE_SYSTEM_HOT_KEY, false);
+                    _chkAutoFullScreen.Checked = Profile.GetOption_ToBool(Properties.Resources.PE_REG_KEY_AUTO_FULL_SCREEN, false);
+                    _chkbDirectRun.Checked = Profile.GetOption_ToBool(Properties.Resources.PE_REG_KEY_DIRECT_RUN, false);
                     // Missing values default to 1 (on) for the error message, password,
                     // command-line and caption bar options, and to 0 for the rest.
-                    _chkErrMsg.Checked = ((int)MainForm.g_regKeyCU.GetValue(Properties.Resources.PE_REG_KEY_ERR_MSG, 1) > 0);
-                    _chkbPsw2Stop.Checked = ((int)MainForm.g_regKeyCU.GetValue(Properties.Resources.PE_REG_PSW_2_STOP, 1) > 0);
+                    _chkErrMsg.Checked = Profile.GetOption_ToBool(Properties.Resources.PE_REG_KEY_ERR_MSG, true);
+                    _chkbPsw2Stop.Checked = Profile.GetOption_ToBool(Properties.Resources.PE_REG_PSW_2_STOP, true);
                     //
                     //
                     nAfterStopApp = (int)MainForm.g_regKeyCU.GetValue(Properties.Resources.PE_REG_KEY_AFTER_STOP_APP, 0);
@@ -724,21 +724,21 @@ namespace PanelExpress
                     //
                     //
                     _chkbAcceptCmdArgs.Checked = ((int)MainForm.g_regKeyCU.GetValue(Properties.Resources.PE_REG_KEY_CMD_ACCEPTED, 1) > 0);
-                    _chkbCaptionBar.Checked = ((int)MainForm.g_regKeyCU.GetValue(Properties.Resources.PE_REG_KEY_CAPTIONBAR, 1) > 0);
-                    _chkAlwaysFullScreen.Checked = ((int)MainForm.g_regKeyCU.GetValue(Properties.Resources.PE_REG_KEY_ALWAYS_FULL_SCREEN, 0) > 0);
-                    _chkbWndOnTop.Checked = ((int)MainForm.g_regKeyCU.GetValue(Properties.Resources.PE_REG_KEY_ON_TOP, 0) > 0);
-                    _chkbForceClose.Checked = ((int)MainForm.g_regKeyCU.GetValue(Properties.Resources.PE_REG_KEY_FORCE_CLOSE, 0) > 0);
+                    _chkbCaptionBar.Checked = Profile.GetOption_ToBool(Properties.Resources.PE_REG_KEY_CAPTIONBAR, true);
+                    _chkAlwaysFullScreen.Checked = Profile.GetOption_ToBool(Properties.Resources.PE_REG_KEY_ALWAYS_FULL_SCREEN, false);
+                    _chkbWndOnTop.Checked = Profile.GetOption_ToBool(Properties.Resources.PE_REG_KEY_ON_TOP, false);
+                    _chkbForceClose.Checked = Profile.GetOption_ToBool(Properties.Resources.PE_REG_KEY_FORCE_CLOSE, false);
                     // Setting this to true raises _chkConnectDB_CheckedChanged, which shows the
                     // auto/manual buttons and enables the interval list. When it stays false, the
                     // designer state already hides them.
-                    _chkConnectDB.Checked = ((int)MainForm.g_regKeyCU.GetValue(Properties.Resources.PE_REG_KEY_CONNECT_DB, 0) > 0);
-                    if ((int)MainForm.g_regKeyCU.GetValue(Properties.Resources.PE_REG_KEY_CONNECT_DB_AUTO, 1) > 0)
+                    _chkConnectDB.Checked = Profile.GetOption_ToBool(Properties.Resources.PE_REG_KEY_CONNECT_DB, false);
+                    if (Profile.GetOption_ToBool(Properties.Resources.PE_REG_KEY_CONNECT_DB_AUTO, true))
                         _radAutoDB.Checked = true;
                     else
                         _radManulDB.Checked = true;
                     // Only a value that appears in m_DBTimer gets selected below. Any other number
                     // leaves the list with no selection.
-                    m_timerValue = (int)MainForm.g_regKeyCU.GetValue(Properties.Resources.PE_REG_KEY_CONNECT_DB_INTERVAL, 5);
+                    m_timerValue = Profile.GetOption_ToInt(Properties.Resources.PE_REG_KEY_CONNECT_DB_INTERVAL, 5);
                     //
                     _chkbAutoRun.Checked = false;
                     using (RegistryKey regSubKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(Properties.Resources.SYS_REG_AUTO_RUN_PATH, false))
@@ -812,8 +812,9 @@ namespace PanelExpress
                 }
             }
 
-            // The list is filled after the snapshot above, so the interval is not among the states
-            // compared in _btnOk_Click. The literal 7 must equal m_DBTimer.Length.
+            // The list is filled after the snapshot above: an interval the user picks is caught by
+            // m_SelectChanged, which the loading itself sets and which is cleared here. The
+            // literal 7 must equal m_DBTimer.Length.
             for (int i = 0; i < 7; i++)
             {
                 this._cmbDBTimer.Items.Insert(i, m_DBTimer[i]);
@@ -822,6 +823,7 @@ namespace PanelExpress
                     this._cmbDBTimer.SelectedIndex = i;
                 }
             }
+            m_SelectChanged = false;
 
         }//InitializeForm()
 
@@ -846,7 +848,8 @@ namespace PanelExpress
 
         #region OK Button Event Handler
         /// <summary>
-        /// Writes data to the registry
+        /// Writes the options where MainForm reads them: PanelExpress.ini, and the registry for
+        /// the after-stop and command-line options
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
@@ -872,16 +875,12 @@ namespace PanelExpress
                     if (m_chkChecked[nCheck] != chk.Checked)
                     {
                         // The password box is recognised by its Name string, so renaming
-                        // _chkbPsw2Stop changes which path is taken. The loop stops at the first
-                        // differing control. The password prompt appears only when that first
-                        // difference is this box.
+                        // _chkbPsw2Stop changes which path is taken. The walk goes on past other
+                        // changes, so the password is asked whenever this box changed.
                         if (chk.Name.CompareTo("_chkbPsw2Stop") == 0)
-                        {
                             bPassword = true;
-                            break;
-                        }
-                        bRestart = true;
-                        break;
+                        else
+                            bRestart = true;
                     }
                     nCheck++;
                 }//get radio button
@@ -893,7 +892,6 @@ namespace PanelExpress
                     if (m_radChecked[nRadio] != rad.Checked)
                     {
                         bRestart = true;
-                        break;
                     }
                     nRadio++;
                 }//get the radio buttons inside a group box.
@@ -912,6 +910,10 @@ namespace PanelExpress
                     }
                 }
             }
+
+            // The interval list and the DB radio buttons set m_SelectChanged.
+            if (m_SelectChanged)
+                bRestart = true;
 
             // Cancelling the password dialog returns without closing, so this dialog stays open
             // with the user's edits.
@@ -937,12 +939,12 @@ namespace PanelExpress
                     //
                     if (MainForm.g_regKeyCU != null)
                     {
-                        MainForm.g_regKeyCU.SetValue(Properties.Resources.PE_REG_KEY_DISABLE_HOT_KEY, _chkDisableHotkey.Checked ? 1 : 0);
-                        MainForm.g_regKeyCU.SetValue(Properties.Resources.PE_REG_KEY_DISABLE_SYSTEM_HOT_KEY, _chkDisableSystemHotkey.Checked ? 1 : 0);
-                        MainForm.g_regKeyCU.SetValue(Properties.Resources.PE_REG_KEY_AUTO_FULL_SCREEN, _chkAutoFullScreen.Checked ? 1 : 0);
-                        MainForm.g_regKeyCU.SetValue(Properties.Resources.PE_REG_KEY_DIRECT_RUN, _chkbDirectRun.Checked ? 1 : 0);
-                        MainForm.g_regKeyCU.SetValue(Properties.Resources.PE_REG_KEY_ERR_MSG, _chkErrMsg.Checked ? 1 : 0);
-                        MainForm.g_regKeyCU.SetValue(Properties.Resources.PE_REG_PSW_2_STOP, _chkbPsw2Stop.Checked ? 1 : 0);
+                        Profile.SetOption(Properties.Resources.PE_REG_KEY_DISABLE_HOT_KEY, _chkDisableHotkey.Checked ? 1 : 0);
+                        Profile.SetOption(Properties.Resources.PE_REG_KEY_DISABLE_SYSTEM_HOT_KEY, _chkDisableSystemHotkey.Checked ? 1 : 0);
+                        Profile.SetOption(Properties.Resources.PE_REG_KEY_AUTO_FULL_SCREEN, _chkAutoFullScreen.Checked ? 1 : 0);
+                        Profile.SetOption(Properties.Resources.PE_REG_KEY_DIRECT_RUN, _chkbDirectRun.Checked ? 1 : 0);
+                        Profile.SetOption(Properties.Resources.PE_REG_KEY_ERR_MSG, _chkErrMsg.Checked ? 1 : 0);
+                        Profile.SetOption(Properties.Resources.PE_REG_PSW_2_STOP, _chkbPsw2Stop.Checked ? 1 : 0);
                         if (_radRtn2Startup.Checked)
                         {
                             MainForm.g_regKeyCU.SetValue(Properties.Resources.PE_REG_KEY_AFTER_STOP_APP, 0);
@@ -957,15 +959,15 @@ namespace PanelExpress
                         }
 
                         MainForm.g_regKeyCU.SetValue(Properties.Resources.PE_REG_KEY_CMD_ACCEPTED, _chkbAcceptCmdArgs.Checked ? 1 : 0);
-                        MainForm.g_regKeyCU.SetValue(Properties.Resources.PE_REG_KEY_CAPTIONBAR, _chkbCaptionBar.Checked ? 1 : 0);
-                        MainForm.g_regKeyCU.SetValue(Properties.Resources.PE_REG_KEY_ALWAYS_FULL_SCREEN, _chkAlwaysFullScreen.Checked ? 1 : 0);
-                        MainForm.g_regKeyCU.SetValue(Properties.Resources.PE_REG_KEY_ON_TOP, _chkbWndOnTop.Checked ? 1 : 0);
-                        MainForm.g_regKeyCU.SetValue(Properties.Resources.PE_REG_KEY_FORCE_CLOSE, _chkbForceClose.Checked ? 1 : 0);
-                        MainForm.g_regKeyCU.SetValue(Properties.Resources.PE_REG_KEY_CONNECT_DB, _chkConnectDB.Checked ? 1 : 0);
+                        Profile.SetOption(Properties.Resources.PE_REG_KEY_CAPTIONBAR, _chkbCaptionBar.Checked ? 1 : 0);
+                        Profile.SetOption(Properties.Resources.PE_REG_KEY_ALWAYS_FULL_SCREEN, _chkAlwaysFullScreen.Checked ? 1 : 0);
+                        Profile.SetOption(Properties.Resources.PE_REG_KEY_ON_TOP, _chkbWndOnTop.Checked ? 1 : 0);
+                        Profile.SetOption(Properties.Resources.PE_REG_KEY_FORCE_CLOSE, _chkbForceClose.Checked ? 1 : 0);
+                        Profile.SetOption(Properties.Resources.PE_REG_KEY_CONNECT_DB, _chkConnectDB.Checked ? 1 : 0);
                         // With no selection SelectedItem is null and Convert.ToInt32 returns 0, so
                         // 0 is stored as the interval.
-                        MainForm.g_regKeyCU.SetValue(Properties.Resources.PE_REG_KEY_CONNECT_DB_INTERVAL, Convert.ToInt32(this._cmbDBTimer.SelectedItem));
-                        MainForm.g_regKeyCU.SetValue(Properties.Resources.PE_REG_KEY_CONNECT_DB_AUTO, _radAutoDB.Checked ? 1 : 0);
+                        Profile.SetOption(Properties.Resources.PE_REG_KEY_CONNECT_DB_INTERVAL, Convert.ToInt32(this._cmbDBTimer.SelectedItem));
+                        Profile.SetOption(Properties.Resources.PE_REG_KEY_CONNECT_DB_AUTO, _radAutoDB.Checked ? 1 : 0);
 
                         // The new settings are pushed into the running main window. The hotkey
                         // calls below run only when the setting differs from the owner's current

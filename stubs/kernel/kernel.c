@@ -162,9 +162,10 @@ void psSetSubLinkPara(int i, int j, int p, int v) { if (okSub(i, j) && p >= 0 &&
 int psGetLinkStatus(int i, int j) { return 0; }        /* 0: no communication error */
 int psEnableLink(int i, int j, BOOL enable)
 {
+    int *e;
     if (!okLink(i)) return -1;
-    g_links[i].enabled[j < 0 ? 0 : j + 1] = enable != 0;
-    g_links[i].modified = 1;
+    e = &g_links[i].enabled[j < 0 ? 0 : j + 1];
+    if (*e != (enable != 0)) { *e = enable != 0; g_links[i].modified = 1; }
     return 0;
 }
 BOOL psIsLinkEnabled(int i, int j) { return okLink(i) && g_links[i].enabled[j < 0 ? 0 : j + 1]; }
@@ -178,6 +179,8 @@ void psResetLinkPara(int i, int j)
     for (int k = 0; k < 2; k++) {
         if (i >= 0 && k != i) continue;
         if (j < 0) memcpy(g_links[k].para, g_links[k].orig, sizeof g_links[k].para);
+        for (int e = 0; e < 4; e++)             /* the project's links and sub-links are all on */
+            if (j < 0 || e == j + 1) g_links[k].enabled[e] = 1;
         for (int s = 0; s < g_links[k].nsub; s++)
             if (j < 0 || s == j) memcpy(g_links[k].subPara[s], g_links[k].subOrig[s], sizeof g_links[k].subPara[s]);
         g_links[k].modified = 0;

@@ -22,7 +22,7 @@ namespace PanelExpress.Tests.PanelExpress
         }
 
         [Fact]
-        public void Options_CheckBoxAndDbInterval_AreKeptForTheNextOpening()
+        public void Options_CheckBoxAndDbInterval_ReachTheNextStart_IntervalAloneToo()
         {
             bool forceClose = false;
             host.When<FmOptions>(f =>
@@ -30,34 +30,49 @@ namespace PanelExpress.Tests.PanelExpress
                 forceClose = !Get<CheckBox>(f, "_chkbForceClose").Checked;
                 Get<CheckBox>(f, "_chkbForceClose").Checked = forceClose;
                 Get<CheckBox>(f, "_chkConnectDB").Checked = true;
-                Get<ComboBox>(f, "_cmbDBTimer").SelectedIndex = 3;
+                Get<ComboBox>(f, "_cmbDBTimer").SelectedIndex = 3;     // 30
+                Get<Button>(f, "_btnOk").PerformClick();
+            });
+            Call(host.Form, "_btnTool_Click", host.Form, EventArgs.Empty);
+            host.When<FmOptions>(f =>
+            {
+                Get<ComboBox>(f, "_cmbDBTimer").SelectedIndex = 5;     // 50, nothing else
                 Get<Button>(f, "_btnOk").PerformClick();
             });
             Call(host.Form, "_btnTool_Click", host.Form, EventArgs.Empty);
 
-            bool keptForceClose = false;
-            object keptInterval = null;
+            // The next start reads them, and the dialog shows them.
+            MainForm next = new MainForm();
+            try
+            {
+                Assert.Equal(forceClose, next.m_bForceClose);
+                Assert.Equal(50, next.m_nConnectDbInterval);
+            }
+            finally { next.Dispose(); }
+            bool shownForceClose = !forceClose;
+            object shownInterval = null;
             host.When<FmOptions>(f =>
             {
-                keptForceClose = Get<CheckBox>(f, "_chkbForceClose").Checked;
-                keptInterval = Get<ComboBox>(f, "_cmbDBTimer").SelectedItem;
+                shownForceClose = Get<CheckBox>(f, "_chkbForceClose").Checked;
+                shownInterval = Get<ComboBox>(f, "_cmbDBTimer").SelectedItem;
                 Get<Button>(f, "_btnCancel").PerformClick();
             });
             Call(host.Form, "_btnTool_Click", host.Form, EventArgs.Empty);
 
             Assert.True(host.Done, string.Join(" | ", host.Messages));
-            Assert.Equal(forceClose, keptForceClose);
-            Assert.Equal(30, keptInterval);
-            Assert.Equal(30, host.Form.m_nConnectDbInterval);
-            Assert.Equal(forceClose, host.Form.m_bForceClose);
+            Assert.Equal(forceClose, shownForceClose);
+            Assert.Equal(50, shownInterval);
         }
 
         [Fact]
-        public void Options_StopPassword_AsksForThePasswordAndRefusesAWrongOne()
+        public void Options_StopPasswordWithAnotherBox_AsksForThePasswordAndRefusesAWrongOne()
         {
-            bool before = (int)MainForm.g_regKeyCU.GetValue(Properties.Resources.PE_REG_PSW_2_STOP, 1) > 0;
+            bool before = Profile.GetOption_ToBool(Properties.Resources.PE_REG_PSW_2_STOP, true);
+            bool hotkeys = Profile.GetOption_ToBool(Properties.Resources.PE_REG_KEY_DISABLE_HOT_KEY, false);
             host.When<FmOptions>(f =>
                 {
+                    // The Alt+F4 box comes before the stop-password box on the page.
+                    Get<CheckBox>(f, "_chkDisableHotkey").Checked = !hotkeys;
                     Get<CheckBox>(f, "_chkbPsw2Stop").Checked = !before;
                     Get<Button>(f, "_btnOk").PerformClick();
                 })
@@ -78,7 +93,8 @@ namespace PanelExpress.Tests.PanelExpress
 
             Assert.True(host.Done, string.Join(" | ", host.Messages));
             Assert.Equal(new[] { "Wrong password or you haven't the authority!" }, host.Messages);
-            Assert.Equal(!before, (int)MainForm.g_regKeyCU.GetValue(Properties.Resources.PE_REG_PSW_2_STOP, 1) > 0);
+            Assert.Equal(!before, Profile.GetOption_ToBool(Properties.Resources.PE_REG_PSW_2_STOP, true));
+            Assert.Equal(!hotkeys, Profile.GetOption_ToBool(Properties.Resources.PE_REG_KEY_DISABLE_HOT_KEY, false));
             Assert.Equal(!before, host.Form.m_bPsw2Stop);
         }
 
@@ -300,7 +316,7 @@ namespace PanelExpress.Tests.PanelExpress
             return cells;
         }
 
-        /// <summary>Selects the row, clicks its Communication cell and picks the choice in the editor.</summary>
+        /// <summary>Selects the row, clicks its Communication cell and picks the choice in the editor (null: none).</summary>
         static void SwitchLink(FmLinkTable table, TreeListViewItem row, string choice)
         {
             TreeListView list = Get<TreeListView>(table, "treeListView1");
@@ -312,7 +328,8 @@ namespace PanelExpress.Tests.PanelExpress
             Call(list, "OnMouseUp", click);
             ComboBox editor = Get<ComboBox>(table, "cmbCommunication");
             Assert.True(editor.Visible);
-            editor.SelectedItem = choice;
+            if (choice != null)
+                editor.SelectedItem = choice;
         }
 
         [Fact]
@@ -339,6 +356,32 @@ namespace PanelExpress.Tests.PanelExpress
             Assert.Equal("1", Profile.GetString("2", "Communication", host.Form.m_strlkpPath));
             Assert.Equal("On", link2.Items[0].SubItems[3].Text);
             Assert.True(Get<Button>(table, "btnResetAll").Enabled);
+            table.Dispose();
+        }
+
+        [Fact]
+        public void Links_EditorOpenedAndLeft_ChangesNothing_ResetAllTurnsALinkOnAgain()
+        {
+            FmLinkTable table = OpenLinkTable();
+            TreeListView list = Get<TreeListView>(table, "treeListView1");
+            string lkp = host.Form.m_strlkpPath;
+            Assert.False(Get<Button>(table, "btnResetAll").Enabled);    // a freshly opened project
+
+            // Link 2 off; its sub-link 2-1 ("--") clicked, the editor left without a choice.
+            SwitchLink(table, list.Items[1], "Off");
+            SwitchLink(table, list.Items[1].Items[0], null);
+            list.Focus();
+            Assert.Equal(1, PanelSim.psGetSubLinkPara(1, 0, 2));
+            Assert.Equal("1", Profile.GetString("2-1", "Communication", lkp));
+
+            host.When<FmEnterPassword>(p =>
+            {
+                Get<MaskedTextBox>(p, "_pwdtxtPassword").Text = "1234";
+                Get<Button>(p, "_btnOK").PerformClick();
+            });
+            Get<Button>(table, "btnResetAll").PerformClick();
+            Assert.True(host.Done, string.Join(" | ", host.Messages));
+            Assert.True(PanelSim.psIsLinkEnabled(1, -1));
             table.Dispose();
         }
 
