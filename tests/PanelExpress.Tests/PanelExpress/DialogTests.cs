@@ -382,6 +382,8 @@ namespace PanelExpress.Tests.PanelExpress
             Get<Button>(table, "btnResetAll").PerformClick();
             Assert.True(host.Done, string.Join(" | ", host.Messages));
             Assert.True(PanelSim.psIsLinkEnabled(1, -1));
+            Assert.Equal("1", Profile.GetString("2", "Communication", lkp));
+            Assert.Equal("On", Get<TreeListView>(table, "treeListView1").Items[1].SubItems[3].Text);
             table.Dispose();
         }
 
