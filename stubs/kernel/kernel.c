@@ -8,12 +8,19 @@
  * A small link list (an Ethernet link with two sub-links, a serial link with one) feeds the link API.
  * psOpen: 0 (PE_RESULT_OK) for an existing file, 3 (PE_RESULT_OPEN_FILE_FAILED) otherwise.
  * psCheckPassword: the stand-in project has one password, "1234", at level 5; anything else is level 0.
+ * Report list and operation log: psOpen hands <project>.reports.xml (beside the .pe3, when there is one) to
+ * the program's peReadReports; for such a project psInitDataBase registers the MySQL database named after
+ * the project file (peCreateDatabase: the login dialog) with one operation-log table (peCreateTable), each
+ * touch press and key press of the run is logged into it (peWriteRecord), and psGetTableAttrId maps the
+ * operation-log data source to that table.
  * Extra stand-in exports for tests (not in the real kernel): psStandInLog/psStandInClearLog (a text log
  * of the input, open, run and stop calls), psStandInGetImportTable (the callback table psInitKernel got).
  */
 #include <stdio.h>
 #include <stdarg.h>
+#include <stdlib.h>
 #include <string.h>
+#include <time.h>
 
 typedef int BOOL;
 typedef struct { int x, y, width, height; } RECT_PE;
@@ -71,13 +78,45 @@ void *psGetFrameWnd(void) { return g_frameWnd; }    /* the panel window psInit w
 
 /* ---- project ---- */
 static int g_opened, g_running;
+/* The program's callbacks by their slot in KernelImportTable.cs. */
+typedef int (*PE_READ_REPORTS)(int totalBytes, void *reports);
+typedef int (*PE_CREATE_DATABASE)(int dbType, int nameLen, const unsigned short *name, int options);
+typedef int (*PE_CREATE_TABLE)(int dbId, int type, int nameLen, const unsigned short *name, const void *columns);
+typedef int (*PE_WRITE_RECORD)(int dbId, int tableId, int byteCnt, const void *data);
+enum { SLOT_CREATE_DATABASE = 31, SLOT_CREATE_TABLE = 34, SLOT_WRITE_RECORD = 36, SLOT_READ_REPORTS = 41 };
+static char g_project[256];          /* file name of a project with a report list, without .pe3; "" without */
+static int g_logDb = -1, g_logTable; /* its logging database and operation-log table (attribute id) */
+
 int psOpen(const char *path, BOOL hmiClient)
 {
     FILE *f = path ? fopen(path, "rb") : NULL;
+    char list[1024];
+    const char *name, *dot;
     logf_("psOpen(%s)\n", path ? path : "");
     if (!f) return 3;
     fclose(f);
     g_opened = 1;
+    g_project[0] = 0;
+    g_logDb = -1;
+    g_logTable = 0;
+    /* The project's report list: Line1.pe3 -> Line1.reports.xml. */
+    dot = strrchr(path, '.');
+    snprintf(list, sizeof list, "%.*s.reports.xml", (int)(dot ? dot - path : (long)strlen(path)), path);
+    if ((f = fopen(list, "rb")) != NULL) {
+        long n;
+        char *bytes;
+        fseek(f, 0, SEEK_END);
+        n = ftell(f);
+        rewind(f);
+        bytes = malloc(n > 0 ? n : 1);
+        if (bytes && fread(bytes, 1, n, f) == (size_t)n && n > 0 && g_table[SLOT_READ_REPORTS]) {
+            name = strrchr(path, '/') ? strrchr(path, '/') + 1 : path;
+            snprintf(g_project, sizeof g_project, "%.*s", (int)(dot && dot > name ? dot - name : (long)strlen(name)), name);
+            ((PE_READ_REPORTS)g_table[SLOT_READ_REPORTS])((int)n, bytes);
+        }
+        free(bytes);
+        fclose(f);
+    }
     return 0;
 }
 void psSetWindowReady(BOOL ready) { }
@@ -95,13 +134,83 @@ BOOL psInit(void *hWnd, BOOL simulation, BOOL hmiClient, int par, int serverIpPo
 }
 void psRun(void) { g_running = 1; }
 void psInitGlib1(void) { logf_("psInitGlib1()\n"); }
-int psInitDataBase(void) { return -1; }                 /* the project uses no database */
+
+/* ---- logging database ---- */
+#define DB_MYSQL 1                      /* DBType.MySQL */
+#define TBL_OP_LOGGING 1                /* DBOption.OpLogging, and the viewer's operation-log data source */
+#define COL_UNICODE 25                  /* tagDbSchemaType (stubs/DbSchemaType.cs): wUnicodeString2 */
+#define COL_DATETIME_STRING 28          /* wDateTimeString */
+#define OP_TEXT_LEN 40
+
+/* ASCII text as UTF-16 into out (count characters); the length. */
+static int utf16(unsigned short *out, const char *text)
+{
+    int n = 0;
+    for (; text[n]; n++) out[n] = (unsigned char)text[n];
+    return n;
+}
+
+/* One column of peCreateTable's buffer: type, string length, name length, UTF-16 name. */
+static char *column(char *p, int type, int strLen, const char *name)
+{
+    int v[3] = { type, strLen, (int)strlen(name) };
+    unsigned short w[64];
+    memcpy(p, v, sizeof v);
+    memcpy(p + sizeof v, w, utf16(w, name) * 2);
+    return p + sizeof v + v[2] * 2;
+}
+
+/* A project with a report list logs into a MySQL database named after its file: the database id + 1,
+   or -1 (no report list, or the login was cancelled). */
+int psInitDataBase(void)
+{
+    unsigned short name[256];
+    char columns[256], *p = columns + sizeof(int);
+    int count = 2, db, table;
+    if (!g_project[0] || !g_table[SLOT_CREATE_DATABASE] || !g_table[SLOT_CREATE_TABLE]) return -1;
+    db = ((PE_CREATE_DATABASE)g_table[SLOT_CREATE_DATABASE])(DB_MYSQL, utf16(name, g_project), name, 0);
+    if (db < 0) return -1;
+    memcpy(columns, &count, sizeof count);
+    p = column(p, COL_DATETIME_STRING, 0, "Time");
+    column(p, COL_UNICODE, OP_TEXT_LEN, "Operation");
+    table = ((PE_CREATE_TABLE)g_table[SLOT_CREATE_TABLE])(db, TBL_OP_LOGGING, utf16(name, "OperationLog"), name, columns);
+    g_logDb = db;
+    g_logTable = table > 0 ? table : 0;
+    return db + 1;
+}
 int psResetDatabase(BOOL isExit) { return -1; }
 BOOL psIsUseDatabase(void) { return 0; }
-int psGetTableAttrId(int type, int sourceId) { return 0; }
+int psGetTableAttrId(int type, int sourceId) { return type == TBL_OP_LOGGING ? g_logTable : 0; }
+
+/* One operation-log record while the project runs: "YY-MM-DD", "HH:MM:SS" and the text, separated by
+   U+001F and ended by CRLF, in UTF-16 (Database.WriteRecord). */
+static void logOperation(const char *what)
+{
+    char text[128];
+    unsigned short record[128];
+    time_t now = time(NULL);
+    struct tm *t = localtime(&now);
+    if (!g_running || g_logTable <= 0 || !g_table[SLOT_WRITE_RECORD]) return;
+    snprintf(text, sizeof text, "%02d-%02d-%02d\x1f%02d:%02d:%02d\x1f%.*s\r\n", t->tm_year % 100, t->tm_mon + 1,
+             t->tm_mday, t->tm_hour, t->tm_min, t->tm_sec, OP_TEXT_LEN, what);
+    ((PE_WRITE_RECORD)g_table[SLOT_WRITE_RECORD])(g_logDb, g_logTable, utf16(record, text) * 2, record);
+}
 void psDraw(unsigned char wndId, RECT_PE rect) { logf_("psDraw(%u,%d,%d,%d,%d)\n", wndId, rect.x, rect.y, rect.width, rect.height); }
-void psAddTsInput(int type, int x, int y) { logf_("psAddTsInput(%d,%d,%d)\n", type, x, y); }
-void psAddKbdInput(int type, int fkCode, int skCode) { logf_("psAddKbdInput(%d,%d,%d)\n", type, fkCode, skCode); }
+void psAddTsInput(int type, int x, int y)
+{
+    char what[32];
+    logf_("psAddTsInput(%d,%d,%d)\n", type, x, y);
+    snprintf(what, sizeof what, "touch %d,%d", x, y);
+    if (type == 0) logOperation(what);                  /* TS_DOWN */
+}
+void psAddKbdInput(int type, int fkCode, int skCode)
+{
+    char what[32];
+    logf_("psAddKbdInput(%d,%d,%d)\n", type, fkCode, skCode);
+    /* A virtual-key code carries the top bit. */
+    snprintf(what, sizeof what, "key %d", (fkCode != -1 ? fkCode : skCode) & 0x7fffffff);
+    if (type == 1) logOperation(what);                  /* KT_DOWN */
+}
 void psAddUsbScannerInput(int codeLen, const char *barCode) { logf_("psAddUsbScannerInput(%d,%s)\n", codeLen, barCode ? barCode : ""); }
 void psResetTimeCtrlBlk(void) { }
 BOOL psResetTimer(void) { return 1; }
@@ -116,7 +225,7 @@ int psGetPermission(unsigned long long *nLicense, BOOL newIncluded) { *nLicense 
 int psGetLicenseType(void) { return 0; }
 void psInitKey(void *hWnd, unsigned long long *uLicense) { *uLicense = 0; }
 void psGetLicense(unsigned long long *nLicense, unsigned short *random) { *nLicense = 0; *random = 0; }
-int psRun1(void) { logf_("psRun1()\n"); return -1; }   /* no key */
+int psRun1(void) { logf_("psRun1()\n"); g_running = 1; return -1; }   /* the run starts, without a key */
 int psActivate(void *hWnd, const char *key, unsigned long long *uLicense) { return 2; }
 BOOL psRevoke(const char *key) { return 0; }
 int psGetProductInfo(int type, char *info, int *nValue, BOOL isFromLicense) { if (info) info[0] = 0; *nValue = 0; return -1; }

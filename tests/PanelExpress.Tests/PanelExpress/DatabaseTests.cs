@@ -53,6 +53,7 @@ namespace PanelExpress.Tests.PanelExpress
             user.Dispose();
             answer.Dispose();
             foreach (MainForm f in forms) MainFormHost.Close(f);
+            foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Name == "FmReportManager").ToList()) f.Dispose();
             foreach (IntPtr p in buffers) Marshal.FreeHGlobal(p);
             Directory.Delete(dir, true);
         }
@@ -271,6 +272,62 @@ namespace PanelExpress.Tests.PanelExpress
             Assert.Equal(-2, CreateDatabase(DBType.MySQL, "PE_Test_Login"));
             Assert.Equal(new object[] { true, true, 0 }, seen);
             Assert.Empty(boxes);
+        }
+
+        // A project's report list beside it (Line1.pe3 -> Line1.reports.xml): one report on the operation log.
+        const string OperationsReport = @"<Reports><Report ID='1' Name='Operations' DataSourceID='0'>
+  <DataSet Name='OperationLogging'><Fields><Field Name='Time' ID='0'/><Field Name='Operation' ID='1'/></Fields></DataSet>
+  <PageSetup Size='3' Direction='0' Width='21' Height='29.7' LeftMargin='2' TopMargin='2' RightMargin='2' BottomMargin='2'/>
+  <Table Visible='1' Location='0,0' HHeight='20' DataRowHeight='18'>
+    <Column Width='160' HText='Time' HCaption='Time'/><Column Width='200' HText='Operation' HCaption='Operation'/></Table>
+</Report></Reports>";
+
+        static IEnumerable<T> All<T>(Control c) where T : Control
+        {
+            foreach (Control x in c.Controls)
+            {
+                if (x is T) yield return (T)x;
+                foreach (T y in All<T>(x)) yield return y;
+            }
+        }
+
+        [Fact]
+        public void RunningProjectLogsTheOperatorsInput_AndItsReportShowsThoseRows()
+        {
+            Query("information_schema", "DROP DATABASE IF EXISTS pe_test_ops");
+            string pe3 = Path.Combine(dir, "PE_Test_Ops.pe3");
+            File.WriteAllText(pe3, "project");
+            File.WriteAllText(Path.Combine(dir, "PE_Test_Ops.reports.xml"), OperationsReport);
+            MainForm form = MainFormHost.Create();
+            forms.Add(form);
+            ((OpenFileDialog)typeof(MainForm).GetField("_opnFDlg", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form)).FileName = pe3;
+            form.OpenPE3File();                 // as OpenFile opens a chosen project
+            typeof(MainForm).GetMethod("OpenXMLFile", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, null);
+
+            // Run: the login dialog for the project's database; creating it and its table is answered Yes.
+            steps.Enqueue(Login(Server, User, Password, false));
+            using (MainFormHost.Answer<FmActivation>(f => f.Close()))
+                form._btnMain_Click(form, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
+            MainFormHost.Pump(5000, () => boxes.Any(b => b.StartsWith("No licence key")));
+            Action<string, object> call = (name, e) => typeof(MainForm).GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new[] { form, e });
+            call("_ChildView_MouseDown", new MouseEventArgs(MouseButtons.Left, 1, 120, 80, 0));
+            call("_ChildView_MouseDown", new MouseEventArgs(MouseButtons.Left, 1, 200, 150, 0));
+            call("MainForm_KeyDown", new KeyEventArgs(Keys.F3));
+
+            // Report, and the report double-clicked in the project's list.
+            ((ToolStripButton)typeof(MainForm).GetField("_btnReport", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form)).PerformClick();
+            Form window = Application.OpenForms.Cast<Form>().Last(f => f.Name == "FmReportManager");
+            TreeView tree = All<TreeView>(window).Single();
+            typeof(TreeView).GetMethod("OnNodeMouseDoubleClick", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(tree, new object[] { new TreeNodeMouseClickEventArgs(tree.Nodes[0].Nodes[0], MouseButtons.Left, 2, 0, 0) });
+            System.Data.DataTable rows = null;
+            MainFormHost.Pump(5000, () => (rows = All<Microsoft.Reporting.WinForms.ReportViewer>(window)
+                .Select(v => v.LocalReport.DataSources.Count > 0 ? v.LocalReport.DataSources[0].Value as System.Data.DataTable : null)
+                .LastOrDefault(t => t != null && t.Rows.Count > 0)) != null);
+
+            Assert.NotNull(rows);
+            Assert.Equal(new[] { "touch 120,80", "touch 200,150", "key 114" }, rows.Rows.Cast<System.Data.DataRow>().Select(r => (string)r["Operation"]));
+            Assert.Equal(3, Convert.ToInt32(Query("pe_test_ops", "SELECT COUNT(*) FROM operationlog")));
         }
 
         [Fact]

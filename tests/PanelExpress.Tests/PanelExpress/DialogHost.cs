@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Threading;
@@ -29,6 +30,9 @@ namespace PanelExpress.Tests.PanelExpress
 
         public DialogHost()
         {
+            // The options this test saves go to a PanelExpress.ini of its own (a fresh user path).
+            PanelSim.userPath.Clear().Append(Path.Combine(Path.GetTempPath(), "pe-dialogs-" + Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar);
+            Directory.CreateDirectory(PanelSim.userPath.ToString());
             Form = new MainForm();
             Form.Show();
             Pump(300);
@@ -178,6 +182,7 @@ namespace PanelExpress.Tests.PanelExpress
             Form.Close();
             Form.Dispose();
             Pump(100);
+            Directory.Delete(PanelSim.userPath.ToString(), true);
         }
     }
 }

@@ -41,23 +41,23 @@ namespace PanelExpress.Tests.PanelExpress
             });
             Call(host.Form, "_btnTool_Click", host.Form, EventArgs.Empty);
 
-            // The next start reads them, and the dialog shows them.
+            // The next start reads them, and its dialog shows them.
             MainForm next = new MainForm();
+            bool shownForceClose = !forceClose;
+            object shownInterval = null;
             try
             {
                 Assert.Equal(forceClose, next.m_bForceClose);
                 Assert.Equal(50, next.m_nConnectDbInterval);
+                host.When<FmOptions>(f =>
+                {
+                    shownForceClose = Get<CheckBox>(f, "_chkbForceClose").Checked;
+                    shownInterval = Get<ComboBox>(f, "_cmbDBTimer").SelectedItem;
+                    Get<Button>(f, "_btnCancel").PerformClick();
+                });
+                Call(next, "_btnTool_Click", next, EventArgs.Empty);
             }
-            finally { next.Dispose(); }
-            bool shownForceClose = !forceClose;
-            object shownInterval = null;
-            host.When<FmOptions>(f =>
-            {
-                shownForceClose = Get<CheckBox>(f, "_chkbForceClose").Checked;
-                shownInterval = Get<ComboBox>(f, "_cmbDBTimer").SelectedItem;
-                Get<Button>(f, "_btnCancel").PerformClick();
-            });
-            Call(host.Form, "_btnTool_Click", host.Form, EventArgs.Empty);
+            finally { MainFormHost.Close(next); }
 
             Assert.True(host.Done, string.Join(" | ", host.Messages));
             Assert.Equal(forceClose, shownForceClose);
