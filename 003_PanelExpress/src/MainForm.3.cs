@@ -469,8 +469,9 @@ namespace PanelExpress
             RunExeMsg runMsg = (RunExeMsg)Marshal.PtrToStructure(pRunExeMsg, typeof(RunExeMsg));
             // The name ends at its first NUL; one marshalled from the kernel's char* has none and is
             // taken whole.
-            if (fileName.IndexOf('\0') >= 0)
-                fileName = fileName.Substring(0, fileName.IndexOf('\0'));
+            int nul = fileName.IndexOf('\0');
+            if (nul >= 0)
+                fileName = fileName.Substring(0, nul);
             string full_path = GetFilePath(fileName);
 
             // GetFilePath hands back its input when nothing is found, so this only catches an
