@@ -282,15 +282,6 @@ namespace PanelExpress.Tests.PanelExpress
     <Column Width='160' HText='Time' HCaption='Time'/><Column Width='200' HText='Operation' HCaption='Operation'/></Table>
 </Report></Reports>";
 
-        static IEnumerable<T> All<T>(Control c) where T : Control
-        {
-            foreach (Control x in c.Controls)
-            {
-                if (x is T) yield return (T)x;
-                foreach (T y in All<T>(x)) yield return y;
-            }
-        }
-
         [Fact]
         public void RunningProjectLogsTheOperatorsInput_AndItsReportShowsThoseRows()
         {
@@ -317,11 +308,11 @@ namespace PanelExpress.Tests.PanelExpress
             // Report, and the report double-clicked in the project's list.
             ((ToolStripButton)typeof(MainForm).GetField("_btnReport", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form)).PerformClick();
             Form window = Application.OpenForms.Cast<Form>().Last(f => f.Name == "FmReportManager");
-            TreeView tree = All<TreeView>(window).Single();
+            TreeView tree = ReportManager.ReportViewing.All<TreeView>(window).Single();
             typeof(TreeView).GetMethod("OnNodeMouseDoubleClick", BindingFlags.Instance | BindingFlags.NonPublic)
                 .Invoke(tree, new object[] { new TreeNodeMouseClickEventArgs(tree.Nodes[0].Nodes[0], MouseButtons.Left, 2, 0, 0) });
             System.Data.DataTable rows = null;
-            MainFormHost.Pump(5000, () => (rows = All<Microsoft.Reporting.WinForms.ReportViewer>(window)
+            MainFormHost.Pump(5000, () => (rows = ReportManager.ReportViewing.All<Microsoft.Reporting.WinForms.ReportViewer>(window)
                 .Select(v => v.LocalReport.DataSources.Count > 0 ? v.LocalReport.DataSources[0].Value as System.Data.DataTable : null)
                 .LastOrDefault(t => t != null && t.Rows.Count > 0)) != null);
 

@@ -89,7 +89,7 @@ namespace PanelExpress.Tests.ReportManager
             Application.DoEvents();
         }
 
-        static IEnumerable<T> All<T>(Control c) where T : Control
+        internal static IEnumerable<T> All<T>(Control c) where T : Control
         {
             foreach (Control x in c.Controls)
             {
