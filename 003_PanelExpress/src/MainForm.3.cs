@@ -767,9 +767,10 @@ namespace PanelExpress
                         ExeInfo exeInfo;
                         exeInfo.para = runData;
                         exeInfo.fullPathName = full_path;
-                        // The window handle is taken once at first launch; later hide and restore
-                        // calls use this stored handle.
-                        exeInfo.processName = proc.ProcessName;
+                        // The process name is the started file's name (up to its NUL) without its
+                        // extension, as the system names an .exe's process. The window handle is taken
+                        // once at first launch; later hide and restore calls use this stored handle.
+                        exeInfo.processName = Path.GetFileNameWithoutExtension(full_path.Split('\0')[0]);
                         exeInfo.MainWindowHandle = proc.MainWindowHandle;
                         attachedExes.Add(exeInfo);
                     }

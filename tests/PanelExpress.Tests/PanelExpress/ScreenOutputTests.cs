@@ -213,6 +213,22 @@ namespace PanelExpress.Tests.PanelExpress
                         "exit codes: " + Marshal.ReadInt32(msgW, 12) + ", " + Marshal.ReadInt32(msgParaW, 12));
             Assert.True(host.Pump(5000, () => File.Exists(marker + "2")));
             Assert.Empty(host.Messages);
+
+            // During a run: Stop ends the program started with ROF_AUTO_CLOSE, the one started without it keeps
+            // running. Each is a copy of sleep under a name of its own, so that no other process shares it.
+            string auto = Path.Combine(dir, "pe" + Guid.NewGuid().ToString("N").Substring(0, 8)), keep = auto + "k";
+            Run("cp", "/bin/sleep " + auto);
+            Run("cp", "/bin/sleep " + keep);
+            Func<string, Process[]> named = file => Process.GetProcessesByName(Path.GetFileName(file));
+            StartTests.Open(host.Form, StartTests.NewProject());
+            StartTests.Run(host.Form);
+            host.Table.pRunEXE_Para(RunPara((ushort)(arg | (ushort)MainForm.RunOpFlag.ROF_AUTO_CLOSE), auto, "60"));
+            host.Table.pRunEXE_Para(RunPara(arg, keep, "60"));
+            Assert.True(host.Pump(5000, () => named(auto).Length == 1 && named(keep).Length == 1));
+            StartTests.Stop(host.Form, "1234");
+            Process kept = named(keep).Single();
+            Assert.True(host.Pump(5000, () => named(auto).Length == 0));
+            kept.Kill();
         }
     }
 }

@@ -30,7 +30,7 @@ namespace PanelExpress.Tests.PanelExpress
         }
 
         // Stop button with the password dialog answered: the password typed and OK, or Cancel.
-        static void Stop(MainForm form, string password)
+        internal static void Stop(MainForm form, string password)
         {
             using (MainFormHost.Answer<FmEnterPassword>(f =>
             {
@@ -42,7 +42,7 @@ namespace PanelExpress.Tests.PanelExpress
             }
         }
 
-        static string NewProject()
+        internal static string NewProject()
         {
             string dir = Path.Combine(MainFormHost.UserPath, Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
@@ -51,7 +51,7 @@ namespace PanelExpress.Tests.PanelExpress
             return pe3;
         }
 
-        static void Open(MainForm form, string pe3)
+        internal static void Open(MainForm form, string pe3)
         {
             Field<OpenFileDialog>(form, "_opnFDlg").FileName = pe3;
             form.OpenPE3File();
@@ -61,7 +61,7 @@ namespace PanelExpress.Tests.PanelExpress
         static bool NoKeyShownSince(int shown) => MainFormHost.MessageTexts.FindIndex(shown, t => t.StartsWith("No licence key")) >= 0;
 
         // Main button: runs the open project; the licence dialog and the "no key" message are closed.
-        static void Run(MainForm form)
+        internal static void Run(MainForm form)
         {
             int shown = MainFormHost.MessageTexts.Count;
             using (MainFormHost.Answer<FmActivation>(f => f.Close()))
