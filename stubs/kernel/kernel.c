@@ -8,11 +8,11 @@
  * A small link list (an Ethernet link with two sub-links, a serial link with one) feeds the link API.
  * psOpen: 0 (PE_RESULT_OK) for an existing file, 3 (PE_RESULT_OPEN_FILE_FAILED) otherwise.
  * psCheckPassword: the stand-in project has one password, "1234", at level 5; anything else is level 0.
- * Report list and operation log: psOpen hands <project>.reports.xml (beside the .pe3, when there is one) to
- * the program's peReadReports; for such a project psInitDataBase registers the MySQL database named after
- * the project file (peCreateDatabase: the login dialog) with one operation-log table (peCreateTable), each
- * touch press and key press of the run is logged into it (peWriteRecord), and psGetTableAttrId maps the
- * operation-log data source to that table.
+ * Report list and operation log: psOpen hands <project>.reports.xml (beside the .pe3) to the program's
+ * peReadReports, or an empty list (<Reports/>) when the project has none; for a project with a list
+ * psInitDataBase registers the MySQL database named after the project file (peCreateDatabase: the login
+ * dialog) with one operation-log table (peCreateTable), each touch press and key press of the run is logged
+ * into it (peWriteRecord), and psGetTableAttrId maps the operation-log data source to that table.
  * Extra stand-in exports for tests (not in the real kernel): psStandInLog/psStandInClearLog (a text log
  * of the input, open, run and stop calls), psStandInGetImportTable (the callback table psInitKernel got).
  */
@@ -116,6 +116,10 @@ int psOpen(const char *path, BOOL hmiClient)
         }
         free(bytes);
         fclose(f);
+    } else if (g_table[SLOT_READ_REPORTS]) {
+        /* No list: an empty one, so the list of the project opened before is dropped. */
+        static char empty[] = "<Reports/>";
+        ((PE_READ_REPORTS)g_table[SLOT_READ_REPORTS])((int)strlen(empty), empty);
     }
     return 0;
 }

@@ -306,7 +306,8 @@ namespace PanelExpress.Tests.PanelExpress
             call("MainForm_KeyDown", new KeyEventArgs(Keys.F3));
 
             // Report, and the report double-clicked in the project's list.
-            ((ToolStripButton)typeof(MainForm).GetField("_btnReport", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form)).PerformClick();
+            var report = (ToolStripButton)typeof(MainForm).GetField("_btnReport", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+            report.PerformClick();
             Form window = Application.OpenForms.Cast<Form>().Last(f => f.Name == "FmReportManager");
             TreeView tree = ReportManager.ReportViewing.All<TreeView>(window).Single();
             typeof(TreeView).GetMethod("OnNodeMouseDoubleClick", BindingFlags.Instance | BindingFlags.NonPublic)
@@ -319,6 +320,19 @@ namespace PanelExpress.Tests.PanelExpress
             Assert.NotNull(rows);
             Assert.Equal(new[] { "touch 120,80", "touch 200,150", "key 114" }, rows.Rows.Cast<System.Data.DataRow>().Select(r => (string)r["Operation"]));
             Assert.Equal(3, Convert.ToInt32(Query("pe_test_ops", "SELECT COUNT(*) FROM operationlog")));
+
+            // Stop, then a project without a report list in the same window: its Run leaves Report disabled.
+            StartTests.Stop(form, "1234");
+            MainFormHost.Pump(5000, () => form.Cursor != Cursors.WaitCursor);     // clicks wait until the run has ended
+            string pe3Without = Path.Combine(dir, "Rep2.pe3");
+            File.WriteAllText(pe3Without, "project");
+            StartTests.Open(form, pe3Without);
+            int shown = boxes.Count;
+            using (MainFormHost.Answer<FmActivation>(f => f.Close()))
+                form._btnMain_Click(form, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
+            MainFormHost.Pump(5000, () => boxes.Skip(shown).Any(b => b.StartsWith("No licence key")));
+            Assert.True(form.IsRunning);
+            Assert.False(report.Enabled);
         }
 
         [Fact]
