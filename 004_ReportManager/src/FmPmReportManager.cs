@@ -211,8 +211,9 @@ namespace ReportManager
                 propertiesData.Attr.inputAttr = inputAttr;
                 outAttr = inputAttr;
                 this.Text = outAttr.name + " (#" + outAttr.rptId.ToString() + ")";
-                // Called with create set, so column styles are appended to whatever the template's
-                // table already holds.
+                // The columns are the new report's own: the template's column styles give way to
+                // the ones created for them.
+                propertiesData.Table.columnsStyle.Clear();
                 if (propertiesData.Table.showTable) virtualTable = CreateVirtualDataForTable(true, inputAttr.dataSource, dataItems, propertiesData.Table.columnsStyle);
                 properties.SetColumn(propertiesData.Attr);
                 properties.SetData(propertiesData);

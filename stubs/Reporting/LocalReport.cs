@@ -259,7 +259,15 @@ namespace Microsoft.Reporting.WinForms
                 using (StringFormat sf = new StringFormat { Alignment = t.Alignment, LineAlignment = StringAlignment.Center, Trimming = StringTrimming.EllipsisCharacter })
                 using (Brush b = new SolidBrush(t.Color))
                 using (Font f = new Font(t.Font.FontFamily, t.Font.SizeInPoints, t.Font.Style, GraphicsUnit.Point))
-                    g.DrawString(text, f, b, RectangleF.Inflate(t.Bounds, -2, 0), sf);
+                {
+                    // Inset by 2 points on both sides, unless the text fits its box only without them: a box
+                    // measured for its text shows it whole.
+                    RectangleF box = RectangleF.Inflate(t.Bounds, -2, 0);
+                    float width = g.MeasureString(text, f, PointF.Empty, StringFormat.GenericTypographic).Width;
+                    if (width > box.Width && width <= t.Bounds.Width)
+                        box = t.Bounds;
+                    g.DrawString(text, f, b, box, sf);
+                }
             }
         }
 

@@ -89,7 +89,7 @@ namespace PanelExpress.Tests.ReportManager
                 XmlElement root = doc.CreateElement("Report");
                 next.SaveReport(root, doc);
                 Assert.Equal("Boiler log", root.SelectSingleNode("Title/TextItem/@TCaption")?.Value);
-                Assert.NotNull(root.SelectSingleNode("Table"));
+                Assert.Equal(2, root.SelectNodes("Table/Column").Count);
             }
             finally
             {
