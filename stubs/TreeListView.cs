@@ -4,7 +4,7 @@
 // A click on the selected row raises BeforeLabelEdit for the clicked column when LabelEdit is set;
 // the editor the handler supplies is laid over the cell, and its text goes into the cell when the
 // choice is made or the editor loses focus. A combo editor shows the cell's value without raising its
-// SelectedIndexChanged: only a choice the user makes raises it.
+// SelectedIndexChanged: only a choice the user makes raises it; left with no choice, the cell keeps its text.
 using System.Collections;
 using System.ComponentModel;
 using System.Drawing;
@@ -205,7 +205,9 @@ namespace System.Windows.Forms
                 return;
             ListViewItem item = editItem;
             editItem = null;
-            item.SubItems[editColumn].Text = editor.Text;
+            // A combo editor left with no choice leaves the cell's text as it was.
+            if (!(editor is ComboBox) || ((ComboBox)editor).SelectedIndex >= 0)
+                item.SubItems[editColumn].Text = editor.Text;
             editor.Visible = false;
         }
     }

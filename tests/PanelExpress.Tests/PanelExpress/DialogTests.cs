@@ -371,6 +371,7 @@ namespace PanelExpress.Tests.PanelExpress
             SwitchLink(table, list.Items[1], "Off");
             SwitchLink(table, list.Items[1].Items[0], null);
             list.Focus();
+            Assert.Equal("--", list.Items[1].Items[0].SubItems[3].Text);
             Assert.Equal(1, PanelSim.psGetSubLinkPara(1, 0, 2));
             Assert.Equal("1", Profile.GetString("2-1", "Communication", lkp));
 
