@@ -295,11 +295,17 @@ namespace PanelExpress.Tests.PanelExpress
             form.OpenPE3File();                 // as OpenFile opens a chosen project
             typeof(MainForm).GetMethod("OpenXMLFile", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, null);
 
+            // Main button, until the run's "no key" message has been answered.
+            Action run = () =>
+            {
+                int shown = boxes.Count;
+                using (MainFormHost.Answer<FmActivation>(f => f.Close()))
+                    form._btnMain_Click(form, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
+                MainFormHost.Pump(5000, () => boxes.Skip(shown).Any(b => b.StartsWith("No licence key")));
+            };
             // Run: the login dialog for the project's database; creating it and its table is answered Yes.
             steps.Enqueue(Login(Server, User, Password, false));
-            using (MainFormHost.Answer<FmActivation>(f => f.Close()))
-                form._btnMain_Click(form, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
-            MainFormHost.Pump(5000, () => boxes.Any(b => b.StartsWith("No licence key")));
+            run();
             Action<string, object> call = (name, e) => typeof(MainForm).GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new[] { form, e });
             call("_ChildView_MouseDown", new MouseEventArgs(MouseButtons.Left, 1, 120, 80, 0));
             call("_ChildView_MouseDown", new MouseEventArgs(MouseButtons.Left, 1, 200, 150, 0));
@@ -327,10 +333,7 @@ namespace PanelExpress.Tests.PanelExpress
             string pe3Without = Path.Combine(dir, "Rep2.pe3");
             File.WriteAllText(pe3Without, "project");
             StartTests.Open(form, pe3Without);
-            int shown = boxes.Count;
-            using (MainFormHost.Answer<FmActivation>(f => f.Close()))
-                form._btnMain_Click(form, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
-            MainFormHost.Pump(5000, () => boxes.Skip(shown).Any(b => b.StartsWith("No licence key")));
+            run();
             Assert.True(form.IsRunning);
             Assert.False(report.Enabled);
         }
