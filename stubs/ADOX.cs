@@ -34,7 +34,11 @@ namespace ADODB
             throw new NotSupportedException("ADODB is not available on this system.");
         }
         public void Close() { }
+        // Open always throws, so the connection never leaves the closed state.
+        public int State { get { return (int)ObjectStateEnum.adStateClosed; } }
     }
+
+    public enum ObjectStateEnum { adStateClosed = 0, adStateOpen = 1 }
 
     public class ConnectionClass : Connection { }
 }

@@ -175,6 +175,8 @@ namespace PanelExpress
             catch (Exception ex)
             {
                 m_lastErrorMsg = "Insert Failed - " + ex.Message;
+                try { sqlCommand.Transaction.Rollback(); } catch (Exception) { }
+                sqlCommand.Transaction.Dispose();
                 return -3;
             }
             return 0;
@@ -290,7 +292,8 @@ namespace PanelExpress
             finally
             {
                 cat.ActiveConnection = null;
-                abc.Close();
+                if ((abc.State & (int)ADODB.ObjectStateEnum.adStateOpen) != 0)
+                    abc.Close();
             }
 
             return 0;
