@@ -224,13 +224,31 @@ namespace PanelExpress
 			for (int i = 0; i < m_tableAttrList.Count; i++)
 			{
 				tableAttr = (DBTableAttr)m_tableAttrList[i];
-				if (newTableAttr.name.Equals(tableAttr.name) && newTableAttr.columnList.Equals(tableAttr.columnList))
+				if (newTableAttr.name.Equals(tableAttr.name) && IsSameColumnList(newTableAttr.columnList, tableAttr.columnList))
 				{
 					// The index is 1-based so that 0 can mean not found.
 					return i + 1;
 				}
 			}
 			return 0;
+		}
+
+		private static bool IsSameColumnList(ArrayList a, ArrayList b)
+		{
+			if (a.Count != b.Count)
+			{
+				return false;
+			}
+			for (int i = 0; i < a.Count; i++)
+			{
+				DBColumn x = (DBColumn)a[i];
+				DBColumn y = (DBColumn)b[i];
+				if (!Object.Equals(x.dataType, y.dataType) || !Object.Equals(x.name, y.name) || x.strLen != y.strLen)
+				{
+					return false;
+				}
+			}
+			return true;
 		}
 
 		/// <summary>
@@ -465,6 +483,11 @@ namespace PanelExpress
 				}
 				tableAttr.columnList.Add(column);
 			}
+			if (strCreate.EndsWith(","))
+			{
+				strCreate = strCreate.Substring(0, strCreate.Length - 1);
+				tableAttr.columnsName = tableAttr.columnsName.Substring(0, tableAttr.columnsName.Length - 1);
+			}
 			// Non-recipe records are padded to a multiple of four. A length of 14 becomes 14 & 12
 			// = 12, plus 4 = 16. Recipe blocks keep their packed length. WriteDataItem and
 			// GetRecPtr step through the buffer by this padded length.
@@ -606,7 +629,7 @@ namespace PanelExpress
 				case DBType.MySQL:
 				case DBType.SQL:
 					szAccess = String.Format(DB_Command[(int)DB_TRUNCATE_TABLE], DelimitString(tableName));
-					if (ExecuteNonQuery(szAccess) < 0)
+					if (ExecuteNonQuery(szAccess) < -1)
 					{
 						return false;
 					}

@@ -210,6 +210,11 @@ namespace PanelExpress.Tests.PanelExpress
             Assert.Equal("Index,Time,Level,Note", ColumnsOf("pe_test_table", "tank"));
             string renamed = (string)Query("pe_test_table", "SELECT TABLE_NAME FROM information_schema.TABLES WHERE TABLE_SCHEMA = DATABASE() AND TABLE_NAME LIKE 'tank\\_%'");
             Assert.Equal("Index,Time,Level", ColumnsOf("pe_test_table", renamed));
+
+            // The same layout again is the table already made; a last column of a type that adds none is left out.
+            Assert.Equal(2, CreateTable(db, DBOption.Datalogger, "Tank", tagDbSchemaType.wDateTime, 0, "Time", tagDbSchemaType.wSignedWord, 0, "Level", tagDbSchemaType.wUnicodeString2, 8, "Note"));
+            Assert.Equal(3, CreateTable(db, DBOption.Datalogger, "Pump", tagDbSchemaType.wSignedWord, 0, "Speed", tagDbSchemaType.wBit, 0, "Run"));
+            Assert.Equal("Index,Speed", ColumnsOf("pe_test_table", "pump"));
         }
 
         [Fact]
