@@ -436,7 +436,7 @@ namespace PanelExpress
 			if(tbAttr.type == Database.TBL_DATALOGGER || tbAttr.type == Database.TBL_RECIPE_BLOCK)
 				return WriteDataItem( tbAttr, byteCnt, data );
 
-			string	strList = System.Runtime.InteropServices.Marshal.PtrToStringUni(data, byteCnt);
+			string	strList = System.Runtime.InteropServices.Marshal.PtrToStringUni(data, byteCnt / 2);
 
 			// The buffer must end with "\r\n"; without it LastIndexOf returns -1 and Substring
 			// throws.
@@ -834,7 +834,8 @@ namespace PanelExpress
 								if(IsDBNull)
 									break;
 
-								System.Runtime.InteropServices.Marshal.WriteByte( data, nOffset, System.Convert.ToByte(((DateTime)dataTable.Rows[iRowIdx].ItemArray[iColIdx]).Millisecond.ToString(), 16 ) );
+								nOffset++;
+								System.Runtime.InteropServices.Marshal.WriteByte( data, nOffset, System.Convert.ToByte((((DateTime)dataTable.Rows[iRowIdx].ItemArray[iColIdx]).Millisecond / 10).ToString(), 16 ) );
 								nOffset++;
 								System.Runtime.InteropServices.Marshal.WriteByte( data, nOffset, System.Convert.ToByte(((DateTime)dataTable.Rows[iRowIdx].ItemArray[iColIdx]).Second.ToString(), 16 ) );
 								nOffset++;
@@ -1076,6 +1077,16 @@ namespace PanelExpress
 			return (System.IO.File.Exists(accessDBPath));
 		}
 
+		// .NET type name that a column label is read back as
+		private static string GetNetTypeName(string dataType)
+		{
+			if(dataType == "ASCII" || dataType == "Unicode")
+				return "String";
+			if(dataType == "DateTime_Sub")
+				return "DateTime";
+			return dataType;
+		}
+
 		// func. is table already created
 		override protected int IsTableCreated( DBTableAttr newTableAttr )
 		{
@@ -1112,7 +1123,7 @@ namespace PanelExpress
 								// Types are compared by the .NET type name, so "Int16", "Int32",
 								// "Double" and "DateTime" match SmallInt, Int, Float and DateTime
 								// columns.
-								if(tblTemp.Columns[i].ColumnName.Equals(((DBColumn)newTableAttr.columnList[i - 1]).name) && tblTemp.Columns[i].DataType.Name.Equals(((DBColumn)newTableAttr.columnList[i - 1]).dataType))
+								if(tblTemp.Columns[i].ColumnName.Equals(((DBColumn)newTableAttr.columnList[i - 1]).name) && tblTemp.Columns[i].DataType.Name.Equals(GetNetTypeName(((DBColumn)newTableAttr.columnList[i - 1]).dataType)))
 								{
 									if(tblTemp.Columns[i].DataType.Name.Equals("String") && ((DBColumn)newTableAttr.columnList[i - 1]).strLen != tblTemp.Columns[i].MaxLength)
 										return i;
