@@ -92,11 +92,12 @@ namespace PanelExpress
                     // root.
                     if (node != null) node.RemoveAll();
                 }
-                else
+                if (node == null)
                 {
                     //write new one
                     node = xmlDoc.CreateElement("DatabaseLoginInfo");
-                    xmlDoc.AppendChild(node);
+                    if (xmlDoc.DocumentElement != null) xmlDoc.ReplaceChild(node, xmlDoc.DocumentElement);
+                    else xmlDoc.AppendChild(node);
                 }
                 // The saved logins come from m_list's connections, not from m_userLoginInfoList.
                 // Elements are named by position, as LoginInfo_0, LoginInfo_1 and so on.
