@@ -213,7 +213,8 @@ namespace PanelExpress
                 {
                     // The scan runs off the UI thread. refreshThread_RunWorkerCompleted fills the
                     // list and restores the cursor.
-                    refreshThread.RunWorkerAsync();
+                    if (!refreshThread.IsBusy)
+                        refreshThread.RunWorkerAsync();
                     this.Cursor = Cursors.WaitCursor;
                     return;
                 }
@@ -262,15 +263,23 @@ namespace PanelExpress
 
         void EnumComputers(string ipHeader)
         {
+            int pending = 255;
+            ManualResetEvent allDone = new ManualResetEvent(false);
             try
             {
                 for (int i = 1; i < 256; i++) //search all ip address in tested local network
                 {
                     Ping pingSender = new Ping();
                     pingSender.PingCompleted += new PingCompletedEventHandler(PingIp_Completed);
+                    pingSender.PingCompleted += delegate(object s, PingCompletedEventArgs pe)
+                    {
+                        if (Interlocked.Decrement(ref pending) == 0)
+                            allDone.Set();
+                    };
                     string ipAddress = ipHeader + "." + i.ToString();
                     pingSender.SendAsync(ipAddress, 1000, null);
                 }
+                allDone.WaitOne();
             }
             catch (Exception ee)
             {
@@ -282,7 +291,8 @@ namespace PanelExpress
         {
             // Only hosts that answered are kept for the MySQL probe.
             if (e.Reply.Status == IPStatus.Success)
-                onLineIpList.Add(e.Reply.Address.ToString());
+                lock (onLineIpList)
+                    onLineIpList.Add(e.Reply.Address.ToString());
         }
 
         /// <summary>
