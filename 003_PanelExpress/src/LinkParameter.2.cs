@@ -131,6 +131,7 @@ namespace PanelExpress
                     if (i > 0)
                     {
                         lkpFilePath = pe3Path;
+                        pe3Path = tmpPe3Path.Substring(0, i) + ".pe3";
                     }
                     else
                     {
@@ -309,6 +310,22 @@ namespace PanelExpress
                     {
                         // The file holds 0 or 1. Any non-zero number enables the link.
                         PanelSim.psEnableLink(i,-1,Convert.ToBoolean(Convert.ToInt32(value)));
+                    }
+
+                    int subCount = PanelSim.psGetTotalSubLinks(i);
+                    string[] subKeys = { "Communication", "Show Error Message", "Timeout", "Command Delay", "Network", "Priority" };
+                    int[] subParams = { 2, 3, 7, 8, 9, 10 };
+                    for (int j = 0; j < subCount; j++)
+                    {
+                        section = Convert.ToString(i + 1) + "-" + Convert.ToString(j + 1);
+                        for (int k = 0; k < subKeys.Length; k++)
+                        {
+                            value = GetValue(section, subKeys[k], lkpPath);
+                            if (value.Length > 0)
+                            {
+                                PanelSim.psSetSubLinkPara(i,j,subParams[k],Convert.ToInt32(value));
+                            }
+                        }
                     }
                 }
                 else
