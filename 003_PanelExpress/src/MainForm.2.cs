@@ -61,6 +61,10 @@ namespace PanelExpress
                     {
                         this.BeginInvoke(method);
                     }
+                    else
+                    {
+                        method();
+                    }
 
                     break;
 
@@ -264,7 +268,7 @@ namespace PanelExpress
             {
                 openForRead = true;
                 defaultExt = "m4v";
-                filter = "(*.m4v)|*.m4v|";
+                filter = "(*.m4v)|*.m4v";
             }
             else if (op == PanelSim.PsFileSelection.FF_READ_PIC_FILE.GetHashCode())
             {
@@ -281,7 +285,7 @@ namespace PanelExpress
 
                 openForRead = true;
                 defaultExt = "*";
-                filter = "(*.*)";
+                filter = "(*.*)|*.*";
             }
 
             DialogResult result;
