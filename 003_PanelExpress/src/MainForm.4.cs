@@ -945,6 +945,7 @@ namespace PanelExpress
                     image.RotateFlip(RotateFlipType.Rotate180FlipX);
                     aviw.LoadFrame(image);
                     aviw.AddFrame();
+                    image.Dispose();
                 }
                 aviw.Close();
                 bmp.Dispose();
@@ -994,6 +995,7 @@ namespace PanelExpress
                     image.RotateFlip(RotateFlipType.Rotate180FlipX);
                     aviw.LoadFrame(image);
                     aviw.AddFrame();
+                    image.Dispose();
                 }
             }
             finally
@@ -1051,7 +1053,7 @@ namespace PanelExpress
                 if (key == tp.obj.cameraId)
                 {
                     cameraList[key].Lock();
-                    bmpCurrentFrame = (Bitmap)cameraList[key].LastFrame.Clone();
+                    bmpCurrentFrame = cameraList[key].LastFrame == null ? null : (Bitmap)cameraList[key].LastFrame.Clone();
                     cameraList[key].Unlock();
                     break;
                 }
