@@ -240,7 +240,7 @@ namespace PanelExpress
             else if ((op == PanelSim.PsFileSelection.FF_READ_LINE_CHART_DATA_FILE.GetHashCode())
                   || (op == PanelSim.PsFileSelection.FF_READ_SCATTER_CHART_DATA_FILE.GetHashCode()))
             {
-                m_bOpenMode = false;
+                m_bOpenMode = true;
                 sDefExt = csvExt;
                 sFilter = csvFilter;
             }
@@ -556,7 +556,7 @@ namespace PanelExpress
             // mcrId 8–9, busy 10 and filler 11. The exit code is written straight into the
             // caller's memory, so reordering or resizing any earlier field moves `result` and
             // breaks this write.
-            Marshal.WriteInt32(new IntPtr(((IntPtr)threadPara.runExeMsg).ToInt32() + 12), threadPara.proc.ExitCode);
+            Marshal.WriteInt32(threadPara.runExeMsg, 12, threadPara.proc.ExitCode);
             PanelSim.psRunExeDone(threadPara.runExeMsg);
         }
 
