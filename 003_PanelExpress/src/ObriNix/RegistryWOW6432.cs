@@ -36,7 +36,7 @@ namespace ObriNix
 
 
 		[DllImport("advapi32.dll", SetLastError = true)]
-		public extern static Int32 RegQueryInfoKey(int hkey, out StringBuilder lpClass, ref UInt32 lpcbClass, IntPtr lpReserved, out UInt32 lpcSubKeys, out UInt32 lpcbMaxSubKeyLen, out UInt32 lpcbMaxClassLen, out UInt32 lpcValues, out UInt32 lpcbMaxValueNameLen, out UInt32 lpcbMaxValueLen, out UInt32 lpcbSecurityDescriptor, out Int64 lpftLastWriteTime);
+		public extern static Int32 RegQueryInfoKey(int hkey, StringBuilder lpClass, ref UInt32 lpcbClass, IntPtr lpReserved, out UInt32 lpcSubKeys, out UInt32 lpcbMaxSubKeyLen, out UInt32 lpcbMaxClassLen, out UInt32 lpcValues, out UInt32 lpcbMaxValueNameLen, out UInt32 lpcbMaxValueLen, out UInt32 lpcbSecurityDescriptor, out Int64 lpftLastWriteTime);
 
 		[DllImport("advapi32.dll")]
 		public extern static Int32 RegEnumKeyEx(Int32 hkey, UInt32 index, StringBuilder lpName, ref UInt32 lpcbName, IntPtr reserved, IntPtr lpClass, IntPtr lpcClass, out Int64 lpftLastWriteTime);
@@ -132,7 +132,7 @@ namespace ObriNix
 
 			Int64 ftLastWriteTime;
 
-			RegQueryInfoKey(hKey, out sbClass, ref uiSizeClassName, IntPtr.Zero, out uiSubKeys, out uiSubKeyMaxSize,
+			RegQueryInfoKey(hKey, sbClass, ref uiSizeClassName, IntPtr.Zero, out uiSubKeys, out uiSubKeyMaxSize,
 									   out uiSubKeyMaxClassSize, out uiSubKeyMaxValueCount, out uiSubKeyValueMaxSize,
 									   out uiMaxValueLen, out uiKeyValueSecDesSize, out ftLastWriteTime);
 
