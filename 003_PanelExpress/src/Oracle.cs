@@ -60,6 +60,7 @@ namespace PanelExpress
             catch (Exception e)
             {
                 this.m_lastErrorMsg = "Create Failed - " + e.Message;
+                return false;
             }
             finally
             {
@@ -93,15 +94,15 @@ namespace PanelExpress
             try
             {
                 string strCmd = string.Format("ALTER TABLE {0} RENAME TO {1}", oldName, newName);
-                if (ExecuteNonQuery(strCmd) == -1)
+                if (ExecuteNonQuery(strCmd) < -1)
                     return -1;
                 // The follow-up commands get the uppercased old name, because Oracle stores
                 // unquoted identifiers in upper case.
                 strCmd = string.Format(DB_Command[(int)CMD.BIND_ON_UPDATE], oldName.ToUpper());
-                if (ExecuteNonQuery(strCmd) == -1)
+                if (ExecuteNonQuery(strCmd) < -1)
                     return -2;
                 strCmd = string.Format(DB_Command[(int)CMD.BIND_PRIMARY_KEY], oldName.ToUpper());
-                if (ExecuteNonQuery(strCmd) == -1)
+                if (ExecuteNonQuery(strCmd) < -1)
                     return -3;
             }
             catch (Exception e)
@@ -248,8 +249,8 @@ namespace PanelExpress
             return oType;
         }
        /// <summary>
-       /// Returns the affected row count, or -1 when the connection is not open or the command
-       /// throws.
+       /// Returns the affected row count (-1 for DDL), or -2 when the connection is not open or the
+       /// command throws.
        /// </summary>
        protected override int ExecuteNonQuery(string strCmd)
        {
@@ -267,7 +268,7 @@ namespace PanelExpress
             {
                 this.m_lastErrorMsg = "ExecuteNonQuery: " + strCmd + " Failed - " + e.Message;
             }
-            return -1;
+            return -2;
         }
         /// <summary>
         /// Needs an open connection. Rows are appended to dt; result columns whose names match its
