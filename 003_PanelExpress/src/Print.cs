@@ -323,8 +323,7 @@ ref structPrinterDefaults pd);
                 switch (pathExt)
                 {
                     case "csv":
-                        PrintCsv(filePath);//call print interface
-                        messageCode = 0;
+                        messageCode = PrintCsv(filePath);//call print interface
                         break;
                     case "doc":
                         break;
