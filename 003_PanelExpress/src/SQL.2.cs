@@ -229,9 +229,10 @@ namespace PanelExpress
                                 // 字符串类型
                                 if (dt.Columns[i].DataType.Name.Equals("String"))
                                 {
+                                    bool isUnicode = IsUnicodeColumn(newTableAttr.name, dt.Columns[i].ColumnName);
                                     // 检查字符串长度
-                                    // 如果是ANSI编码(IsAnsiClass为真)是Ascii（自动生成的类型名称都是ASCII）
-                                    if (dt.Columns[i].DataType.IsAnsiClass && ((DBColumn)newTableAttr.columnList[i - 1]).dataType == "ASCII")
+                                    // 如果是ANSI编码(列类型不带n前缀)是Ascii（自动生成的类型名称都是ASCII）
+                                    if (!isUnicode && ((DBColumn)newTableAttr.columnList[i - 1]).dataType == "ASCII")
                                     {
                                         // MaxLength在ANSI下为字节数
                                         if (((DBColumn)newTableAttr.columnList[i - 1]).strLen == dt.Columns[i].MaxLength)
@@ -244,7 +245,7 @@ namespace PanelExpress
                                         }
                                     }
                                     // UniCode编码,要注意下，UniCode是占内存两倍大小，MaxLength实际是UniCode下的字符数而不是实际内存大小
-                                    else if (!dt.Columns[i].DataType.IsAnsiClass && ((DBColumn)newTableAttr.columnList[i - 1]).dataType == "Unicode")
+                                    else if (isUnicode && ((DBColumn)newTableAttr.columnList[i - 1]).dataType == "Unicode")
                                     {
                                         // strLen must equal MaxLength exactly; a String column
                                         // whose encoding class and "ASCII" or "Unicode" definition
@@ -298,6 +299,15 @@ namespace PanelExpress
             }
 
             return -1;
+        }
+
+        private bool IsUnicodeColumn(string tableName, string columnName)
+        {
+            SqlCommand cmd = new SqlCommand("SELECT DATA_TYPE FROM INFORMATION_SCHEMA.COLUMNS WHERE TABLE_NAME = @table AND COLUMN_NAME = @column", (SqlConnection)m_oConn);
+            cmd.Parameters.AddWithValue("@table", tableName);
+            cmd.Parameters.AddWithValue("@column", columnName);
+            object dataType = cmd.ExecuteScalar();
+            return dataType != null && dataType.ToString().StartsWith("n", StringComparison.OrdinalIgnoreCase);
         }
 
         protected override String DelimitString(string str)
