@@ -59,7 +59,7 @@ namespace PanelExpress
             {
 
                 m_oConn.Open();
-                ExecuteNonQuery(string.Format("CREATE DATABASE {0}", DelimitString(m_dbLoginInfo.dbName)));
+                new SqlCommand(string.Format("CREATE DATABASE {0}", DelimitString(m_dbLoginInfo.dbName)), (SqlConnection)m_oConn).ExecuteNonQuery();
                 m_oConn.Close();
                 return true;
             }
