@@ -11,6 +11,8 @@ namespace PanelExpress
     /// </summary>
     public class ToolStripEx : ToolStrip
     {
+        private Size regionSize;
+
         public ToolStripEx()
         {
             RenderMode = ToolStripRenderMode.ManagerRenderMode;
@@ -19,6 +21,10 @@ namespace PanelExpress
         protected override void OnPaint(PaintEventArgs e)
         {
             base.OnPaint(e);
+            if (regionSize == this.Size && this.Region != null)
+            {
+                return;
+            }
             // The path stops 2 pixels above the bottom edge, matching the 2-pixel bottom margin
             // set in the constructor.
             GraphicsPath path = ToolStripEx.CreateRoundedRectanglePath(
@@ -29,7 +35,14 @@ namespace PanelExpress
 
             // Setting Region clips the control to the path, so pixels outside the rounded corners
             // show the parent.
+            System.Drawing.Region oldRegion = this.Region;
             this.Region = new System.Drawing.Region(path);
+            regionSize = this.Size;
+            path.Dispose();
+            if (oldRegion != null)
+            {
+                oldRegion.Dispose();
+            }
         }
 
         /// <summary>
