@@ -697,9 +697,10 @@ namespace PanelExpress {
                       System.Windows.Forms.MouseEventArgs mea;
                       mea = new System.Windows.Forms.MouseEventArgs(System.Windows.Forms.MouseButtons.Left, 0, 0, 0, 0);
                       // Marks this release as keyboard-driven so MouseUp raises Click; the flag is
-                      // cleared there.
+                      // cleared after the call.
                       calledbykey = true;
                       VistaButton_MouseUp(sender, mea);
+                      calledbykey = false;
                   }
               }
 
