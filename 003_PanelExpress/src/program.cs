@@ -190,7 +190,7 @@ namespace PanelExpress
 
                     if (pos < 0)
                     {
-                        PanelSim.peCmd.fileName = args[0];
+                        PanelSim.peCmd.fileName = args[i];
                     }
 
                     while (pos >= 0)

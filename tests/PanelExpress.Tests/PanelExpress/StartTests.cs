@@ -82,6 +82,13 @@ namespace PanelExpress.Tests.PanelExpress
             Assert.Contains(MainFormHost.MessageTexts, t => t.Contains("exceeds the licensed limitation"));
             foreach (Form f in Application.OpenForms)
                 Assert.IsNotType<MainForm>(f);
+
+            // With options accepted, the file is the argument without a '/', wherever it stands.
+            using (var key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(Properties.Resources.PE_REG_PATH))
+                key.SetValue(Properties.Resources.PE_REG_KEY_CMD_ACCEPTED, 1);
+            using (MainFormHost.CloseMessageBoxes())
+                typeof(MainForm).Assembly.GetType("PanelExpress.Program").GetMethod("Main", Any).Invoke(null, new object[] { new[] { "/DB", "line.pe3" } });
+            Assert.Equal("line.pe3", PanelSim.peCmd.fileName);
         }
 
         [Fact]
