@@ -267,7 +267,8 @@ namespace ReportManager
 					// decimal separator follows the user's locale.
 					lwidth=(this[ixItem].Value == null) ? "" 
 						: Convert.ToString(this[ixItem].Value);
-					rValue.borderWidth=float.Parse(lwidth);
+					if(lwidth.Trim() != "")
+						rValue.borderWidth=float.Parse(lwidth);
 				}
 
 				ixItem = IndexOf(_Resource.GetString("IDS_CHT_AREA_BC",_cultureInfo));
