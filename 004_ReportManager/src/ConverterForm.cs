@@ -586,12 +586,13 @@ namespace ReportManager
             switch ( value )
             {
                 case 0x00 :
-                    // This compares the exact culture name. Only "en", "zh-CN" and "zh-TW" update
-                    // selectType. Any other name, including specific ones such as "en-US", keeps
-                    // the earlier text while the button is still highlighted.
+                    // This compares the exact culture name. "zh-CN" and "zh-TW" get the Chinese
+                    // text; any other name, including specific ones such as "en-US", gets the
+                    // English text.
                     switch ( CultureInfo.CurrentUICulture.Name )
                     {
                         case "en" :
+                        default :
                             this.selectType = "LeftTop" ;
                             break ;
                             
@@ -611,6 +612,7 @@ namespace ReportManager
                      switch ( CultureInfo.CurrentUICulture.Name )
                      {
                          case "en" :
+                         default :
                              this.selectType = "LeftCenter" ;
                              break ;
                              
@@ -628,6 +630,7 @@ namespace ReportManager
                          switch ( CultureInfo.CurrentUICulture.Name )
                          {
                             case "en" :
+                            default :
                                 this.selectType = "LeftBottom" ;
                                 break ;
                              
@@ -645,6 +648,7 @@ namespace ReportManager
                         switch ( CultureInfo.CurrentUICulture.Name )
                         {
                             case "en" :
+                            default :
                                 this.selectType = "CenterTop" ;
                                 break ;
 
@@ -662,6 +666,7 @@ namespace ReportManager
                          switch ( CultureInfo.CurrentUICulture.Name )
                          {
                             case "en" :
+                            default :
                                 this.selectType = "CenterCenter" ;
                                 break ;
 
@@ -679,6 +684,7 @@ namespace ReportManager
                           switch ( CultureInfo.CurrentUICulture.Name )
                           {
                              case "en" :
+                             default :
                                 this.selectType = "CenterBottom" ;
                                 break ;
 
@@ -696,6 +702,7 @@ namespace ReportManager
                          switch (CultureInfo.CurrentUICulture.Name)
                          {
                              case "en" :
+                             default :
                                  this.selectType = "RightTop" ;
                                  break ;
                              
@@ -713,6 +720,7 @@ namespace ReportManager
                          switch (CultureInfo.CurrentUICulture.Name)
                          {
                              case "en" :
+                             default :
                                  this.selectType = "RightCenter" ;
                                  break ;
                              
@@ -730,6 +738,7 @@ namespace ReportManager
                      switch (CultureInfo.CurrentUICulture.Name)
                      {
                          case "en" :
+                         default :
                              this.selectType = "RightBottom" ;
                              break ;
                          
@@ -749,6 +758,7 @@ namespace ReportManager
                      switch (CultureInfo.CurrentUICulture.Name)
                      {
                          case "en" :
+                         default :
                              this.selectType = "TopLeft" ;
                              break ;
                          
@@ -769,6 +779,7 @@ namespace ReportManager
                      switch (CultureInfo.CurrentUICulture.Name)
                      {
                          case "en" :
+                         default :
                              this.selectType = "TopCenter" ;
                              break ;
                          
@@ -789,6 +800,7 @@ namespace ReportManager
                      switch (CultureInfo.CurrentUICulture.Name)
                      {
                          case "en" :
+                         default :
                              this.selectType = "TopRight" ;
                              break ;
                          
@@ -809,6 +821,7 @@ namespace ReportManager
                      switch (CultureInfo.CurrentUICulture.Name)
                      {
                          case "en" :
+                         default :
                              this.selectType = "BottomLeft" ;
                              break ;
                          
@@ -826,6 +839,7 @@ namespace ReportManager
                     switch (CultureInfo.CurrentUICulture.Name)
                     {
                         case "en" :
+                        default :
                             this.selectType = "BottomCenter" ;
                             break ;
                         
@@ -843,6 +857,7 @@ namespace ReportManager
                     switch (CultureInfo.CurrentUICulture.Name)
                     {
                         case "en" :
+                        default :
                             this.selectType = "BottomRight" ;
                             break ;
                         
