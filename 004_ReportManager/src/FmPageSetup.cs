@@ -118,12 +118,12 @@ namespace ReportManager
 		{
 			PageSetup setup = new PageSetup();
 			setup.size = _cbSize.SelectedIndex;
-			setup.width = float.Parse(_txtWidth.Text);
+			setup.width = ParseNumber(_txtWidth.Text);
 			// A width below 1 falls back to 21 before the margin check, so margins are then
 			// measured against 21.
 			if (setup.width < 1)
 				setup.width = 21;
-			setup.height = float.Parse(_txtHeight.Text);
+			setup.height = ParseNumber(_txtHeight.Text);
 			// A height below 1 falls back to 29.7, which the top and bottom check then uses.
 			if (setup.height < 1)
 				setup.height = 29.7f;
@@ -131,8 +131,8 @@ namespace ReportManager
 				setup.direction = 0;
 			else
 				setup.direction = 1;
-			setup.leftMargin = float.Parse(_txtLeft.Text);
-			setup.rightMargin = float.Parse(_txtRight.Text);
+			setup.leftMargin = ParseNumber(_txtLeft.Text);
+			setup.rightMargin = ParseNumber(_txtRight.Text);
 			// Equal sums pass; for example, with a width of 21, margins of 12 and 10 (22) are
 			// rejected, but 11 and 10 are accepted. Width and height are checked as entered,
 			// whatever the orientation.
@@ -143,14 +143,21 @@ namespace ReportManager
 				// and bottom are not parsed yet.
 				return null;
 			}
-			setup.topMargin = float.Parse(_txtTop.Text);
-			setup.bottomMargin = float.Parse(_txtBottom.Text);
+			setup.topMargin = ParseNumber(_txtTop.Text);
+			setup.bottomMargin = ParseNumber(_txtBottom.Text);
 			if ((setup.topMargin + setup.bottomMargin) > setup.height)
 			{
 				MessageBox.Show(_Resource.GetString("IDS_ERR_TBBIG", CultureInfo.CurrentUICulture));
 				return null;
 			}
 			return setup;
+		}
+
+		private static float ParseNumber(string text)
+		{
+			float number;
+			float.TryParse(text, out number);
+			return number;
 		}
 
 		/// <summary>
@@ -203,26 +210,26 @@ namespace ReportManager
 				case 0:
 					_txtWidth.Enabled = true;
 					_txtHeight.Enabled = true;
-					_txtWidth.Text = "21.0";
-					_txtHeight.Text = "29.7";
+					_txtWidth.Text = 21.0f.ToString();
+					_txtHeight.Text = 29.7f.ToString();
 					break;
 				case 1:
 					_txtWidth.Enabled = false;
 					_txtHeight.Enabled = false;
-					_txtWidth.Text = "21.59";
-					_txtHeight.Text = "27.94";
+					_txtWidth.Text = 21.59f.ToString();
+					_txtHeight.Text = 27.94f.ToString();
 					break;
 				case 2:
 					_txtWidth.Enabled = false;
 					_txtHeight.Enabled = false;
-					_txtWidth.Text = "14.8";
-					_txtHeight.Text = "21.0";
+					_txtWidth.Text = 14.8f.ToString();
+					_txtHeight.Text = 21.0f.ToString();
 					break;
 				case 3:
 					_txtWidth.Enabled = false;
 					_txtHeight.Enabled = false;
-					_txtWidth.Text = "21.0";
-					_txtHeight.Text = "29.7";
+					_txtWidth.Text = 21.0f.ToString();
+					_txtHeight.Text = 29.7f.ToString();
 					break;
 			}
 		}
@@ -375,7 +382,7 @@ namespace ReportManager
 			// rewritten in normal form, e.g. "05.50" becomes "5.5".
 			if (!_txtWidth.Text.Equals(""))
 			{
-				float number = float.Parse(_txtWidth.Text);
+				float number = ParseNumber(_txtWidth.Text);
 				_txtWidth.Text = number.ToString();
 			}
 			else
@@ -386,7 +393,7 @@ namespace ReportManager
 		{
 			if (!_txtHeight.Text.Equals(""))
 			{
-				float number = float.Parse(_txtHeight.Text);
+				float number = ParseNumber(_txtHeight.Text);
 				_txtHeight.Text = number.ToString();
 			}
 			else
@@ -397,7 +404,7 @@ namespace ReportManager
 		{
 			if (!_txtLeft.Text.Equals(""))
 			{
-				float number = float.Parse(_txtLeft.Text);
+				float number = ParseNumber(_txtLeft.Text);
 				_txtLeft.Text = number.ToString();
 			}
 			else
@@ -408,7 +415,7 @@ namespace ReportManager
 		{
 			if (!_txtRight.Text.Equals(""))
 			{
-				float number = float.Parse(_txtRight.Text);
+				float number = ParseNumber(_txtRight.Text);
 				_txtRight.Text = number.ToString();
 			}
 			else
@@ -419,7 +426,7 @@ namespace ReportManager
 		{
 			if (!_txtTop.Text.Equals(""))
 			{
-				float number = float.Parse(_txtTop.Text);
+				float number = ParseNumber(_txtTop.Text);
 				_txtTop.Text = number.ToString();
 			}
 			else
@@ -430,7 +437,7 @@ namespace ReportManager
 		{
 			if (!_txtBottom.Text.Equals(""))
 			{
-				float number = float.Parse(_txtBottom.Text);
+				float number = ParseNumber(_txtBottom.Text);
 				_txtBottom.Text = number.ToString();
 			}
 			else

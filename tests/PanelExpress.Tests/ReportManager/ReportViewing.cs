@@ -146,7 +146,7 @@ namespace PanelExpress.Tests.ReportManager
             Assert.Equal(DisplayMode.PrintLayout, v.DisplayMode);
             Assert.Equal(total.ToString(), Bar(w).Items["toolStripLabel_totalpage"].Text);
 
-            // Page setup: landscape holds fewer rows a page.
+            // Page setup: landscape holds fewer rows a page; a margin box emptied and OK pressed at once counts as 0.
             var t = new System.Windows.Forms.Timer { Interval = 50 };
             t.Tick += (s, e) =>
             {
@@ -154,6 +154,7 @@ namespace PanelExpress.Tests.ReportManager
                 if (d == null) return;
                 t.Stop();
                 ((RadioButton)d.Controls.Find("_radLandscape", true)[0]).Checked = true;
+                d.Controls.Find("_txtLeft", true)[0].Text = "";
                 ((Button)d.Controls.Find("_btnOk", true)[0]).PerformClick();
             };
             t.Start();
