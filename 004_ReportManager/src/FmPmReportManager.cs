@@ -1380,6 +1380,7 @@ namespace ReportManager
             this.Text = "FmPmReportManager";
             this.Load += new System.EventHandler(this.FmPmReportManager_Load);
             this.Resize += new System.EventHandler(this.FmPmReportManager_Resize);
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.FmReportManager_FormClosing);
             this._splitContainerManager.ResumeLayout(false);
             this.ResumeLayout(false);
 
