@@ -1697,14 +1697,14 @@ namespace ReportManager
             if (activeViewer != null)
             {
                 // Page size and margins come from currentRptValue in centimetres. ToString formats
-                // the numbers with the current culture.
+                // the numbers with the invariant culture.
                 string deviceInfo = "<DeviceInfo>" +
-                    "  <PageWidth>" + currentRptValue.PageSetup.width.ToString() + "cm</PageWidth>" +
-                    "  <PageHeight>" + currentRptValue.PageSetup.height.ToString() + "cm</PageHeight>" +
-                    "  <MarginTop>" + currentRptValue.PageSetup.topMargin.ToString() + "cm</MarginTop>" +
-                    "  <MarginLeft>" + currentRptValue.PageSetup.leftMargin.ToString() + "cm</MarginLeft>" +
-                    "  <MarginRight>" + currentRptValue.PageSetup.rightMargin.ToString() + "cm</MarginRight>" +
-                    "  <MarginBottom>" + currentRptValue.PageSetup.bottomMargin.ToString() + "cm</MarginBottom>" +
+                    "  <PageWidth>" + currentRptValue.PageSetup.width.ToString(CultureInfo.InvariantCulture) + "cm</PageWidth>" +
+                    "  <PageHeight>" + currentRptValue.PageSetup.height.ToString(CultureInfo.InvariantCulture) + "cm</PageHeight>" +
+                    "  <MarginTop>" + currentRptValue.PageSetup.topMargin.ToString(CultureInfo.InvariantCulture) + "cm</MarginTop>" +
+                    "  <MarginLeft>" + currentRptValue.PageSetup.leftMargin.ToString(CultureInfo.InvariantCulture) + "cm</MarginLeft>" +
+                    "  <MarginRight>" + currentRptValue.PageSetup.rightMargin.ToString(CultureInfo.InvariantCulture) + "cm</MarginRight>" +
+                    "  <MarginBottom>" + currentRptValue.PageSetup.bottomMargin.ToString(CultureInfo.InvariantCulture) + "cm</MarginBottom>" +
                     "</DeviceInfo>";
 
                 Warning[] warnings = null;
