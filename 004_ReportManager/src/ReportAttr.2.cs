@@ -54,6 +54,8 @@ namespace ReportManager
                                                 dataType=typeof(System.Drawing.Font), visible=true},
                                             new RptProp{name="IDS_TEXT_ALIGN", Description="IDS_TEXT_ALIGN_DSC",
                                                 dataType=typeof(int), visible=true},
+                                            new RptProp{name="IDS_TEXT_SPACE", Description="IDS_TEXT_SPACE_DSC",
+                                                dataType=typeof(int), visible=true},
                                             new RptProp{name="IDS_HEADER_MORE",Description="IDS_HEADER_MORE_DSC",
                                                 dataType=typeof(SubUIEditor), visible=true},
                                             new RptProp{name="IDS_HEADER_VISIBLE",Description="IDS_HEADER_VISIBLE_DSC",
@@ -68,12 +70,16 @@ namespace ReportManager
                                                dataType=typeof(System.Drawing.Font),visible=true},
                                            new RptProp{name="IDS_TEXT_ALIGN",Description="IDS_TEXT_ALIGN_DSC",
                                                dataType=typeof(int),visible=true},
+                                           new RptProp{name="IDS_TEXT_SPACE",Description="IDS_TEXT_SPACE_DSC",
+                                               dataType=typeof(int),visible=true},
                                            new RptProp{name="IDS_TITLE_MORE",Description="IDS_TITLE_MORE_DSC",
                                                dataType=typeof(SubUIEditor),visible=true},
                                            new RptProp{name="IDS_TITLE_VISIBLE",Description="IDS_TITLE_VISIBLE_DSC",
                                                dataType=typeof(bool),visible=true}
                                        };
         public RptProp[] _TableSetPro ={
+                                           new RptProp{name="IDS_TAB_AUTOFORMAT",Description="IDS_TAB_AUTOFORMAT_DSC",
+                                               dataType=typeof(int),visible=true},
                                            new RptProp{name="IDS_TAB_HEADER_FONT",Description="IDS_TAB_HEADER_FONT_DSC",
                                                dataType=typeof(System.Drawing.Font),visible=true},
                                            new RptProp{name="IDS_TAB_HEADER_HEIGHT",Description="IDS_TAB_HEADER_HEIGHT_DSC", 
@@ -120,6 +126,8 @@ namespace ReportManager
                                               dataType=typeof(System.Drawing.Font),visible=true},
                                           new RptProp{name="IDS_TEXT_ALIGN",Description="IDS_TEXT_ALIGN_DSC",
                                               dataType=typeof(int),visible=true},
+                                          new RptProp{name="IDS_TEXT_SPACE",Description="IDS_TEXT_SPACE_DSC",
+                                              dataType=typeof(int),visible=true},
                                           new RptProp{name="IDS_TAIL_MORE",Description="IDS_TAIL_MORE_DSC",
                                               dataType=typeof(SubUIEditor),visible=true},
                                           new RptProp{name="IDS_TAIL_VISIBLE",Description="IDS_TAIL_VISIBLE_DSC",
@@ -135,6 +143,8 @@ namespace ReportManager
                                             new RptProp{name="IDS_TEXT_FONT",Description="IDS_TEXT_FONT_DSC",
                                                 dataType=typeof(System.Drawing.Font),visible=true},
                                             new RptProp{name="IDS_TEXT_ALIGN",Description="IDS_TEXT_ALIGN_DSC",
+                                                dataType=typeof(int),visible=true},
+                                            new RptProp{name="IDS_TEXT_SPACE",Description="IDS_TEXT_SPACE_DSC",
                                                 dataType=typeof(int),visible=true},
                                             new RptProp{name="IDS_FOOTER_MORE",Description="IDS_FOOTER_MORE_DSC",
                                                 dataType=typeof(SubUIEditor),visible=true},
@@ -435,7 +445,12 @@ namespace ReportManager
                 }
                 CheckIntVlaue chkVLaue = new CheckIntVlaue(0, 3);
 
-                int index = IndexOf(categoryName, _Resource.GetString("IDS_TAB_HEADER_HEIGHT", _cultureInfo));
+                int index = IndexOf(categoryName, _Resource.GetString("IDS_TAB_AUTOFORMAT", _cultureInfo));
+                if (index != -1)
+                {
+                    this[index].Converter = tableAutoFormat;
+                }
+                index = IndexOf(categoryName, _Resource.GetString("IDS_TAB_HEADER_HEIGHT", _cultureInfo));
                 if (index != -1)
                 {
                     this[index].Converter = headerHeightChk;
@@ -1761,9 +1776,8 @@ namespace ReportManager
         }
         public void SetColumnsData(ReportInputSets value)
         {
-            // Empties the old dictionary and then makes the field refer to the caller's own
-            // dictionary. Later changes to value.columnsAttr therefore show up here.
-            columnList.Clear();
+            // Makes the field refer to the caller's own dictionary. Later changes to
+            // value.columnsAttr therefore show up here.
             columnList = value.columnsAttr;
         }
         /// <summary>
@@ -1822,7 +1836,7 @@ namespace ReportManager
                 value.Chart.xAxis = chartAxisXAttr.GetData();
                 value.Chart.yAxis = chartAxisYAttr.GetData();
                 value.Chart.xDataSet = chartCategoryAttr.GetData();
-                if (!xAxisItem.Equals(value.Chart.xDataSet))
+                if (!xAxisItem.Equals(value.Chart.xDataSet.dataItem))
                 {
                     xAxisItem = value.Chart.xDataSet.dataItem;
                     // Drops the first y-axis value that uses the newly chosen x data item. The
@@ -1930,7 +1944,7 @@ namespace ReportManager
                             value.Chart.xDataSet = chartCategoryAttr.GetData();
                             // Same rule as the full GetData: the first y value that uses the new x
                             // data item is removed.
-                            if (!xAxisItem.Equals(value.Chart.xDataSet))
+                            if (!xAxisItem.Equals(value.Chart.xDataSet.dataItem))
                             {
                                 xAxisItem = value.Chart.xDataSet.dataItem;
                                 for (int i = 0; i < chartValues.Count; i++)

@@ -81,7 +81,12 @@ namespace PanelExpress.Tests.ReportManager
                 var pane = (FmReportProperties)typeof(FmPmReportManager).GetField("properties", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(designer.Form);
                 Report data = pane.GetData();
                 data.Title.primary.caption = "Boiler log";
+                data.Title.primary.space = 9;
+                data.Table.autoFormat = 1;
                 pane.SetData(data);
+                // The pane gives back the spacing and the table format it was set to.
+                Report shown = pane.GetData();
+                Assert.Equal(new[] { 9, 1 }, new[] { shown.Title.primary.space, shown.Table.autoFormat });
 
                 designer.SaveTemplateFile(template);
                 Assert.True(next.NewReport(attr, template, columns));
