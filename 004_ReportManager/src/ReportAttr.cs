@@ -208,6 +208,7 @@ namespace ReportManager
                     // Only the "Date" and "Time" items have a format list. Any other item makes
                     // the format row read-only. The message's third argument is 1 for these two
                     // items and 0 for the rest.
+                    this[index].ReadOnly = false;
                     switch (value.dataItem)
                     {
                         case "Date":
@@ -913,7 +914,7 @@ namespace ReportManager
                 index = IndexOf(_Resource.GetString("IDS_CHT_VALUE_PV_ANGLE", _cultureInfo));
                 if (index != -1)
                 {
-                    value.pointValueAngle = this[index].Value == null ? 0 : (int)this[index].Value;
+                    value.pointValueAngle = this[index].Value == null ? 0 : Convert.ToInt32(this[index].Value);
                 }
                 index = IndexOf(_Resource.GetString("IDS_CHT_VALUE_PV_FONT", _cultureInfo));
                 if (index != -1)
