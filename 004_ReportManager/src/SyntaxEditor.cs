@@ -16,6 +16,7 @@ namespace ReportManager
 
 		private const int WM_SETREDRAW = 0x0b;
 		private const int WM_CHAR = 0x0102;
+		private const int WM_KEYDOWN = 0x0100;
 
 		private int line = 0;
 		private Parser parser;
@@ -39,7 +40,7 @@ namespace ReportManager
 		{
 			int keyValue = m.WParam.ToInt32();
 
-			if(m.Msg == WM_CHAR)
+			if(m.Msg == WM_KEYDOWN)
 			{
 				if( keyValue == (int)(System.Windows.Forms.Keys.Up))
 				{					
