@@ -35,7 +35,7 @@ namespace PanelExpress
             {
 
                 m_oConn.Open();
-                ExecuteNonQuery(string.Format("CREATE DATABASE {0} DEFAULT CHARACTER SET utf8 COLLATE utf8_general_ci;", DelimitString(m_dbLoginInfo.dbName)));
+                new MySqlCommand(string.Format("CREATE DATABASE {0} DEFAULT CHARACTER SET utf8 COLLATE utf8_general_ci;", DelimitString(m_dbLoginInfo.dbName)), (MySqlConnection)m_oConn).ExecuteNonQuery();
                 m_oConn.Close();
                 return true;
             }
