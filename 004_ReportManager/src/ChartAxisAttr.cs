@@ -472,11 +472,10 @@ namespace ReportManager
 				{
 					// Width is kept as a string entry. Convert.ToString and float.Parse both use
 					// the current culture, so a value such as "1,5" round-trips under a
-					// comma-decimal culture. A null entry becomes an empty string, which
-					// float.Parse rejects; the catch below then returns attr with the remaining
-					// fields left at ChartAxis defaults.
+					// comma-decimal culture. An empty entry keeps the ChartAxis default.
 					s = Convert.ToString(this[idx].Value);
-					attr.majorGridWidth = float.Parse(s);
+					if (s.Trim() != "")
+						attr.majorGridWidth = float.Parse(s);
 				}
 
 				idx = IndexOf(_Resource.GetString("IDS_CHT_AXIS_MAJOR_C", _cultureInfo));
@@ -515,7 +514,8 @@ namespace ReportManager
 				if (idx != -1)
 				{
 					s = Convert.ToString(this[idx].Value);
-					attr.minorGridWidth = float.Parse(s);
+					if (s.Trim() != "")
+						attr.minorGridWidth = float.Parse(s);
 				}
 
 				idx = IndexOf(_Resource.GetString("IDS_CHT_AXIS_MINOR_C", _cultureInfo));

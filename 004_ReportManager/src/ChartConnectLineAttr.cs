@@ -243,11 +243,10 @@ namespace ReportManager
 				if(x != -1)
 				{
 					// float.Parse uses the current culture, so the text must use that culture's
-					// decimal separator. A null row gives "", which fails to parse and ends the
-					// read here.
+					// decimal separator. An empty row keeps the default width.
 					string strBorder = (this[x].Value != null)?(Convert.ToString(this[x].Value)):"";
-					float bdWidth = float.Parse(strBorder);
-					PropTbl.borderWidth = bdWidth;
+					if(strBorder.Trim() != "")
+						PropTbl.borderWidth = float.Parse(strBorder);
 				}
 				x = IndexOf(_Resource.GetString("IDS_CHT_CL_BC", _cultureInfo));
 				if(x != -1)
