@@ -175,7 +175,28 @@ namespace PanelExpress
                         // The writers store this as 0 or 1. Any nonzero value enables the link,
                         // and -1 applies the setting to the link itself.
                         PanelSim.psEnableLink(rowIndex, -1, System.Convert.ToBoolean(System.Convert.ToInt32(Param)));
-                    }					
+                    }
+
+                    // Ethernet sub-links read back the six keys ResetSubEthernet writes, with its
+                    // parameter indexes.
+                    string[] subLinkKeys = { "Communication", "Show Error Message", "Timeout", "Command Delay", "Network", "Priority" };
+                    int[] subLinkParas = { 2, 3, 7, 8, 9, 10 };
+                    int subLinkTotalNum = PanelSim.psGetTotalSubLinks(rowIndex);
+
+                    for (int subRowIndex = 0; subRowIndex < subLinkTotalNum; subRowIndex++)
+                    {
+                        string subLinkSectionNum = System.Convert.ToString(rowIndex + 1) + "-" + System.Convert.ToString(subRowIndex + 1);
+
+                        for (int k = 0; k < subLinkKeys.Length; k++)
+                        {
+                            Param = Profile.GetString(subLinkSectionNum, subLinkKeys[k], lkpPath);
+
+                            if (Param.Length > 0)
+                            {
+                                PanelSim.psSetSubLinkPara(rowIndex, subRowIndex, subLinkParas[k], System.Convert.ToInt32(Param));
+                            }
+                        }
+                    }
 				}
 				else
 				{
@@ -260,8 +281,7 @@ namespace PanelExpress
                         PanelSim.psEnableLink(rowIndex, -1, System.Convert.ToBoolean(System.Convert.ToInt32(Param)));
                     }		
 
-					// Only serial links read their sub-link sections back here, and only the two
-					// keys ResetSubCOM writes.
+					// Serial sub-links read back the two keys ResetSubCOM writes.
 					int subLinkTotalNum = PanelSim.psGetTotalSubLinks(rowIndex);
 
                     for (int subRowIndex = 0; subRowIndex < subLinkTotalNum; subRowIndex++)

@@ -418,6 +418,10 @@ namespace PanelExpress.Tests.PanelExpress
             Assert.Equal(7, PanelSim.psGetSubLinkPara(0, 1, 10));
             Assert.Equal("7", Profile.GetString("1-2", "Priority", lkp));
             Assert.Equal("Off", list.Items[0].Items[1].SubItems[3].Text);
+            // A new open of the project (the kernel at the project's values) reads the saved sub-link back.
+            PanelSim.psResetLinkPara(-1, -1);
+            new LinkParameter().SetKenelParam(lkp);
+            Assert.Equal(7, PanelSim.psGetSubLinkPara(0, 1, 10));
 
             host.When<FmEnterPassword>(p =>
             {
