@@ -192,7 +192,8 @@ namespace PanelExpress
                 }
                 else if(m_dbLoginInfo.dbType == 1)
                 {
-                    refreshThread.RunWorkerAsync();
+                    if (!refreshThread.IsBusy)
+                        refreshThread.RunWorkerAsync();
                     this.Cursor = Cursors.WaitCursor;
                 }
                 else
@@ -452,6 +453,8 @@ namespace PanelExpress
         // expensive
         private void EnumComputers(string ipHeader)
         {
+            int pending = 255;
+            ManualResetEvent allDone = new ManualResetEvent(false);
             try
             {
                 // Create and configure a Ping object.  
@@ -459,9 +462,15 @@ namespace PanelExpress
                 {
                     Ping pingSender = new Ping();
                     pingSender.PingCompleted += new PingCompletedEventHandler(PingIp_Completed);
+                    pingSender.PingCompleted += delegate(object s, PingCompletedEventArgs pe)
+                    {
+                        if (Interlocked.Decrement(ref pending) == 0)
+                            allDone.Set();
+                    };
                     string ip = ipHeader + "." + i.ToString();
                     pingSender.SendAsync(ip, 1000, null);
                 }
+                allDone.WaitOne();
             }
             catch (Exception e)
             {
@@ -475,7 +484,8 @@ namespace PanelExpress
         {
             if (e.Reply.Status == IPStatus.Success)
             {
-                onLineIpList.Add(e.Reply.Address.ToString());
+                lock (onLineIpList)
+                    onLineIpList.Add(e.Reply.Address.ToString());
             }
         }
 
