@@ -786,6 +786,8 @@ namespace PanelExpress
                     // be replaced or disposed before that print has run.
                     if (this.InvokeRequired)
                         BeginInvoke(method);
+                    else
+                        method();
 
                     break;
             }
