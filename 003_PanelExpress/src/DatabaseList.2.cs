@@ -167,7 +167,7 @@ namespace PanelExpress
 				DBTableAttr tbAttr = (DBTableAttr)(m_tableAttrList[i]);
 
 				if( newTableAttr.name.Equals( tbAttr.name ) &&
-					(newTableAttr.columnList.Equals( tbAttr.columnList ) ) )
+					System.Linq.Enumerable.SequenceEqual( newTableAttr.columnList.ToArray(), tbAttr.columnList.ToArray() ) )
 					return i + 1;
 			}
 			return 0;
