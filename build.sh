@@ -13,7 +13,7 @@ if [ -n "${PE_BUILD_DIR:-}" ]; then
   PEDIR=$PE_BUILD_DIR/bin/PanelExpress/$CONFIG/net48
 else
   TESTDIR=tests/PanelExpress.Tests/bin/$CONFIG/net48
-  PEDIR=003_PanelExpress/bin/$CONFIG/net48
+  PEDIR=PanelExpress/bin/$CONFIG/net48
 fi
 # Native stand-ins (kernel, INI functions): built next to PanelExpress.exe and the tests.
 for dir in $PEDIR $TESTDIR; do
