@@ -1,4 +1,4 @@
-// Stand-in for DShowNET (the DirectShow.NET camera wrapper MainForm.4.cs uses for the PC camera view).
+// Stand-in for DShowNET (the DirectShow.NET camera wrapper MainForm.DatabaseAndCamera.cs uses for the PC camera view).
 // There is no DirectShow on Linux: the device enumeration finds no camera, so no Camera is ever started.
 using System;
 using System.Collections;
