@@ -1,5 +1,5 @@
-// Stand-in for the project's Win32 class (user32/gdi32/wininet wrappers), which the first commit uses in
-// 18 files but defines nowhere. Members called only. Messages go to the WinForms control of this program
+// Stand-in for the project's Win32 class (user32/gdi32/wininet wrappers), which 18 files use and no file
+// of this tree defines. Members called only. Messages go to the WinForms control of this program
 // that owns the handle (Control.FromHandle, its WndProc): SendMessage synchronously, PostMessage through
 // BeginInvoke; FindWindow looks among this program's open forms; menu, placement and GDI calls do nothing
 // and return 0. Payloads: WM_COPYDATA with CopyDataString carries a COPYDATASTRUCT whose lpData is an ANSI

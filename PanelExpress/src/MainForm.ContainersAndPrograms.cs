@@ -66,7 +66,7 @@ namespace PanelExpress
 
         /// <summary>
         /// Container kinds (Container_PV.containerType), numbered in the order Container.type lists
-        /// them (video, vlc_video, w3, l3, i, s); the first commit gives no number for the CAD
+        /// them (video, vlc_video, w3, l3, i, s); no caller gives a number for the CAD
         /// viewer, so it takes the next one (inferred, like the bit-per-kind reading of
         /// psGetUsedContainer). Both video kinds are played by ECtrl_VLCMPlayer.
         /// </summary>

@@ -1,5 +1,5 @@
-// Constants and enums that the first commit uses but defines nowhere (the kernel's headers are not part of
-// it). Where the code gives no value, the value is inferred and marked so; each only has to be distinct.
+// Constants and enums that the program uses and the kernel's headers define (the headers are not part of
+// this tree). Where the code gives no value, the value is inferred and marked so; each only has to be distinct.
 namespace PanelExpress
 {
     internal partial class PanelSim
