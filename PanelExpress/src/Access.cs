@@ -145,7 +145,7 @@ namespace PanelExpress
                 return -2;
             }
 
-            if (((String)dt.Rows[0][0]).Split('\u001F').Length != columns.Count) return -3;
+            if (((String)dt.Rows[0][0]).Split(PEDB_SEPARATOR).Length != columns.Count) return -3;
 
             String strCol = "";
             for (int i = 0; i < columns.Count; i++)
@@ -165,8 +165,8 @@ namespace PanelExpress
             {
                 for (int i = 0; i < dt.Rows.Count; i++)
                 {
-                    string strData = ((String)dt.Rows[i][0]).Replace('\u001F', ',');
-                    String strCmd = String.Format(DB_Command[1], DelimitString(dt.TableName), strCol, strData);
+                    string strData = ((String)dt.Rows[i][0]).Replace(PEDB_SEPARATOR, ',');
+                    String strCmd = String.Format(DB_Command[DB_WRITE_RECORD], DelimitString(dt.TableName), strCol, strData);
                     sqlCommand.CommandText = strCmd;
                     sqlCommand.ExecuteNonQuery();
                 }

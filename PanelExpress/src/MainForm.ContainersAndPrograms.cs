@@ -608,11 +608,11 @@ namespace PanelExpress
         {
             // Posting returns at once and the start runs on the thread that owns the window; the
             // buffer behind runPara must stay valid until that message is handled.
-            Win32.PostMessage(m_hMainWindowHandle, 1246u, runPara, IntPtr.Zero);
+            Win32.PostMessage(m_hMainWindowHandle, WM_RUN_EXE_PARA, runPara, IntPtr.Zero);
         }
         public int RunExeProgram_Para_Wait(IntPtr runPara, IntPtr pRunExeMsg)
         {
-            Win32.PostMessage(m_hMainWindowHandle, 1246u, runPara, pRunExeMsg);
+            Win32.PostMessage(m_hMainWindowHandle, WM_RUN_EXE_PARA, runPara, pRunExeMsg);
             // Returns 1 before the program is even started; the exit code arrives later through
             // pRunExeMsg.
             return 1;

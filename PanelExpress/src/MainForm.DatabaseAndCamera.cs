@@ -83,7 +83,7 @@ namespace PanelExpress
 
         public bool IsDbFileExist(DBLoginInfo dbLoginInfo)
         {            
-            if (dbLoginInfo.dbType == 0)
+            if (dbLoginInfo.dbType == (int)DBType.Access)
             {
                 //Access
                 string s = dbLoginInfo.dbPath.Substring(dbLoginInfo.dbPath.Length - 1, 1);
@@ -440,7 +440,7 @@ namespace PanelExpress
                             array[j] = 0;
                         }
 
-                        if (0 == (int)attrTable.type)
+                        if ((int)DBOption.Alarm == attrTable.type)
                         {
                             ret = db.GetAlRecPtr(dbTable.dataTable, attrTable, iStart, nRecord, data);
                             if (ret > 0)
@@ -596,7 +596,7 @@ namespace PanelExpress
                 if (tableAttrId > 0 && tableAttrId <= db.m_tableAttrList.Count)
                 {
                     DBTableAttr tableAttr = (DBTableAttr)(db.m_tableAttrList[tableAttrId - 1]);
-                    if (tableAttr.type == 3)
+                    if (tableAttr.type == (int)DBOption.Recipe)
                     {
                         //clear database first, num table only contains one record, so add it directly
                         db.DeleteRecord(tableAttr.name);
@@ -805,20 +805,20 @@ namespace PanelExpress
 
             switch (op)
             {
-                case 1:
+                case SAVE_TO_PIC_FILE:
                     m_threadSaveCameraFrame = new Thread(this.SaveCameraFrame);
                     m_threadSaveCameraFrame.SetApartmentState(ApartmentState.STA);
                     m_threadSaveCameraFrame.Start(tp);
                     break;
 
-                case 2:
+                case START_RECORDING_VIDEO:
                     UnicodeEncoding uncode = new UnicodeEncoding();
                     string str = uncode.GetString(tp.toFile.filename, 0, 1024);
                     str = str.Substring(0, str.IndexOf('\0'));
                     CapturePCCameraAVI(tp.obj.cameraId, str);
                     break;
 
-                case 3:
+                case STOP_RECORDING_VIDEO:
                     StopCapturePCCameraAVI(tp.obj.cameraId);
                     break;
 

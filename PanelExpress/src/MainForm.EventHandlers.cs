@@ -660,7 +660,7 @@ namespace PanelExpress
 
                     LayoutComponent();
                     ResetDrawRegion();
-                    ResetDrawRegion(_ChildFrame, 5);
+                    ResetDrawRegion(_ChildFrame, RND_CORNER_CHILD_FRAME);
 
                     ResetBackgroundBrush();
 
@@ -788,7 +788,7 @@ namespace PanelExpress
             }
             else
             {
-                this.BackGroundMaskAlpha = m_bgColorAlpha = 80;
+                this.BackGroundMaskAlpha = m_bgColorAlpha = VISTA_FORM_SKIN_ALPHA;
             }
 
             s_colorFrame = BGMColorList[nIndex];

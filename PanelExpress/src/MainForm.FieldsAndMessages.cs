@@ -221,7 +221,7 @@ namespace PanelExpress
         // Programs started by the RunEXE_Para callbacks (ExeInfo), kept to place, hide or close them.
         private ArrayList attachedExes = new ArrayList();
         // Keyboard layout ids of the UI languages: English (US), Chinese (Simplified), Chinese (Traditional).
-        private int[] m_nLangIDs = { 1033, 2052, 1028 };
+        private int[] m_nLangIDs = { PEVistaStyleForm.LANG_ID_EN, PEVistaStyleForm.LANG_ID_CHS, PEVistaStyleForm.LANG_ID_CHT };
         public string[] m_strSerialPorts = new string[System.IO.Ports.SerialPort.GetPortNames().Length];
         // The form's own window: the target of the messages the callbacks post to themselves.
         public System.IntPtr m_hMainWindowHandle;

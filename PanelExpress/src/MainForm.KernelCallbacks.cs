@@ -43,7 +43,7 @@ namespace PanelExpress
         {
             switch (op)
             {
-                case 6:
+                case PanelSim.FB_PRINT_SCREEN:
                     var rectWH = (RectWH_PV)Marshal.PtrToStructure(obj, typeof(RectWH_PV));
                     System.Drawing.Rectangle rectscrn = new System.Drawing.Rectangle(rectWH.x, rectWH.y, rectWH.width, rectWH.height);
                     System.Drawing.Bitmap sourceBitmap = System.Drawing.Image.FromHbitmap(dm);
@@ -68,7 +68,7 @@ namespace PanelExpress
 
                     break;
 
-                case 0x90:
+                case PanelSim.FB_PRINT_CSV_FILE:
                     string csvFilePath = Marshal.PtrToStringUni(obj);
                     return Print.PrintCsv(csvFilePath);
             }
@@ -361,7 +361,7 @@ namespace PanelExpress
                         {
                             nint hWnd = form.Handle;
                             nint wParam = new System.IntPtr(System.Convert.ToInt32(cnfrm));
-                            return Win32.SendMessage(hWnd, 0x1e240, wParam, path);
+                            return Win32.SendMessage(hWnd, WM_RENAME_FILE, wParam, path);
                         }
                     }
 
@@ -551,7 +551,7 @@ namespace PanelExpress
 
         public void ExitAP()
         {
-            Win32.PostMessage(this.m_hMainWindowHandle, 0x4d6u, System.IntPtr.Zero, System.IntPtr.Zero);
+            Win32.PostMessage(this.m_hMainWindowHandle, ID_CMD_STOP, System.IntPtr.Zero, System.IntPtr.Zero);
         }
 
         public void RunAnotherAP(string appPathname, int par)
@@ -562,11 +562,11 @@ namespace PanelExpress
         {
             switch (objType)
             {
-                case 70:
-                    Win32.SendMessage(this.m_hMainWindowHandle, 0x4db, obj, dm);
+                case PanelSim.EOBJ_WEB_CAMERA_VIEW:
+                    Win32.SendMessage(this.m_hMainWindowHandle, WM_INIT_CAMERA, obj, dm);
                     return m_nLastError;
 
-                case 0x47:
+                case PanelSim.EOBJ_CONTAINER:
                     Win32.PostMessage(this.m_hMainWindowHandle, 0x4dfu, obj, dm);
                     return m_nLastError;
             }
@@ -578,17 +578,17 @@ namespace PanelExpress
         {
             switch (objType)
             {
-                case 70:
+                case PanelSim.EOBJ_WEB_CAMERA_VIEW:
                     return this.DrawPCCameraView(obj, dm, hdc);
 
-                case 0x47:
+                case PanelSim.EOBJ_CONTAINER:
                     Container_PV fi = (Container_PV)Marshal.PtrToStructure(obj, typeof(Container_PV));
                     nint ptr = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(Container_PV)));
                     Marshal.StructureToPtr(fi, ptr, false);
                     Win32.PostMessage(this.m_hMainWindowHandle, 0x4E3, ptr, dm);
                     return m_nLastError;
 
-                case 0x2e:
+                case PanelSim.NOBJ_PICTURE_DISPLAY:
                     return PIC.Draw(obj, dm, hdc);
             }
 
@@ -599,13 +599,13 @@ namespace PanelExpress
         {
             switch (objType)
             {
-                case 70:
+                case PanelSim.EOBJ_WEB_CAMERA_VIEW:
                     return this.OperatePCCameraView(obj, dm, op);
 
-                case 0x1a:
+                case PanelSim.NOBJ_FUNCTION_BUTTON:
                     return this.OperateFunctionButton(obj, dm, op);
 
-                case 0x47:
+                case PanelSim.EOBJ_CONTAINER:
                     opContainer.type = op;
                     Win32.PostMessage(this.m_hMainWindowHandle, 0x4E2, obj, dm);
                     return m_nLastError;
@@ -616,7 +616,7 @@ namespace PanelExpress
 
         private int DestroyEObject(int objType, nint obj, nint dm)
         {
-            if (objType == 0x47)
+            if (objType == PanelSim.EOBJ_CONTAINER)
             {
                 Win32.PostMessage(this.m_hMainWindowHandle, 0x4E1, obj, dm);
                 return m_nLastError;
@@ -629,11 +629,11 @@ namespace PanelExpress
         {
             switch (objType)
             {
-                case 70:
-                    Win32.SendMessage(this.m_hMainWindowHandle, 0x4dc, para1, para2);
+                case PanelSim.EOBJ_WEB_CAMERA_VIEW:
+                    Win32.SendMessage(this.m_hMainWindowHandle, WM_CLOSE_CAMERA, para1, para2);
                     return m_nLastError;
 
-                case 0x47:
+                case PanelSim.EOBJ_CONTAINER:
                     Win32.PostMessage(this.m_hMainWindowHandle, 0x4E4, para1, para2);
                     return m_nLastError;
             }

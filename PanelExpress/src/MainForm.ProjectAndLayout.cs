@@ -245,21 +245,21 @@ namespace PanelExpress
 
             switch (PEVistaStyleForm.s_nCurrentLangID)
             {
-                case 0x00000409:
+                case PEVistaStyleForm.LANG_ID_EN:
                     {
                         PEVistaStyleForm.s_resourceCulture = new CultureInfo(PEVistaStyleForm.LANG_ID_EN);
                         Thread.CurrentThread.CurrentUICulture = PEVistaStyleForm.s_resourceCulture;
                         s_resourceFont = new Font("MS Reference Sans Serif", 8.0f);
                     }
                     break;
-                case 0x00000804:
+                case PEVistaStyleForm.LANG_ID_CHS:
                     {
                         PEVistaStyleForm.s_resourceCulture = new CultureInfo(PEVistaStyleForm.LANG_ID_CHS);
                         Thread.CurrentThread.CurrentUICulture = PEVistaStyleForm.s_resourceCulture;
                         s_resourceFont = new Font("宋体", 9f); // important, modify font of Chinese
                     }
                     break;
-                case 0x00000404:
+                case PEVistaStyleForm.LANG_ID_CHT:
                     {
                         PEVistaStyleForm.s_resourceCulture = new CultureInfo(PEVistaStyleForm.LANG_ID_CHT);
                         Thread.CurrentThread.CurrentUICulture = PEVistaStyleForm.s_resourceCulture;

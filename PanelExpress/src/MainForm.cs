@@ -328,8 +328,8 @@ namespace PanelExpress
             this.ResizeMainButton();
             this.LayoutComponent();
             this.ResetDrawRegion();
-            this.ResetDrawRegion(_SystemMenu, 16, false);
-            this.ResetDrawRegion(_ChildFrame, 5);
+            this.ResetDrawRegion(_SystemMenu, RND_CORNER_SYS_MENU, false);
+            this.ResetDrawRegion(_ChildFrame, RND_CORNER_CHILD_FRAME);
 
             this.ResetBackgroundBrush();
 

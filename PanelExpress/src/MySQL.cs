@@ -82,7 +82,7 @@ namespace PanelExpress
                 return -2;
             }
 
-            if (((String)dt.Rows[0][0]).Split('\u001F').Length != columns.Count) return -3;
+            if (((String)dt.Rows[0][0]).Split(PEDB_SEPARATOR).Length != columns.Count) return -3;
 
             try
             {
@@ -113,7 +113,7 @@ namespace PanelExpress
 
                     for (int i = 0; i < rowNum; i++)
                     {
-                        string strData = ((String)dt.Rows[dtRowIdx][0]).Replace('\u001F', ',');
+                        string strData = ((String)dt.Rows[dtRowIdx][0]).Replace(PEDB_SEPARATOR, ',');
                         strCmd.Append("(" + strData + ")");
 
                         if (i != rowNum - 1)

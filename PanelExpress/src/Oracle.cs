@@ -151,7 +151,7 @@ namespace PanelExpress
                 {
                     // Each record is one string of fields split by the unit separator U+001F, in
                     // the same order as columns.
-                    string[] arrColValues = ((string)dt.Rows[j][(int)Cons.ColumnFMT.RcdBytes]).Split(new char[] { '\u001F' });
+                    string[] arrColValues = ((string)dt.Rows[j][(int)Cons.ColumnFMT.RcdBytes]).Split(new char[] { PEDB_SEPARATOR });
                     if (arrColValues.Length != columns.Count)
                     {
                         this.m_lastErrorMsg = "Insert Failed - The column count doesn't match value count!";

@@ -130,7 +130,7 @@ namespace PanelExpress
 
             for (int i = 0; i < dt.Rows.Count; i++)
             {
-                string[] dataRows = ((String)dt.Rows[i][0]).Split('\u001F');
+                string[] dataRows = ((String)dt.Rows[i][0]).Split(PEDB_SEPARATOR);
                 
                 if (dataRows.Length != columns.Count)
                 {
