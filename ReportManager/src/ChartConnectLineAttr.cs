@@ -59,16 +59,16 @@ namespace ReportManager
 						// changes name when the language switches.
 						switch(areaType)
 						{
-                        case 0://ChartBgArea
+                        case (byte) ChartProperty.AttrType.atBG://ChartBgArea
                             strCate = _Resource.GetString("IDS_CHT_BGAREA_STYLE", _cultureInfo);
                             break;
-						case 1://ChartPlotArea
+						case (byte) ChartProperty.AttrType.atPLOT://ChartPlotArea
 							strCate = _Resource.GetString("IDS_CHT_PLOTAREA_STYLE", _cultureInfo);
 							break;
-						case 2://ChartLegendArea
+						case (byte) ChartProperty.AttrType.atLEGEND://ChartLegendArea
 							strCate = _Resource.GetString("IDS_CHT_LEG_AREA", _cultureInfo);
 							break;
-                        case 3://Connect Line
+                        case (byte) ChartProperty.AttrType.atC_LINEAR://Connect Line
                             strCate = _Resource.GetString("IDS_CHT_CL_STYLE", _cultureInfo);
                             break;
 						}					
@@ -126,16 +126,16 @@ namespace ReportManager
 				string strCate = "";
 				switch(areaType)
 				{
-                case 0://ChartBgArea
+                case (byte) ChartProperty.AttrType.atBG://ChartBgArea
                     strCate = _Resource.GetString("IDS_CHT_BGAREA_STYLE", _cultureInfo);
                     break;
-				case 1://ChartPlotArea
+				case (byte) ChartProperty.AttrType.atPLOT://ChartPlotArea
 					strCate = _Resource.GetString("IDS_CHT_PLOTAREA_STYLE", _cultureInfo);
 					break;
-				case 2://ChartLegendArea
+				case (byte) ChartProperty.AttrType.atLEGEND://ChartLegendArea
 					strCate = _Resource.GetString("IDS_CHT_LEG_AREA", _cultureInfo);
 					break;
-                case 3:
+                case (byte) ChartProperty.AttrType.atC_LINEAR:
                     strCate = _Resource.GetString("IDS_CHT_CL_STYLE", _cultureInfo);
                     break;
 				}

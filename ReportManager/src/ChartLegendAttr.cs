@@ -57,7 +57,7 @@ namespace ReportManager
 					_cultureInfo = CultureInfo.CurrentUICulture;
 					// The area sheet is kept as a field so ChangeLanguage, SetData and GetData can
 					// pass work on to it.
-					legendArea = new ChartAreaAttr(parent,(byte)2);//legend
+					legendArea = new ChartAreaAttr(parent,(byte)ChartProperty.AttrType.atLEGEND);
 					lineType = new CBLineType(parent, null);
 					gradientType = new CBGradientType(parent, null);
 					legendLayout = new CBChartLegendLayout(parent, null);

@@ -153,35 +153,35 @@ namespace ReportManager
 
             switch (dateFormat)
             {
-                case 0:
+                case (int)DateTimeFormat.yyyyMMdd:
                     date = "=Year" + str + " & \"-\" & Month" + str + " & \"-\" & Day" + str;
                     break;
-                case 1:
+                case (int)DateTimeFormat.yyMMdd:
                     // Right(Year,2) keeps the two-digit year, so 2024 becomes "24".
                     date = "=Right(Year" + str + ",2) & \"-\" & Month" + str + " & \"-\" & Day" + str;
                     break;
-                case 2:
+                case (int)DateTimeFormat.MMddyy:
                     date = "=Month" + str + " & \"-\" & Day" + str + "& \"-\" & Right(Year" + str + ",2)";
                     break;
-                case 3:
+                case (int)DateTimeFormat.ddMMyy:
                     date = "=Day" + str + " & \"-\" & Month" + str + "& \"-\" & Right(Year" + str + ",2)";
                     break;
-                case 4:
+                case (int)DateTimeFormat.yy_MM_dd:
                     date = "=Right(Year" + str + ",2) & \".\" & Month" + str + " & \".\" & Day" + str;
                     break;
-                case 5:
+                case (int)DateTimeFormat.MM_dd_yy:
                     date = "=Month" + str + " & \".\" & Day" + str + "& \".\" & Right(Year" + str + ",2)";
                     break;
-                case 6:
+                case (int)DateTimeFormat.dd_MM_yy:
                     date = "=Day" + str + " & \".\" & Month" + str + "& \".\" & Right(Year" + str + ",2)";
                     break;
-                case 7:
+                case (int)DateTimeFormat.yy_MM_dd_S:
                     date = "=Right(Year" + str + ",2) & \"/\" & Month" + str + " & \"/\" & Day" + str;
                     break;
-                case 8:
+                case (int)DateTimeFormat.MM_dd_yy_S:
                     date = "=Month" + str + " & \"/\" & Day" + str + "& \"/\" & Right(Year" + str + ",2)";
                     break;
-                case 9:
+                case (int)DateTimeFormat.dd_MM_yy_S:
                     date = "=Day" + str + " & \"/\" & Month" + str + "& \"/\" & Right(Year" + str + ",2)";
                     break;
 
@@ -193,10 +193,10 @@ namespace ReportManager
             // A time part is always appended, and default is hour:minute.
             switch (timeFormat)
             {
-                case 0:
+                case (int)DateTimeFormat.hmm24:
                     time = " & \" \" & Hour" + str + " & \":\" & Minute" + str;
                     break;
-                case 1:
+                case (int)DateTimeFormat.hms24:
                     time = " & \" \" & Hour" + str + " & \":\" & Minute" + str + " & \":\" & Second" + str;
                     break;
 

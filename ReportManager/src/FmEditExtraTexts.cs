@@ -404,7 +404,7 @@ namespace ReportManager {
             }
             // Tells the main window through message 10001 that the report settings have changed.
             // The save above must already be done when it is sent.
-            PmReportManager.SendMessage(this.fmParentWnd.ParentForm.Handle, 10001, 0L, 0L);
+            PmReportManager.SendMessage(this.fmParentWnd.ParentForm.Handle, (int)PmReportManager.REPORTMANAGERMESSAGE.WM_REPORT_PROPERTIES_REFRESH, 0L, 0L);
             // Clears the working state after saving. The section list now holds what GetData
             // returned.
             this.DataItems.Clear();

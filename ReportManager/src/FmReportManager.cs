@@ -417,7 +417,7 @@ namespace ReportManager
         {
             switch (m.Msg)
             {
-                case 10002: //显示报表view  
+                case (int)PmReportManager.Msgs.MsgDblClickX: //显示报表view  
                     ShowReportViewers();
                     break;
                 case 10003: //WM_REFRESHREPORT 获取最终页数
@@ -431,7 +431,7 @@ namespace ReportManager
                     // toolStripTextBox_current_TextChanged, which moves the viewer to that page.
                     toolStripTextBox_current.Text = m.WParam.ToString();
                     break;
-                case 10006:
+                case (int)PmReportManager.REPORTMANAGERMESSAGE.WM_REPORT_PROPERTIES_END_REFRESH:
                     // In print layout the controls stay locked here.
                     // workThreadGetPrintPage_RunWorkerCompleted unlocks them and sends 5026
                     // itself. activeViewer must be set before this message arrives.
@@ -999,20 +999,20 @@ namespace ReportManager
             float returnValue = 0;
             switch (align)
             {
-                case 0://right                       
+                case (int)Report.ALIGN.RIGHT://right                       
                     // Page setup is in centimetres; the PDF export sends the same fields with a
                     // "cm" suffix. 28.346 is 72 / 2.54, so this converts to points. Example: width
                     // 21, margins 2 and 2, box 100: right gives 17 * 28.346 - 100 = 381.88.
-                    returnValue = (page.width - page.leftMargin - page.rightMargin) * 28.346f - boxWidth;
+                    returnValue = (page.width - page.leftMargin - page.rightMargin) * DataConvert.CMTOPX - boxWidth;
                     returnValue = returnValue < 0 ? 0 : returnValue;
                     break;
-                case 1://center
+                case (int)Report.ALIGN.CENTER://center
                     // This is the same printable width, halved: 481.88 / 2 - 100 / 2 = 190.94.
                     // boxWidth / 2 is integer division, so a box 101 wide subtracts 50.
-                    returnValue = (page.width - page.leftMargin - page.rightMargin) * 28.346f / 2 - boxWidth / 2;
+                    returnValue = (page.width - page.leftMargin - page.rightMargin) * DataConvert.CMTOPX / 2 - boxWidth / 2;
                     returnValue = returnValue < 0 ? 0 : returnValue;
                     break;
-                case 2://left
+                case (int)Report.ALIGN.LEFT://left
                     returnValue = 0;
                     break;
                 default:
@@ -1088,7 +1088,7 @@ namespace ReportManager
                     // which is the page minus both margins.
                     if (data.Title.primary.size.Width > data.PageSetup.width * 28.346)
                     {
-                        data.Title.primary.size.Width = (int)((data.PageSetup.width - data.PageSetup.leftMargin - data.PageSetup.rightMargin)*28.346f );
+                        data.Title.primary.size.Width = (int)((data.PageSetup.width - data.PageSetup.leftMargin - data.PageSetup.rightMargin)*DataConvert.CMTOPX );
                     }
                     offsetHeight = data.Title.primary.location.Y + data.Title.primary.size.Height;
                     lastHeight = data.Title.primary.location.Y;
@@ -1261,8 +1261,8 @@ namespace ReportManager
         {
             // Uses the same centimetre-to-point conversion. Header and footer bands are then taken
             // off the printable height.
-            int pageWidth = (int)((data.PageSetup.width - data.PageSetup.leftMargin - data.PageSetup.rightMargin) * 28.346f);
-            int pageHeight = (int)((data.PageSetup.height - data.PageSetup.topMargin - data.PageSetup.bottomMargin) * 28.346f);
+            int pageWidth = (int)((data.PageSetup.width - data.PageSetup.leftMargin - data.PageSetup.rightMargin) * DataConvert.CMTOPX);
+            int pageHeight = (int)((data.PageSetup.height - data.PageSetup.topMargin - data.PageSetup.bottomMargin) * DataConvert.CMTOPX);
             int printPage = 0;
             if (data.showHeader)
             {

@@ -138,7 +138,7 @@ namespace ReportManager
                 {
                     // A name change sends only 10005 and returns, so the main window gets no 10001
                     // for it.
-                    PmReportManager.SendMessage(this.ParentForm.Handle, 10005, 0, 0);
+                    PmReportManager.SendMessage(this.ParentForm.Handle, (int)PmReportManager.REPORTMANAGERMESSAGE.WM_REPORT_PROPERTIES_RENAME, 0, 0);
                     return;
                 }
 
@@ -157,7 +157,7 @@ namespace ReportManager
                 }
 
             }
-            PmReportManager.SendMessage(this.ParentForm.Handle, 10001, 0, 0);
+            PmReportManager.SendMessage(this.ParentForm.Handle, (int)PmReportManager.REPORTMANAGERMESSAGE.WM_REPORT_PROPERTIES_REFRESH, 0, 0);
         }
     }
 }

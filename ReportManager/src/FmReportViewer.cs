@@ -213,7 +213,7 @@ namespace ReportManager
                 if (!printDisplayMode)
                     PmReportManager.SendMessage(parentHandle, 10003, RptViewer.LocalReport.GetTotalPages(), 0);
             }
-            PmReportManager.SendMessage(parentHandle, 10006, 0, 0);
+            PmReportManager.SendMessage(parentHandle, (int)PmReportManager.REPORTMANAGERMESSAGE.WM_REPORT_PROPERTIES_END_REFRESH, 0, 0);
         }
 
         private void RptViewer_PageNavigation(object sender, PageNavigationEventArgs e)
