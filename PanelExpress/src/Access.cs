@@ -186,9 +186,7 @@ namespace PanelExpress
         {
             try
             {
-                int returnValue = new OleDbCommand(strCmd, (OleDbConnection)m_oConn).ExecuteNonQuery();
-
-                return returnValue;
+                return new OleDbCommand(strCmd, (OleDbConnection)m_oConn).ExecuteNonQuery();
             }
 
             catch (Exception e)
@@ -219,8 +217,7 @@ namespace PanelExpress
         {
             try
             {
-                object returnValue = new OleDbCommand(strCmd, (OleDbConnection)m_oConn).ExecuteScalar();
-                return returnValue;
+                return new OleDbCommand(strCmd, (OleDbConnection)m_oConn).ExecuteScalar();
             }
             catch (Exception e)
             {

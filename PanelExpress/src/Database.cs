@@ -491,7 +491,7 @@ namespace PanelExpress
 			// Non-recipe records are padded to a multiple of four. A length of 14 becomes 14 & 12
 			// = 12, plus 4 = 16. Recipe blocks keep their packed length. WriteDataItem and
 			// GetRecPtr step through the buffer by this padded length.
-			if ((int)type != (int)DBOption.Recipe && (tableAttr.recordLength & 0x3) != 0)
+			if (type != (int)DBOption.Recipe && (tableAttr.recordLength & 0x3) != 0)
 			{
 				uint wAlign = Convert.ToUInt32(tableAttr.recordLength);
 				wAlign &= 0xfffffffc;
@@ -545,21 +545,21 @@ namespace PanelExpress
 			{
 				case DBType.Access:
 					strCreate = String.Format("`Index` AUTOINCREMENT PRIMARY KEY,{0}", strCreate);
-					szAccess = String.Format(DB_Command[(int)DB_CREATE_TABLE], DelimitString(tableAttr.name), strCreate);
+					szAccess = String.Format(DB_Command[DB_CREATE_TABLE], DelimitString(tableAttr.name), strCreate);
 					break;
 				case DBType.MySQL:
 					strCreate = String.Format("`Index` INT NOT NULL PRIMARY KEY AUTO_INCREMENT,{0}", strCreate);
-					szAccess = String.Format(DB_Command[(int)DB_CREATE_TABLE], DelimitString(tableAttr.name), strCreate);
+					szAccess = String.Format(DB_Command[DB_CREATE_TABLE], DelimitString(tableAttr.name), strCreate);
 					break;
 				case DBType.SQL:
 					strCreate = String.Format("[Index] INT PRIMARY KEY IDENTITY NOT NULL,{0}", strCreate);
-					szAccess = String.Format(DB_Command[(int)DB_CREATE_TABLE], DelimitString(tableAttr.name), strCreate);
+					szAccess = String.Format(DB_Command[DB_CREATE_TABLE], DelimitString(tableAttr.name), strCreate);
 					break;
 				case DBType.Oracle:
 					// Oracle names are upper-cased and not delimited. The ALL_SEQUENCES lookup and
 					// the name_I sequence and trigger all use the upper-case form. AUTOINDEX is
 					// filled by the trigger from that sequence rather than by an identity column.
-					szAccess = String.Format(DB_Command[(int)DB_CREATE_TABLE_ORACLE], tableAttr.name.ToUpper(), strCreate);
+					szAccess = String.Format(DB_Command[DB_CREATE_TABLE_ORACLE], tableAttr.name.ToUpper(), strCreate);
 					// ExecuteNonQuery returns -1 for DDL statements. So only values below -1 count
 					// as failure here and at the other Oracle steps.
 					if (this.ExecuteNonQuery(szAccess) < -1)
@@ -572,7 +572,7 @@ namespace PanelExpress
 					szAccess = "SELECT SEQUENCE_NAME FROM ALL_SEQUENCES WHERE SEQUENCE_OWNER = '" + m_dbLoginInfo.userName.ToUpper().Replace("'", "''") + "' AND SEQUENCE_NAME = '" + tableAttr.name.ToUpper().Replace("'", "''") + "_I'";
 					if (ExecuteScalar(szAccess) == null)
 					{
-						szAccess = String.Format(DB_Command[(int)DB_CREATE_SEQUENCE], tableAttr.name.ToUpper());
+						szAccess = String.Format(DB_Command[DB_CREATE_SEQUENCE], tableAttr.name.ToUpper());
 						if (this.ExecuteNonQuery(szAccess) < -1)
 						{
 							// The offset from DBOperationFail tells the caller which Oracle step
@@ -581,7 +581,7 @@ namespace PanelExpress
 						}
 					}
 					// CREATE OR REPLACE lets this run again over an existing trigger.
-					szAccess = String.Format(DB_Command[(int)DB_CREATE_TRIGGER], tableAttr.name.ToUpper());
+					szAccess = String.Format(DB_Command[DB_CREATE_TRIGGER], tableAttr.name.ToUpper());
 					if (this.ExecuteNonQuery(szAccess) < -1)
 					{
 						return (int)DBOption.DBOperationFail - 2;
@@ -613,14 +613,14 @@ namespace PanelExpress
 			switch ((DBType)m_dbLoginInfo.dbType)
 			{
 				case DBType.Access:
-					szAccess = String.Format(DB_Command[(int)DB_DELETE_RECORD], DelimitString(tableName));
+					szAccess = String.Format(DB_Command[DB_DELETE_RECORD], DelimitString(tableName));
 					if (ExecuteNonQuery(szAccess) < 0)
 					{
 						return false;
 					}
 					// Access keeps the autonumber counter after DELETE, so the Index column is
 					// reset to start again at 1.
-					szAccess = String.Format(DB_Command[(int)DB_ALTER_TABLE], DelimitString(tableName));
+					szAccess = String.Format(DB_Command[DB_ALTER_TABLE], DelimitString(tableName));
 					if (ExecuteNonQuery(szAccess) < 0)
 					{
 						return false;
@@ -628,14 +628,14 @@ namespace PanelExpress
 					break;
 				case DBType.MySQL:
 				case DBType.SQL:
-					szAccess = String.Format(DB_Command[(int)DB_TRUNCATE_TABLE], DelimitString(tableName));
+					szAccess = String.Format(DB_Command[DB_TRUNCATE_TABLE], DelimitString(tableName));
 					if (ExecuteNonQuery(szAccess) < -1)
 					{
 						return false;
 					}
 					break;
 				case DBType.Oracle:
-					szAccess = String.Format(DB_Command[(int)DB_TRUNCATE_TABLE], tableName);
+					szAccess = String.Format(DB_Command[DB_TRUNCATE_TABLE], tableName);
 					if (this.ExecuteNonQuery(szAccess) < -1)
 					{
 						return false;
@@ -646,12 +646,12 @@ namespace PanelExpress
 						// TRUNCATE does not restart an Oracle sequence. It is therefore dropped
 						// and recreated so AUTOINDEX restarts at 1; a missing sequence is just
 						// created.
-						szAccess = String.Format(DB_Command[(int)DB_DROP_SEQUENCE], tableName.ToUpper());
+						szAccess = String.Format(DB_Command[DB_DROP_SEQUENCE], tableName.ToUpper());
 						if (this.ExecuteNonQuery(szAccess) < -1)
 						{
 							return false;
 						}
-						szAccess = String.Format(DB_Command[(int)DB_CREATE_SEQUENCE], tableName.ToUpper());
+						szAccess = String.Format(DB_Command[DB_CREATE_SEQUENCE], tableName.ToUpper());
 						if (this.ExecuteNonQuery(szAccess) < -1)
 						{
 							return false;
@@ -659,7 +659,7 @@ namespace PanelExpress
 					}
 					else
 					{
-						szAccess = String.Format(DB_Command[(int)DB_CREATE_SEQUENCE], tableName.ToUpper());
+						szAccess = String.Format(DB_Command[DB_CREATE_SEQUENCE], tableName.ToUpper());
 						if (this.ExecuteNonQuery(szAccess) < -1)
 						{
 							return false;
@@ -753,7 +753,7 @@ namespace PanelExpress
 			{
 				// Fields within one record are split on U+001F, and each row is rebuilt with the
 				// same separator between its values.
-				String[] sSubFieldData = sFieldData[j].Split((char)PEDB_SEPARATOR);
+				String[] sSubFieldData = sFieldData[j].Split(PEDB_SEPARATOR);
 				if (sSubFieldData.Length < 3)
 				{
 					Profile.SetValue(GetSection(tbAttr, SectionType.Write), "Column count must be larger than 2", "NG( Count = " + sSubFieldData.Length + " )", MainForm.m_strLog4DbPath);

@@ -312,7 +312,7 @@ namespace PanelExpress
             }
             catch (MySqlException myEx)
             {
-                mySqlServerInfo.errorCode = (int)myEx.Number;
+                mySqlServerInfo.errorCode = myEx.Number;
             }
             finally
             {

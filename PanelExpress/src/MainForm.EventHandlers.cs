@@ -246,7 +246,7 @@ namespace PanelExpress
                 // Registry option: 0 stops normally, 1 closes the app, 2 closes and then shuts
                 // Windows down. A command stop skips this option.
                 // Without the key (it could not be opened) the stop is a normal one.
-                int PE_OPTION_AFTER_STOP = (g_regKeyCU != null) ? (int)g_regKeyCU.GetValue(PanelExpress.Properties.Resources.PE_REG_KEY_AFTER_STOP_APP, (int)0) : 0;
+                int PE_OPTION_AFTER_STOP = (g_regKeyCU != null) ? (int)g_regKeyCU.GetValue(PanelExpress.Properties.Resources.PE_REG_KEY_AFTER_STOP_APP, 0) : 0;
                 if (PE_OPTION_AFTER_STOP == 1)
                 {
                     OnClose(null, null);

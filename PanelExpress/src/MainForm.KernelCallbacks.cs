@@ -52,9 +52,9 @@ namespace PanelExpress
                         return -1;
                     }
 
-                    this.m_screenBitmap = new System.Drawing.Bitmap(((System.Drawing.Rectangle) rectscrn).Width, ((System.Drawing.Rectangle) rectscrn).Height);
+                    this.m_screenBitmap = new System.Drawing.Bitmap(rectscrn.Width, rectscrn.Height);
                     System.Drawing.Graphics graphics = System.Drawing.Graphics.FromImage(this.m_screenBitmap);
-                    graphics.DrawImage(sourceBitmap, 0, 0, (System.Drawing.Rectangle) rectscrn, System.Drawing.GraphicsUnit.Pixel);
+                    graphics.DrawImage(sourceBitmap, 0, 0, rectscrn, System.Drawing.GraphicsUnit.Pixel);
                     graphics.Dispose();
                     MethodInvoker method = new MethodInvoker(this._method_PrintScreen);
                     if (this.InvokeRequired)

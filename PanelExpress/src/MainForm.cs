@@ -554,11 +554,11 @@ namespace PanelExpress
                     // code. For example, Ctrl+F1 becomes 0x70 | 0x1100 = 0x1170, and 0x80001170
                     // once the top bit is added.
                     if (e.Modifiers == Keys.Escape)
-                        u32KeyCode += (uint)0x100;
+                        u32KeyCode += 0x100;
                     else if (e.Control == true)
-                        u32KeyCode |= (uint)0x1100;
+                        u32KeyCode |= 0x1100;
                     else if (e.Shift == true)
-                        u32KeyCode |= (uint)0x1000;
+                        u32KeyCode |= 0x1000;
                     // Function keys go in the second argument, while navigation, Enter and Escape
                     // keys go in the third.
                     PanelSim.psAddKbdInput((int)PanelSim.PsKeyEv.KT_UP, int.MinValue | (int)u32KeyCode, -1);
@@ -612,11 +612,11 @@ namespace PanelExpress
                 case Keys.F11:
                 case Keys.F12:
                     if (e.Modifiers == Keys.Escape)
-                        u32KeyCode += (uint)0x100;
+                        u32KeyCode += 0x100;
                     else if (e.Control == true)
-                        u32KeyCode |= (uint)0x1100;
+                        u32KeyCode |= 0x1100;
                     else if (e.Shift == true)
-                        u32KeyCode |= (uint)0x1000;
+                        u32KeyCode |= 0x1000;
                     PanelSim.psAddKbdInput((int)PanelSim.PsKeyEv.KT_DOWN, (int)u32KeyCode | int.MinValue, -1);
                     return;
 
@@ -642,7 +642,7 @@ namespace PanelExpress
             {
                 // A single buffered character counts as an ordinary keypress, not as scanner
                 // input.
-                PanelSim.psAddKbdInput((int)PanelSim.PsKeyEv.KT_DOWN, -1, (int)m_barCode[0]);
+                PanelSim.psAddKbdInput((int)PanelSim.PsKeyEv.KT_DOWN, -1, m_barCode[0]);
             }
             // The counter is reset before the timer stops, so the next keypress starts a fresh
             // buffer.

@@ -139,8 +139,7 @@ namespace PanelExpress
         {
             try
             {
-                int returnValue = ((MySqlCommand)new MySqlCommand(strCmd, (MySqlConnection)m_oConn)).ExecuteNonQuery();
-                return returnValue;
+                return new MySqlCommand(strCmd, (MySqlConnection)m_oConn).ExecuteNonQuery();
             }
             catch (Exception e)
             {
@@ -171,8 +170,7 @@ namespace PanelExpress
         {
             try
             {
-                object returnValue = ((MySqlCommand)new MySqlCommand(strCmd, (MySqlConnection)m_oConn)).ExecuteScalar();
-                return returnValue;
+                return new MySqlCommand(strCmd, (MySqlConnection)m_oConn).ExecuteScalar();
             }
             catch (Exception e)
             {

@@ -192,7 +192,7 @@ namespace PanelExpress
                 OracleTransaction batchTrans = (OracleTransaction)this.m_oConn.BeginTransaction();
                 try
                 {
-                    insertCmd.Transaction = (OracleTransaction)batchTrans;
+                    insertCmd.Transaction = batchTrans;
                     insertCmd.ExecuteNonQuery();
                     batchTrans.Commit();
                 }

@@ -98,8 +98,7 @@ namespace PanelExpress
 
         static System.Drawing.Font ITextSharpFont2Font(iTextSharp.text.Font font)
         {
-            System.Drawing.Font f = new System.Drawing.Font(font.Familyname, font.Size);
-            return f;
+            return new System.Drawing.Font(font.Familyname, font.Size);
         }
 
         static iTextSharp.text.Font BaseFontAndSize(string language, int size, int style,  iTextSharp.text.BaseColor baseColor)

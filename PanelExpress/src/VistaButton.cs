@@ -455,8 +455,8 @@ namespace PanelExpress {
                           // for 32 high, -288 / 10 gives -28.
                           x = -this.Width*9/10;
                           y = -this.Height*9/10;
-                          w = (int) (this.Width*2);
-                          h = (int) (this.Height*2);
+                          w = this.Width*2;
+                          h = this.Height*2;
                           glowColor = PressedGlowColor;
                   }
                   else {

@@ -141,7 +141,7 @@ namespace PanelExpress
             {
                 throw (new NullReferenceException("Section or Key"));
             }
-            return (string)GetValues((string)section, (string)key, filePath)[0];
+            return GetValues(section, key, filePath)[0];
         }
 
         /// <summary>

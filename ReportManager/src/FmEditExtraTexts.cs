@@ -38,57 +38,57 @@ namespace ReportManager {
             this._btnAdd = new Button();
             this._btnDel = new Button();
             this.SuspendLayout();
-            this._btndown.BackgroundImage = (Image)Resources.down;
-            resources.ApplyResources((object)this._btndown, "_btndown");
+            this._btndown.BackgroundImage = Resources.down;
+            resources.ApplyResources(this._btndown, "_btndown");
             this._btndown.Name = "_btndown";
             this._btndown.UseVisualStyleBackColor = true;
             this._btndown.Click += new EventHandler(this._btndown_Click);
-            resources.ApplyResources((object)this._btnup, "_btnup");
-            this._btnup.BackgroundImage = (Image)Resources.up;
+            resources.ApplyResources(this._btnup, "_btnup");
+            this._btnup.BackgroundImage = Resources.up;
             this._btnup.Name = "_btnup";
             this._btnup.UseVisualStyleBackColor = true;
             this._btnup.Click += new EventHandler(this._btnup_Click);
-            resources.ApplyResources((object)this.propertyGrid_items, "propertyGrid_items");
+            resources.ApplyResources(this.propertyGrid_items, "propertyGrid_items");
             this.propertyGrid_items.Name = "propertyGrid_items";
             this.propertyGrid_items.PropertySort = PropertySort.NoSort;
             this.propertyGrid_items.ToolbarVisible = false;
             this.propertyGrid_items.PropertyValueChanged += new PropertyValueChangedEventHandler(this.propertyGrid_items_PropertyValueChanged);
             this._btncancel.DialogResult = DialogResult.Cancel;
-            resources.ApplyResources((object)this._btncancel, "_btncancel");
+            resources.ApplyResources(this._btncancel, "_btncancel");
             this._btncancel.Name = "_btncancel";
             this._btncancel.UseVisualStyleBackColor = true;
             this._btncancel.Click += new EventHandler(this._btncancel_Click);
             this._btnok.AccessibleRole = AccessibleRole.TitleBar;
             this._btnok.AllowDrop = true;
             this._btnok.DialogResult = DialogResult.OK;
-            resources.ApplyResources((object)this._btnok, "_btnok");
+            resources.ApplyResources(this._btnok, "_btnok");
             this._btnok.Name = "_btnok";
             this._btnok.UseVisualStyleBackColor = true;
             this._btnok.Click += new EventHandler(this._btnok_Click);
             this._clbItems.FormattingEnabled = true;
-            resources.ApplyResources((object)this._clbItems, "_clbItems");
+            resources.ApplyResources(this._clbItems, "_clbItems");
             this._clbItems.Name = "_clbItems";
             this._clbItems.SelectedIndexChanged += new EventHandler(this._clbItems_SelectedIndexChanged);
-            this._btnAdd.Image = (Image)Resources.btn_addItem;
-            resources.ApplyResources((object)this._btnAdd, "_btnAdd");
+            this._btnAdd.Image = Resources.btn_addItem;
+            resources.ApplyResources(this._btnAdd, "_btnAdd");
             this._btnAdd.Name = "_btnAdd";
             this._btnAdd.UseVisualStyleBackColor = true;
             this._btnAdd.Click += new EventHandler(this._btnAdd_Click);
-            this._btnDel.Image = (Image)Resources.btn_delItem;
-            resources.ApplyResources((object)this._btnDel, "_btnDel");
+            this._btnDel.Image = Resources.btn_delItem;
+            resources.ApplyResources(this._btnDel, "_btnDel");
             this._btnDel.Name = "_btnDel";
             this._btnDel.UseVisualStyleBackColor = true;
             this._btnDel.Click += new EventHandler(this._btnDel_Click);
-            resources.ApplyResources((object)this, "$this");
+            resources.ApplyResources(this, "$this");
             this.AutoScaleMode = AutoScaleMode.Font;
-            this.Controls.Add((Control)this._btnDel);
-            this.Controls.Add((Control)this._btnAdd);
-            this.Controls.Add((Control)this._clbItems);
-            this.Controls.Add((Control)this._btndown);
-            this.Controls.Add((Control)this._btnup);
-            this.Controls.Add((Control)this.propertyGrid_items);
-            this.Controls.Add((Control)this._btncancel);
-            this.Controls.Add((Control)this._btnok);
+            this.Controls.Add(this._btnDel);
+            this.Controls.Add(this._btnAdd);
+            this.Controls.Add(this._clbItems);
+            this.Controls.Add(this._btndown);
+            this.Controls.Add(this._btnup);
+            this.Controls.Add(this.propertyGrid_items);
+            this.Controls.Add(this._btncancel);
+            this.Controls.Add(this._btnok);
             this.FormBorderStyle = FormBorderStyle.FixedDialog;
             this.MaximizeBox = false;
             this.MinimizeBox = false;
@@ -148,11 +148,11 @@ namespace ReportManager {
                 TextStyle obj1 = new TextStyle();
                 TextStyle obj2 = (TextStyle)items[i];
                 if (obj2.ID != -1) {
-                    this._clbItems.Items.Add((object)(this._name + obj2.ID.ToString()));
+                    this._clbItems.Items.Add(this._name + obj2.ID.ToString());
                     list.Add(obj2.ID);
                     TextAttr textAttr = new TextAttr(this.fmParentWnd, type);
                     textAttr.SetData(obj2);
-                    this.DataItems.Add((object)textAttr);
+                    this.DataItems.Add(textAttr);
                 }
                 else
                     lstUnAss.Add(obj2);
@@ -179,10 +179,10 @@ namespace ReportManager {
                     break;
                 }
                 lstUnAss[i].ID = id;
-                this._clbItems.Items.Add((object)(this._name + id));
+                this._clbItems.Items.Add(this._name + id);
                 TextAttr textAttr = new TextAttr(this.fmParentWnd, type);
                     textAttr.SetData(lstUnAss[i]);
-                    this.DataItems.Add((object)textAttr);
+                    this.DataItems.Add(textAttr);
                     // Reserves the ID just taken: if it was the head of the sorted free pool,
                     // remove it there; if it was maxID + 1, raise maxID.
                     int num = 0;
@@ -203,8 +203,8 @@ namespace ReportManager {
             this.fmParentWnd = this.parentWnd._parent;
             this._Resource = new ResourceManager(this.fmParentWnd.GetType());
             this.CenterToParent();
-            this.AcceptButton = (IButtonControl)this._btnok;
-            this.CancelButton = (IButtonControl)this._btncancel;
+            this.AcceptButton = this._btnok;
+            this.CancelButton = this._btncancel;
             this._clbItems.Items.Clear();
             switch (this._type) {
                 case SectionType.Header:
@@ -245,7 +245,7 @@ namespace ReportManager {
             }
             else {
                 string str = this._name + num.ToString();
-                this._clbItems.Items.Add((object)str);
+                this._clbItems.Items.Add(str);
                 TextStyle obj = new TextStyle {
                     ID = num,
                     caption = str
@@ -254,8 +254,8 @@ namespace ReportManager {
                 textAttr.SetData(obj);
                 // The grid shows the new item straight away, and the caption starts out equal to
                 // its list label.
-                this.propertyGrid_items.SelectedObject = (object)textAttr;
-                this.DataItems.Add((object)textAttr);
+                this.propertyGrid_items.SelectedObject = textAttr;
+                this.DataItems.Add(textAttr);
                 if (this._clbItems.Items.Count > 0)
                     this._clbItems.SelectedIndex = this.DataItems.Count - 1;
                 // Same reservation step as in InitTextBoxItems, so that NewItemId does not return
@@ -284,7 +284,7 @@ namespace ReportManager {
                     TextStyle textStyle = dataItem.GetData();
                     if (textStyle.ID != -1)
                         this.unusedItemID.Add(textStyle.ID);
-                    this.DataItems.Remove((object)dataItem);
+                    this.DataItems.Remove(dataItem);
                     this._clbItems.Refresh();
                     // Removal shifts later items down by one, so the same index is checked again.
                     --index;
@@ -299,14 +299,14 @@ namespace ReportManager {
                     TextStyle textStyle = dataItem.GetData();
                     if (textStyle.ID != -1)
                         this.unusedItemID.Add(textStyle.ID);
-                    this.DataItems.Remove((object)dataItem);
+                    this.DataItems.Remove(dataItem);
                     this._clbItems.Refresh();
                 }
             }
             // With no items left, clears the grid and disables every button that needs a
             // selection.
             if (this._clbItems.Items.Count == 0) {
-                this.propertyGrid_items.SelectedObject = (object)null;
+                this.propertyGrid_items.SelectedObject = null;
                 this._btnDel.Enabled = false;
                 this._btnup.Enabled = false;
                 this._btndown.Enabled = false;
@@ -325,13 +325,13 @@ namespace ReportManager {
                 if (selectedIndex - 1 > -1 && selectedIndex < this.DataItems.Count) {
                     TextAttr dataItem = (TextAttr)this.DataItems[selectedIndex];
                     this.DataItems[selectedIndex] = this.DataItems[selectedIndex - 1];
-                    this.DataItems[selectedIndex - 1] = (object)dataItem;
+                    this.DataItems[selectedIndex - 1] = dataItem;
                 }
                 string obj = (string)this._clbItems.Items[selectedIndex];
                 bool itemChecked = this._clbItems.GetItemChecked(selectedIndex);
                 this._clbItems.Items[selectedIndex] = this._clbItems.Items[selectedIndex - 1];
                 this._clbItems.SetItemChecked(selectedIndex, this._clbItems.GetItemChecked(selectedIndex - 1));
-                this._clbItems.Items[selectedIndex - 1] = (object)obj;
+                this._clbItems.Items[selectedIndex - 1] = obj;
                 this._clbItems.SetItemChecked(selectedIndex - 1, itemChecked);
                 if (selectedIndex > 0)
                     this._clbItems.SelectedIndex = selectedIndex - 1;
@@ -351,13 +351,13 @@ namespace ReportManager {
                 if (selectedIndex > -1 && selectedIndex < this.DataItems.Count - 1) {
                     TextAttr dataItem = (TextAttr)this.DataItems[selectedIndex];
                     this.DataItems[selectedIndex] = this.DataItems[selectedIndex + 1];
-                    this.DataItems[selectedIndex + 1] = (object)dataItem;
+                    this.DataItems[selectedIndex + 1] = dataItem;
                 }
                 string obj = (string)this._clbItems.Items[selectedIndex];
                 bool itemChecked = this._clbItems.GetItemChecked(selectedIndex);
                 this._clbItems.Items[selectedIndex] = this._clbItems.Items[selectedIndex + 1];
                 this._clbItems.SetItemChecked(selectedIndex, this._clbItems.GetItemChecked(selectedIndex + 1));
-                this._clbItems.Items[selectedIndex + 1] = (object)obj;
+                this._clbItems.Items[selectedIndex + 1] = obj;
                 this._clbItems.SetItemChecked(selectedIndex + 1, itemChecked);
                 if (selectedIndex < this._clbItems.Items.Count - 1)
                     this._clbItems.SelectedIndex = selectedIndex + 1;
@@ -377,28 +377,28 @@ namespace ReportManager {
                     this.parentWnd.headerMore.Clear();
                     for (int index = 0; index < this.DataItems.Count; ++index) {
                         TextAttr dataItem = (TextAttr)this.DataItems[index];
-                        this.parentWnd.headerMore.Add((object)dataItem.GetData());
+                        this.parentWnd.headerMore.Add(dataItem.GetData());
                     }
                     break;
                 case SectionType.Title:
                     this.parentWnd.titleMore.Clear();
                     for (int index = 0; index < this.DataItems.Count; ++index) {
                         TextAttr dataItem = (TextAttr)this.DataItems[index];
-                        this.parentWnd.titleMore.Add((object)dataItem.GetData());
+                        this.parentWnd.titleMore.Add(dataItem.GetData());
                     }
                     break;
                 case SectionType.Tail:
                     this.parentWnd.tailMore.Clear();
                     for (int index = 0; index < this.DataItems.Count; ++index) {
                         TextAttr dataItem = (TextAttr)this.DataItems[index];
-                        this.parentWnd.tailMore.Add((object)dataItem.GetData());
+                        this.parentWnd.tailMore.Add(dataItem.GetData());
                     }
                     break;
                 case SectionType.Footer:
                     this.parentWnd.footerMore.Clear();
                     for (int index = 0; index < this.DataItems.Count; ++index) {
                         TextAttr dataItem = (TextAttr)this.DataItems[index];
-                        this.parentWnd.footerMore.Add((object)dataItem.GetData());
+                        this.parentWnd.footerMore.Add(dataItem.GetData());
                     }
                     break;
             }
@@ -440,7 +440,7 @@ namespace ReportManager {
                 }
             }
             else
-                this.propertyGrid_items.SelectedObject = (object)null;
+                this.propertyGrid_items.SelectedObject = null;
         }
 
         private void propertyGrid_items_PropertyValueChanged(object s, PropertyValueChangedEventArgs e) {

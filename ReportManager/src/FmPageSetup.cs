@@ -54,7 +54,7 @@ namespace ReportManager
 			{
 				this.SetSkinStyle(2);
 				this.ShowInTaskbar = false;
-				_pictureBoxIcon.Image = (Image)(Properties.Resources.peIcon.ToBitmap());
+				_pictureBoxIcon.Image = Properties.Resources.peIcon.ToBitmap();
 				_labelTitleBar.Text = "PageSetup";
 				this.BackGroundImage = Properties.Resources.PEVistaFrame;
 				this.panel_right.Location = new System.Drawing.Point(this.Width - 4, 29);

@@ -465,19 +465,19 @@ namespace ReportManager
                         // The length counts characters, so the offset moves by two bytes per
                         // UTF-16 character: a 5-character name moves it by 10.
                         iPos += (nLen * 2);
-                        columnAttr.dataType = (byte)Marshal.ReadByte(ptr, iPos);
+                        columnAttr.dataType = Marshal.ReadByte(ptr, iPos);
                         iPos++;
-                        columnAttr.strLen = (byte)Marshal.ReadByte(ptr, iPos);
+                        columnAttr.strLen = Marshal.ReadByte(ptr, iPos);
                         // After each single-byte read, the offset moves by the marshaled size of
                         // the field just set, so the declared field types fix the record layout.
                         iPos += Marshal.SizeOf(columnAttr.strLen);
-                        columnAttr.displayType = (byte)Marshal.ReadByte(ptr, iPos);
+                        columnAttr.displayType = Marshal.ReadByte(ptr, iPos);
                         iPos += Marshal.SizeOf(columnAttr.displayType);
-                        columnAttr.nDigit = (byte)Marshal.ReadByte(ptr, iPos);
+                        columnAttr.nDigit = Marshal.ReadByte(ptr, iPos);
                         iPos += Marshal.SizeOf(columnAttr.nDigit);
-                        columnAttr.nFracDigit = (byte)Marshal.ReadByte(ptr, iPos);
+                        columnAttr.nFracDigit = Marshal.ReadByte(ptr, iPos);
                         iPos += Marshal.SizeOf(columnAttr.nFracDigit);
-                        columnAttr.scaling = (byte)Marshal.ReadByte(ptr, iPos);
+                        columnAttr.scaling = Marshal.ReadByte(ptr, iPos);
                         iPos += Marshal.SizeOf(columnAttr.scaling);
                         // Four bytes are copied and decoded with BitConverter, which uses the
                         // machine's byte order. The same array is reused for gain and then offset.
@@ -492,9 +492,9 @@ namespace ReportManager
                         bias[2] = Marshal.ReadByte(ptr, iPos++);
                         bias[3] = Marshal.ReadByte(ptr, iPos++);
                         columnAttr.offset = BitConverter.ToSingle(bias, 0);
-                        columnAttr.rangeCheck = (byte)Marshal.ReadByte(ptr, iPos);
+                        columnAttr.rangeCheck = Marshal.ReadByte(ptr, iPos);
                         iPos += Marshal.SizeOf(columnAttr.rangeCheck);
-                        columnAttr.iTextTable = (byte)Marshal.ReadByte(ptr, iPos);
+                        columnAttr.iTextTable = Marshal.ReadByte(ptr, iPos);
                         iPos += Marshal.SizeOf(columnAttr.iTextTable);
                         columnAttr.firstStrNo = Convert.ToUInt16(Marshal.ReadInt16(ptr, iPos));
                         iPos += Marshal.SizeOf(columnAttr.firstStrNo);

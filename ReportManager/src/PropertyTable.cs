@@ -289,10 +289,9 @@ namespace ReportManager
 				// Create the actual property discriptor from the below class. This object will 
 				// serve as custom descriptor for the PropertyGrid.
 				CPropertyDescriptor pda = new CPropertyDescriptor(ref prop,attrs,false);
-				props[i] = (PropertyDescriptor)pda;
+				props[i] = pda;
 			}
-			PropertyDescriptorCollection result = new PropertyDescriptorCollection(props);
-			return result;
+			return new PropertyDescriptorCollection(props);
 		}
 	}
 }

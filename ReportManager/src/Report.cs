@@ -586,8 +586,7 @@ namespace ReportManager
             strSize = strfont.Substring(first + 1, second - first - 1);
             float size = (float)Convert.ToDouble(strSize);
 
-            Font font = new Font(name, size, style);
-            return font;
+            return new Font(name, size, style);
         }
 
         /// <summary>
@@ -703,8 +702,7 @@ namespace ReportManager
 
             string heightText = rect.Substring(third + 1, rect.Length - third - 1);
             size.Height = int.Parse(heightText);
-            Rectangle cell = new Rectangle(pt, size);
-            return cell;
+            return new Rectangle(pt, size);
         }
 
         /// <summary>
@@ -720,9 +718,7 @@ namespace ReportManager
         /// </summary>
         internal static string RGBToColorName(Color color)
         {
-            string str = "";
-            str = '#' + color.R.ToString("x2") + color.G.ToString("x2") + color.B.ToString("x2");
-            return str;
+            return '#' + color.R.ToString("x2") + color.G.ToString("x2") + color.B.ToString("x2");
         }
 
         /// <summary>
@@ -730,9 +726,7 @@ namespace ReportManager
         /// </summary>
         internal static string ARGBToColorName(Color color)
         {
-            string str = "";
-            str = '#' + color.A.ToString("x2") + color.R.ToString("x2") + color.G.ToString("x2") + color.B.ToString("x2");
-            return str;
+            return '#' + color.A.ToString("x2") + color.R.ToString("x2") + color.G.ToString("x2") + color.B.ToString("x2");
         }
 
         /// <summary>

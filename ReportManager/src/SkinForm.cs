@@ -135,8 +135,8 @@ namespace ReportManager
                 case 1:
                     {
                         SetStyle(ControlStyles.ResizeRedraw, true);
-                        ((Control)_dockPanelDocument).Visible = true;
-                        this.Controls.Add((Control)_dockPanelDocument);
+                        _dockPanelDocument.Visible = true;
+                        this.Controls.Add(_dockPanelDocument);
                         this._panelTitle.Visible = true;
                         this.panel_left.Visible = true;
                         this.panel_right.Visible = true;
