@@ -98,9 +98,9 @@ namespace PanelExpress
                 ADOX.CatalogClass cat = new ADOX.CatalogClass();
                 cat.Create(m_oConn.ConnectionString.ToString());
 
-                ADODB.Connection abc = cat.ActiveConnection as ADODB.Connection;
-                if (abc != null)
-                    abc.Close();
+                ADODB.Connection connection = cat.ActiveConnection as ADODB.Connection;
+                if (connection != null)
+                    connection.Close();
                 cat.ActiveConnection = null;
                 return true;
 
@@ -272,12 +272,12 @@ namespace PanelExpress
         protected override int RenameTable(string oldName, string newName)
         {
             ADOX.Catalog cat = new ADOX.Catalog();
-            ADODB.Connection abc = new ADODB.ConnectionClass();
+            ADODB.Connection connection = new ADODB.ConnectionClass();
             try
             {
 
-                abc.Open(m_oConn.ConnectionString.ToString(), null, null, -1);
-                cat.ActiveConnection = abc;
+                connection.Open(m_oConn.ConnectionString.ToString(), null, null, -1);
+                cat.ActiveConnection = connection;
                 cat.Tables[oldName].Name = newName;
 
             }
@@ -289,14 +289,14 @@ namespace PanelExpress
             finally
             {
                 cat.ActiveConnection = null;
-                if ((abc.State & (int)ADODB.ObjectStateEnum.adStateOpen) != 0)
-                    abc.Close();
+                if ((connection.State & (int)ADODB.ObjectStateEnum.adStateOpen) != 0)
+                    connection.Close();
             }
 
             return 0;
         }
 
-        protected override int IsTableCreated(DBTableAttr newTableAttr)
+        protected override int CompareWithExistingTable(DBTableAttr newTableAttr)
         {
             try
             {
@@ -354,7 +354,7 @@ namespace PanelExpress
             }
             catch (Exception e)
             {
-                m_lastErrorMsg = "IsTableCreated: " + DelimitString(newTableAttr.name) + " Failed - " + e.Message;
+                m_lastErrorMsg = "CompareWithExistingTable: " + DelimitString(newTableAttr.name) + " Failed - " + e.Message;
             }
 
             return -1;

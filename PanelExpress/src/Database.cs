@@ -139,11 +139,12 @@ namespace PanelExpress
 		protected abstract bool Connect(String password);
 
 		/// <summary>
-		///  This method checks whether the table creating or not.
+		///  This method compares the table's layout with the table of that name in the database.
 		/// </summary>
 		/// <param name="newTableAttr">The attribute of the database.</param>
-		/// <returns>0 if the table isn't created, a positive number if the table is created.</returns>
-		protected abstract int IsTableCreated(DBTableAttr newTableAttr);
+		/// <returns>0 if the table exists with these columns, a positive number (the first column that
+		/// differs, 1 for another column count) if it exists with others, -1 if there is none.</returns>
+		protected abstract int CompareWithExistingTable(DBTableAttr newTableAttr);
 		/// <summary>
 		///  This method renames the table exist in the database.
 		/// </summary>
@@ -358,7 +359,7 @@ namespace PanelExpress
 							// hold the largest value, 4294967295, so strLen is set to 10 to match
 							// the VarChar(10).
 							strCreate += String.Format("{0} VarChar(10)", DelimitString(column.name));
-							column.strLen = DB_DROP_TRIGGER;
+							column.strLen = 10;
 						}
 						else
 						{
@@ -507,8 +508,8 @@ namespace PanelExpress
 				return index;	// No need to create this table again.
 			}
 
-			int tblExist = IsTableCreated(tableAttr);
-			if (tblExist > 0)
+			int tableComparison = CompareWithExistingTable(tableAttr);
+			if (tableComparison > 0)
 			{
 				if (MessageBox.Show(String.Format(m_resource.GetString("IDS_TAB_CHANGE", PEVistaStyleForm.s_resourceCulture), tableAttr.name), PanelSim.titleName, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
 				{
@@ -525,7 +526,7 @@ namespace PanelExpress
 					return (int)DBOption.DBOperationUserCanceled;
 				}
 			}
-			else if (tblExist == 0)
+			else if (tableComparison == 0)
 			{
 				// A zero result registers the layout without running CREATE TABLE. A negative
 				// result falls through to the create prompt.
@@ -880,60 +881,60 @@ namespace PanelExpress
 					// last column is skipped.
 					ptr = i * tbAttr.recordLength;
 					//TableSchema ==================
-					String bata1 = String.Empty;
+					String recordText = String.Empty;
 					for (int j = 0; j < tbAttr.columnList.Count; j++)
 					{
 						String val = (String)(((DBColumn)tbAttr.columnList[j])).dataType;
 						switch (val)
 						{
 							case "Int16":
-								bata1 += Marshal.ReadInt16(data, ptr);
+								recordText += Marshal.ReadInt16(data, ptr);
 								ptr += SIZE_OF_INT16;
 								break;
 							case "UInt16":
-								bata1 += ((ushort)(Marshal.ReadInt16(data, ptr)));
+								recordText += ((ushort)(Marshal.ReadInt16(data, ptr)));
 								ptr += SIZE_OF_INT16;
 								break;
 							case "Int32":
-								bata1 += Marshal.ReadInt32(data, ptr);
+								recordText += Marshal.ReadInt32(data, ptr);
 								ptr += SIZE_OF_INT;
 								break;
 							case "UInt32":
-								bata1 += ((uint)Marshal.ReadInt32(data, ptr));
+								recordText += ((uint)Marshal.ReadInt32(data, ptr));
 								ptr += SIZE_OF_INT;
 								break;
 							case "Float":
 								Single[] siVal = new float[1];
 								Marshal.Copy(IntPtr.Add(data, ptr), siVal, 0, 1);
-								bata1 += siVal[0];
+								recordText += siVal[0];
 								ptr += SIZE_OF_INT16;
 								break;
 							case "Double":
 								Single[] douVal = new float[1];
 								Marshal.Copy(IntPtr.Add(data, ptr), douVal, 0, 1);
-								bata1 += douVal[0];
+								recordText += douVal[0];
 								ptr += SIZE_OF_INT;
 								break;
 							case "ASCII":
 								//The string length must be even length. Including '\0'.
 								if (m_dbLoginInfo.dbType == (int)DBType.Access || m_dbLoginInfo.dbType == (int)DBType.MySQL)
 								{
-									bata1 += String.Format("'{0}'", Marshal.PtrToStringAnsi(IntPtr.Add(data, ptr), ((DBColumn)tbAttr.columnList[j]).strLen).Replace("\0", "").Replace("'", "''"));
+									recordText += String.Format("'{0}'", Marshal.PtrToStringAnsi(IntPtr.Add(data, ptr), ((DBColumn)tbAttr.columnList[j]).strLen).Replace("\0", "").Replace("'", "''"));
 								}
 								else
 								{
-									bata1 += String.Format("{0}", Marshal.PtrToStringAnsi(IntPtr.Add(data, ptr), ((DBColumn)tbAttr.columnList[j]).strLen).Replace("\0", ""));
+									recordText += String.Format("{0}", Marshal.PtrToStringAnsi(IntPtr.Add(data, ptr), ((DBColumn)tbAttr.columnList[j]).strLen).Replace("\0", ""));
 								}
 								ptr += (((DBColumn)tbAttr.columnList[j]).strLen + 1) / 2 * 2;
 								break;
 							case "Unicode":
 								if (m_dbLoginInfo.dbType == (int)DBType.Access || m_dbLoginInfo.dbType == (int)DBType.MySQL)
 								{
-									bata1 += String.Format("'{0}'", Marshal.PtrToStringUni(IntPtr.Add(data, ptr), ((DBColumn)tbAttr.columnList[j]).strLen).Replace("\0", "").Replace("'", "''"));
+									recordText += String.Format("'{0}'", Marshal.PtrToStringUni(IntPtr.Add(data, ptr), ((DBColumn)tbAttr.columnList[j]).strLen).Replace("\0", "").Replace("'", "''"));
 								}
 								else
 								{
-									bata1 += String.Format("{0}", Marshal.PtrToStringUni(IntPtr.Add(data, ptr), ((DBColumn)tbAttr.columnList[j]).strLen).Replace("\0", ""));
+									recordText += String.Format("{0}", Marshal.PtrToStringUni(IntPtr.Add(data, ptr), ((DBColumn)tbAttr.columnList[j]).strLen).Replace("\0", ""));
 								}
 								ptr += ((DBColumn)tbAttr.columnList[j]).strLen * 2;
 								break;
@@ -948,7 +949,7 @@ namespace PanelExpress
 									// Each byte is BCD, so the two hex digits from BitConverter
 									// are the decimal digits. Read in reverse, the bytes 30 15 08
 									// 05 03 24 give "2024-03-05 08:15:30".
-									bata1 += String.Format("'20{0}-{1}-{2} {3}:{4}:{5}'",
+									recordText += String.Format("'20{0}-{1}-{2} {3}:{4}:{5}'",
 									BitConverter.ToString(datetime, 5, 1),
 									BitConverter.ToString(datetime, 4, 1),
 									BitConverter.ToString(datetime, 3, 1),
@@ -959,7 +960,7 @@ namespace PanelExpress
 								}
 								else
 								{
-									bata1 += String.Format("20{0}-{1}-{2} {3}:{4}:{5}",
+									recordText += String.Format("20{0}-{1}-{2} {3}:{4}:{5}",
 									BitConverter.ToString(datetime, 5, 1),
 									BitConverter.ToString(datetime, 4, 1),
 									BitConverter.ToString(datetime, 3, 1),
@@ -973,11 +974,11 @@ namespace PanelExpress
 
 								if (i == 0)
 								{
-									szWhere = "[" + bata1 + "]";
+									szWhere = "[" + recordText + "]";
 								}
 								else if (i == byteCnt / tbAttr.recordLength - 1)
 								{
-									szWhere += " -> [" + bata1 + "]";
+									szWhere += " -> [" + recordText + "]";
 								}
 								break;
 							case "DateTime_Sub":
@@ -995,7 +996,7 @@ namespace PanelExpress
 
 								if (m_dbLoginInfo.dbType == (int)DBType.Access || m_dbLoginInfo.dbType == (int)DBType.MySQL)
 								{
-									bata1 += String.Format("'20{0}-{1}-{2} {3}:{4}:{5}.{6}'",
+									recordText += String.Format("'20{0}-{1}-{2} {3}:{4}:{5}.{6}'",
 									BitConverter.ToString(datetimeSub, 5, 1),
 									BitConverter.ToString(datetimeSub, 4, 1),
 									BitConverter.ToString(datetimeSub, 3, 1),
@@ -1006,7 +1007,7 @@ namespace PanelExpress
 								}
 								else
 								{
-									bata1 += String.Format("20{0}-{1}-{2} {3}:{4}:{5}.{6}",
+									recordText += String.Format("20{0}-{1}-{2} {3}:{4}:{5}.{6}",
 									BitConverter.ToString(datetimeSub, 5, 1),
 									BitConverter.ToString(datetimeSub, 4, 1),
 									BitConverter.ToString(datetimeSub, 3, 1),
@@ -1019,22 +1020,22 @@ namespace PanelExpress
 
 								if (i == 0)
 								{
-									szWhere = "[" + bata1 + "]";
+									szWhere = "[" + recordText + "]";
 								}
 								else if (i == byteCnt / tbAttr.recordLength - 1)
 								{
-									szWhere += " -> [" + bata1 + "]";
+									szWhere += " -> [" + recordText + "]";
 								}
 								break;
 						}
 
 						if (j != tbAttr.columnList.Count - 1)
 						{
-							bata1 += PEDB_SEPARATOR;
+							recordText += PEDB_SEPARATOR;
 						}
 					}
 
-					dataTable.Rows.Add(new object[] { bata1 });
+					dataTable.Rows.Add(new object[] { recordText });
 				}
 				nTick = DateTime.Now.Ticks;
 				ret = this.BatchInsert(dataTable, tbAttr.columnList, byteCnt / tbAttr.recordLength);

@@ -57,11 +57,11 @@ namespace PanelExpress
             return -1;
         }
 
-        public void Serialize(XmlDocument xmlDoc, Boolean fa)
+        public void Serialize(XmlDocument xmlDoc, Boolean isReading)
         {
             XmlNode node = null;
-            //if fa is true, it means to read from the file
-            if (fa)
+            //if isReading is true, it means to read from the file
+            if (isReading)
             {
                 // An empty document leaves m_userLoginInfoList as it was, without clearing it.
                 if (xmlDoc.ChildNodes.Count > 0)
@@ -81,7 +81,7 @@ namespace PanelExpress
                     }
                 }
             }
-            //if fa is false it means to write from the member variables to the XMLDocument
+            //if isReading is false it means to write from the member variables to the XMLDocument
             else
             {
                 if (xmlDoc.ChildNodes.Count > 0)

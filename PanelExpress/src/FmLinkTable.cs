@@ -305,7 +305,7 @@ namespace PanelExpress
                 // refuses to run in that state anyway.
                 btnResetAll.Enabled = false;
 
-                int iLinkCount , iIndex, jIndex, kIndex, nLinktatus,nEnableLink,nSubLinks; 
+                int iLinkCount , iIndex, jIndex, kIndex, nSubLinkIndex,nEnableLink,nSubLinks; 
                 string strHMIEnableMode = null;
                 bool bIsEnabled = false;
 
@@ -341,10 +341,10 @@ namespace PanelExpress
 
                             // SubItems[8] of a sub-link row is its 0-based index, so the profile
                             // section is "link+1" - "sub+1".
-                            nLinktatus = Convert.ToInt32( ItemS.Items[kIndex].SubItems[8].Text);
+                            nSubLinkIndex = Convert.ToInt32( ItemS.Items[kIndex].SubItems[8].Text);
 
                             //判斷該SubLink是disable還是enable
-                            strHMIEnableMode = Profile.GetString(System.Convert.ToString(jIndex + 1) + "-" + System.Convert.ToString(nLinktatus+1),"Communication",m_strlkpPath);
+                            strHMIEnableMode = Profile.GetString(System.Convert.ToString(jIndex + 1) + "-" + System.Convert.ToString(nSubLinkIndex+1),"Communication",m_strlkpPath);
                             if(strHMIEnableMode.Length>0)
                                 nEnableLink = System.Convert.ToInt32(strHMIEnableMode);
                             else

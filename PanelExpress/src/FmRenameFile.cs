@@ -6,8 +6,8 @@ namespace PanelExpress
 {
 	public partial class FmRenameFile : PEVistaStyleForm
 	{
-		private string m_nOriginalName;
-		public string m_nNewName;
+		private string m_strOriginalName;
+		public string m_strNewName;
 
 		public FmRenameFile(string originalName)
 		{
@@ -16,23 +16,23 @@ namespace PanelExpress
 			//
 			InitializeComponent();
 
-			// The new name starts as the original, so Cancel leaves m_nNewName unchanged.
-			m_nOriginalName = originalName;
-			m_nNewName = originalName;
+			// The new name starts as the original, so Cancel leaves m_strNewName unchanged.
+			m_strOriginalName = originalName;
+			m_strNewName = originalName;
 
             ChangeLanguage();
             LayoutComponent();
 			
 			ResetDrawRegion();
 			ResetBackgroundBrush();
-            txtOriginalName.Text = m_nOriginalName;
-            txtNewName.Text = m_nNewName;
+            txtOriginalName.Text = m_strOriginalName;
+            txtNewName.Text = m_strNewName;
 		}
 
 		private void btnOK_Click(object sender, System.EventArgs e)
 		{
-			m_nNewName = txtNewName.Text;
-			// Dispose closes the dialog. m_nNewName is a plain field, so the caller can still read
+			m_strNewName = txtNewName.Text;
+			// Dispose closes the dialog. m_strNewName is a plain field, so the caller can still read
 			// it afterwards.
 			this.Dispose();
 		}

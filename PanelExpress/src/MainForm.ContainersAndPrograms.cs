@@ -814,7 +814,7 @@ namespace PanelExpress
         // get the full path (if exe name is part of tha path, find the full path in registry)
         private string GetFilePath(string fileName)
         {
-            bool is_app_path = true;
+            bool notInAppPaths = true;
             if (System.IO.File.Exists(fileName) == false)
             {
                 string file_name = fileName;
@@ -842,7 +842,7 @@ namespace PanelExpress
                                 }
                                 // The default value of the App Paths entry holds the full path.
                                 fileName = rk_app.GetValue("").ToString();
-                                is_app_path = false;
+                                notInAppPaths = false;
                                 rk_app.Close();
                                 break;
                             }
@@ -850,7 +850,7 @@ namespace PanelExpress
                         rk.Close();
                     }
 
-                    if (is_app_path)			// if exe file name only (not in the registry)
+                    if (notInAppPaths)			// if exe file name only (not in the registry)
                     {					// check uninstall program (ex. notepad++, winscp ...)
                         file_name = fileName;
                         // A name starting with ".exe" keeps it, since the test needs a position

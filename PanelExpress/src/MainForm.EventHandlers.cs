@@ -519,30 +519,30 @@ namespace PanelExpress
             {
                 if (e.Button == MouseButtons.Left)
                 {
-                    int nX, nY, nEaseX = 0, nEaseY = 0;
+                    int nX, nY, nViewWidth = 0, nViewHeight = 0;
 
                     nX = e.X;
                     nY = e.Y;
 
                     // Points on or past the edges are pulled inside the engine window. With a
                     // width of 800, X = 805 becomes 798 and X = -4 becomes 3.
-                    PanelSim.psGetWndSize(-1, ref nEaseX, ref nEaseY);
+                    PanelSim.psGetWndSize(-1, ref nViewWidth, ref nViewHeight);
                     if (e.X <= 0)
                     {
                         nX = 3;
                     }
-                    else if (e.X >= nEaseX)
+                    else if (e.X >= nViewWidth)
                     {
-                        nX = nEaseX - 2;
+                        nX = nViewWidth - 2;
                     }
 
                     if (e.Y <= 0)
                     {
                         nY = 2;
                     }
-                    else if (e.Y >= nEaseY)
+                    else if (e.Y >= nViewHeight)
                     {
-                        nY = nEaseY - 2;
+                        nY = nViewHeight - 2;
                     }
 
                     PanelSim.psAddTsInput((int)PanelSim.PsMouseEv.TS_UP, nX, nY);
@@ -556,29 +556,29 @@ namespace PanelExpress
             {
                 if (e.Button == MouseButtons.Left)
                 {
-                    int nX, nY, nEaseX = 0, nEaseY = 0;
+                    int nX, nY, nViewWidth = 0, nViewHeight = 0;
 
                     nX = e.X;
                     nY = e.Y;
 
                     // Same clamping as MouseUp, so moves and releases use identical bounds.
-                    PanelSim.psGetWndSize(-1, ref nEaseX, ref nEaseY);
+                    PanelSim.psGetWndSize(-1, ref nViewWidth, ref nViewHeight);
                     if (e.X <= 0)
                     {
                         nX = 3;
                     }
-                    else if (e.X >= nEaseX)
+                    else if (e.X >= nViewWidth)
                     {
-                        nX = nEaseX - 2;
+                        nX = nViewWidth - 2;
                     }
 
                     if (e.Y <= 0)
                     {
                         nY = 2;
                     }
-                    else if (e.Y >= nEaseY)
+                    else if (e.Y >= nViewHeight)
                     {
-                        nY = nEaseY - 2;
+                        nY = nViewHeight - 2;
                     }
                     PanelSim.psAddTsInput((int)PanelSim.PsMouseEv.TS_MOVE, nX, nY);
                     lastPt = new Point(nX, nY);
@@ -727,26 +727,26 @@ namespace PanelExpress
             }
             // Starts from the current UI language, so any other sender leaves the language
             // unchanged.
-            int nLandIndex = m_nLangIDs[m_nUILangID];
+            int nLangID = m_nLangIDs[m_nUILangIndex];
 
             if (sender == _popMenuLangAuto)
-                nLandIndex = m_nLangIDs[m_nSysLangID];
+                nLangID = m_nLangIDs[m_nSysLangIndex];
             else if (sender == _popMnuLangEN)
-                nLandIndex = PEVistaStyleForm.LANG_ID_EN;
+                nLangID = PEVistaStyleForm.LANG_ID_EN;
             else if (sender == _popMnuLangCHS)
-                nLandIndex = PEVistaStyleForm.LANG_ID_CHS;
+                nLangID = PEVistaStyleForm.LANG_ID_CHS;
             else if (sender == _popMnuLangCHT)
-                nLandIndex = PEVistaStyleForm.LANG_ID_CHT;
+                nLangID = PEVistaStyleForm.LANG_ID_CHT;
 
-            if (nLandIndex != m_nLangIDs[m_nUILangID])
+            if (nLangID != m_nLangIDs[m_nUILangIndex])
             {
                 // An explicit choice is stored. Auto deletes the stored value instead, so the
                 // system language applies.
                 if (sender != _popMenuLangAuto && g_regKeyCU != null)
                 {
-                    g_regKeyCU.SetValue(Resources.PE_LANGUAGE, nLandIndex);
+                    g_regKeyCU.SetValue(Resources.PE_LANGUAGE, nLangID);
                 }
-                ChangeLanguage(nLandIndex, false);
+                ChangeLanguage(nLangID, false);
             }
 
             if (sender == _popMenuLangAuto && g_regKeyCU != null)

@@ -101,8 +101,8 @@ namespace PanelExpress
         private ToolStripMenuItem _popMnuLangEN;
         private ToolStripMenuItem _popMnuLangCHS;
         private ToolStripMenuItem _popMnuLangCHT;
-        public int m_nSysLangID;
-        public int m_nUILangID;
+        public int m_nSysLangIndex;
+        public int m_nUILangIndex;
         private System.Drawing.Point lastPt;
         private bool m_bRun;
         private bool m_bAutoRun;

@@ -404,14 +404,14 @@ namespace PanelExpress
         public static int FolderSelection(int op, char[] selPathName)
         {
             IWin32Window window = new WindowWrapper(PanelSim.psGetFrameWnd());
-            System.Text.StringBuilder description = new System.Text.StringBuilder(PanelSim.psGetDefaultFolder(null));
-            PanelSim.psGetDefaultFolder(description);
+            System.Text.StringBuilder defaultFolder = new System.Text.StringBuilder(PanelSim.psGetDefaultFolder(null));
+            PanelSim.psGetDefaultFolder(defaultFolder);
             string path = new string(selPathName);
             System.Windows.Forms.FolderBrowserDialog dialog = new System.Windows.Forms.FolderBrowserDialog
             {
                 Description = "Please select a folder for subsequent operation :",
                 RootFolder = Environment.SpecialFolder.Personal,
-                SelectedPath = description.ToString(),
+                SelectedPath = defaultFolder.ToString(),
                 ShowNewFolderButton = true
             };
             DialogResult result = dialog.ShowDialog(window);
@@ -489,10 +489,10 @@ namespace PanelExpress
                 if (this.m_bRun)
                 {
                     this._btnStop_Click(this, null);
-                    int num = 0;
+                    int waitCount = 0;
                     while (this.m_bRun)
                     {
-                        if (num++ > 0x4e20)
+                        if (waitCount++ > 0x4e20)
                         {
                             break;
                         }
@@ -515,9 +515,9 @@ namespace PanelExpress
             string path = Marshal.PtrToStringUni(m.LParam);
             FmRenameFile dlg = new FmRenameFile(System.IO.Path.GetFileName(path));
             m.Result = (System.IntPtr)2;
-            if (dlg.ShowDialog(this) == System.Windows.Forms.DialogResult.OK && dlg.m_nNewName.Length > 0)
+            if (dlg.ShowDialog(this) == System.Windows.Forms.DialogResult.OK && dlg.m_strNewName.Length > 0)
             {
-                string newPath = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(path), dlg.m_nNewName);
+                string newPath = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(path), dlg.m_strNewName);
                 if (newPath == path)
                     return;
                 try
@@ -582,9 +582,9 @@ namespace PanelExpress
                     return this.DrawPCCameraView(obj, dm, hdc);
 
                 case PanelSim.EOBJ_CONTAINER:
-                    Container_PV fi = (Container_PV)Marshal.PtrToStructure(obj, typeof(Container_PV));
+                    Container_PV containerPv = (Container_PV)Marshal.PtrToStructure(obj, typeof(Container_PV));
                     nint ptr = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(Container_PV)));
-                    Marshal.StructureToPtr(fi, ptr, false);
+                    Marshal.StructureToPtr(containerPv, ptr, false);
                     Win32.PostMessage(this.m_hMainWindowHandle, 0x4E3, ptr, dm);
                     return m_nLastError;
 
@@ -691,7 +691,7 @@ namespace PanelExpress
         {
             if (this._fmReportManager != null)
             {
-                this._fmReportManager.ChangeLanguage(System.Convert.ToUInt16(this.m_nUILangID));
+                this._fmReportManager.ChangeLanguage(System.Convert.ToUInt16(this.m_nUILangIndex));
             }
         }
 

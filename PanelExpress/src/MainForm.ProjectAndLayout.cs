@@ -276,15 +276,15 @@ namespace PanelExpress
             }
 
             base.ChangeLanguage();
-            int newUILangID = m_nUILangID;
+            int newUILangIndex = m_nUILangIndex;
             for (int i = 0; i < m_nLangIDs.Length; i++)
             {
                 if (m_nLangIDs[i] == nLanguageKLID)
                 {
-                    newUILangID = i;
+                    newUILangIndex = i;
                 }
             }
-            if ((newUILangID != m_nUILangID) && (_fmLinkTable != null) && (!_fmLinkTable.IsDisposed))
+            if ((newUILangIndex != m_nUILangIndex) && (_fmLinkTable != null) && (!_fmLinkTable.IsDisposed))
             {
                 _fmLinkTable.ChangeLanguage();
                 _fmLinkTable.LayoutComponent();
@@ -292,7 +292,7 @@ namespace PanelExpress
                 _fmLinkTable.ResetBackgroundBrush();
             }
 
-            if (bSysMenu || (newUILangID != m_nUILangID))
+            if (bSysMenu || (newUILangIndex != m_nUILangIndex))
             {
                 int hSysMenu = Win32.GetSystemMenu(this.Handle.ToInt32(), 0);
                 // Delete standard menu items
@@ -314,7 +314,7 @@ namespace PanelExpress
                 Win32.AppendMenu(hSysMenu, 0x0A00, 0, null);       // separator
                 Win32.AppendMenu(hSysMenu, 0, ID_CMD_CLOSE, m_resource.GetString("IDS_POPUP_MENU_CLOSE", PEVistaStyleForm.s_resourceCulture));
             }
-            m_nUILangID = newUILangID;
+            m_nUILangIndex = newUILangIndex;
             switch (PanelSim.nOemNum)
             {
                 case (int)PanelConst.OEM_NO_04:

@@ -36,19 +36,19 @@ namespace PanelExpress
 
             //--------------------- Language -----------------------
 
-            m_nSysLangID = 0;
+            m_nSysLangIndex = 0;
             // The current UI culture's keyboard layout id is matched against m_nLangIDs. If
             // nothing matches, index 0 is used.
-            int LocalValue = System.Threading.Thread.CurrentThread.CurrentUICulture.KeyboardLayoutId;
+            int keyboardLayoutId = System.Threading.Thread.CurrentThread.CurrentUICulture.KeyboardLayoutId;
             for (int i = 0; i < m_nLangIDs.Length; i++)
             {
-                if (LocalValue == m_nLangIDs[i])
+                if (keyboardLayoutId == m_nLangIDs[i])
                 {
-                    this.m_nSysLangID = i;
+                    this.m_nSysLangIndex = i;
                     break;
                 }
             }
-            m_nUILangID = 0;
+            m_nUILangIndex = 0;
 
             Rectangle wa = Screen.GetWorkingArea(this);
             // If the work area cannot hold the configured size, the form falls back to 640x480.
@@ -148,11 +148,11 @@ namespace PanelExpress
             this._clkShow.Interval = SHOW_SECURITY_ERROR_INTERVAL;
 
             // remove system menu border
-            int lng = Win32.GetWindowLong(new HandleRef(this, this.Handle), Win32.GWL_STYLE);
+            int style = Win32.GetWindowLong(new HandleRef(this, this.Handle), Win32.GWL_STYLE);
             // WS_SYSMENU is OR-ed into the current style, leaving all other style bits unchanged.
             // Reading Handle creates the window if it does not exist yet.
             Win32.SetWindowLong(new HandleRef(this, this.Handle), Win32.GWL_STYLE,
-                                lng | (int)Win32.WindowStyles.WS_SYSMENU);
+                                style | (int)Win32.WindowStyles.WS_SYSMENU);
 
             //--------------------- License -----------------------
             // A window is made inside its parent's window only when that one exists (Mono does
@@ -164,7 +164,7 @@ namespace PanelExpress
             PanelSim.psInitKey((IntPtr)(long)m_u32KeyHandle, ref this.m_uLicense);
 
             //--------------------- Setup -----------------------
-            int iLangID = this.m_nSysLangID;
+            int iLangIndex = this.m_nSysLangIndex;
 
             // Saved options are read only when an ini path is set. Without one, only the language
             // is applied, taken from the system layout.
@@ -224,26 +224,26 @@ namespace PanelExpress
                 // checked.
                 if (nLangID == -1)
                 {
-                    nLangID = m_nLangIDs[m_nSysLangID];
+                    nLangID = m_nLangIDs[m_nSysLangIndex];
                     _popMenuLangAuto.Checked = true;
                 }
 
                 // There is no break, so the last match wins. If the saved id is not in the list,
-                // iLangID keeps the system-language index.
+                // iLangIndex keeps the system-language index.
                 for (int i = 0; i < m_nLangIDs.Length; i++)
                 {
                     if (m_nLangIDs[i] == nLangID)
                     {
-                        iLangID = i;
+                        iLangIndex = i;
                     }
                 }
 
-                if (!_popMenuLangAuto.Checked && _popMenuLang.Items[iLangID] is ToolStripMenuItem)
+                if (!_popMenuLangAuto.Checked && _popMenuLang.Items[iLangIndex] is ToolStripMenuItem)
                 {
-                    (_popMenuLang.Items[(iLangID + 1)] as ToolStripMenuItem).Checked = true;
+                    (_popMenuLang.Items[(iLangIndex + 1)] as ToolStripMenuItem).Checked = true;
                 }
 
-                ChangeLanguage(this.m_nLangIDs[iLangID], true);
+                ChangeLanguage(this.m_nLangIDs[iLangIndex], true);
 
                 // When more than one peData.bin process is running, no project is opened
                 // automatically. Otherwise a command-line file takes priority over the previously
@@ -293,7 +293,7 @@ namespace PanelExpress
             }
             else
             {
-                ChangeLanguage(this.m_nLangIDs[iLangID], true);
+                ChangeLanguage(this.m_nLangIDs[iLangIndex], true);
             }
 
 
@@ -483,12 +483,12 @@ namespace PanelExpress
         {
             if (WindowState == FormWindowState.Normal)
             {
-                int nLng = Win32.GetSystemMenu(this.Handle.ToInt32(), 0);
+                int hSysMenu = Win32.GetSystemMenu(this.Handle.ToInt32(), 0);
 
-                Win32.EnableMenuItem(nLng, ID_CMD_MINIMIZE
+                Win32.EnableMenuItem(hSysMenu, ID_CMD_MINIMIZE
                     , (int)(Win32.WindowSetMenuItem.MF_INSERT | Win32.WindowSetMenuItem.MF_INSERT));
                 // While the window is in normal state, Restore is greyed in the system menu.
-                Win32.EnableMenuItem(nLng, ID_CMD_RESTORE
+                Win32.EnableMenuItem(hSysMenu, ID_CMD_RESTORE
                     , (int)(Win32.WindowSetMenuItem.MF_GRAYED | Win32.WindowSetMenuItem.MF_INSERT));
             }
         }
@@ -498,12 +498,12 @@ namespace PanelExpress
             if (WindowState == FormWindowState.Minimized)
             {
 
-                int nLng = Win32.GetSystemMenu(this.Handle.ToInt32(), 0);
+                int hSysMenu = Win32.GetSystemMenu(this.Handle.ToInt32(), 0);
 
                 // While the window is minimized, Minimize is greyed instead.
-                Win32.EnableMenuItem(nLng, ID_CMD_MINIMIZE
+                Win32.EnableMenuItem(hSysMenu, ID_CMD_MINIMIZE
                                     , (int)(Win32.WindowSetMenuItem.MF_GRAYED | Win32.WindowSetMenuItem.MF_INSERT));
-                Win32.EnableMenuItem(nLng, ID_CMD_RESTORE
+                Win32.EnableMenuItem(hSysMenu, ID_CMD_RESTORE
                                     , (int)(Win32.WindowSetMenuItem.MF_INSERT | Win32.WindowSetMenuItem.MF_INSERT));
             }
         }

@@ -182,12 +182,12 @@ namespace PanelExpress
 
         protected override bool Connect(string password)
         {
-            string strCmd = string.Format("Server = {0};Database = information_schema;Uid = {1};Pwd = {2};charset = utf8;", m_dbLoginInfo.dbPath, m_dbLoginInfo.userName, password);
+            string connectionString = string.Format("Server = {0};Database = information_schema;Uid = {1};Pwd = {2};charset = utf8;", m_dbLoginInfo.dbPath, m_dbLoginInfo.userName, password);
             
             // Default connect to information_schema when PanelExpress is first time connect.
             // If somebody has create data table in information_schema, then MySQL hit the table count lock.
             // We must close the current dataset after finish, and change to information_schema.
-            m_oConn = new MySqlConnection(strCmd);
+            m_oConn = new MySqlConnection(connectionString);
             try
             {
                 if (m_oConn != null)
@@ -253,7 +253,7 @@ namespace PanelExpress
         }
 
 
-        protected override int IsTableCreated(DBTableAttr newTableAttr)
+        protected override int CompareWithExistingTable(DBTableAttr newTableAttr)
         {
             try
             {
@@ -325,7 +325,7 @@ namespace PanelExpress
             }
             catch (Exception e)
             {
-                m_lastErrorMsg = "IsTableCreated: " + DelimitString(newTableAttr.name) + " Failed - " + e.Message;
+                m_lastErrorMsg = "CompareWithExistingTable: " + DelimitString(newTableAttr.name) + " Failed - " + e.Message;
                 return -1;
             }
 

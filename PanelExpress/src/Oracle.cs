@@ -133,7 +133,7 @@ namespace PanelExpress
                 return -2;
             }
             string[] colArray = new string[columns.Count];
-            Dictionary<string, object> dicCombineValues = new Dictionary<string, object>();
+            Dictionary<string, object> valuesByColumn = new Dictionary<string, object>();
             // Sets the date format for this thread's sessions, so date text is read as four-digit
             // year, month, day, then hours 0-23, minutes and seconds.
             OracleGlobalization oraInfo = OracleGlobalization.GetClientInfo();
@@ -159,7 +159,7 @@ namespace PanelExpress
                     }
                     op[j] = arrColValues[i];
                 }
-                dicCombineValues.Add(colArray[i], op);
+                valuesByColumn.Add(colArray[i], op);
             }
             System.Text.StringBuilder strbInsert = new System.Text.StringBuilder();
             strbInsert.AppendFormat("INSERT INTO {0}(", dt.TableName);
@@ -185,7 +185,7 @@ namespace PanelExpress
                     OracleParameter op = new OracleParameter(dbc.name, oType);
                     op.Direction = ParameterDirection.Input;
                     op.OracleDbType = oType;
-                    op.Value = dicCombineValues[dbc.name];
+                    op.Value = valuesByColumn[dbc.name];
                     insertCmd.Parameters.Add(op);
                 }
 
@@ -347,7 +347,7 @@ namespace PanelExpress
         /// table or the check fails, 0 when it matches, 1 when the column counts differ, and
         /// otherwise the index of the first row that differs.
         /// </summary>
-        protected override int IsTableCreated(DBTableAttr newTableAttr)
+        protected override int CompareWithExistingTable(DBTableAttr newTableAttr)
         {
             try
             {
@@ -428,7 +428,7 @@ namespace PanelExpress
             }
             catch (Exception e)
             {
-                this.m_lastErrorMsg = "IsTableCreated: " + DelimitString(newTableAttr.name) + " Failed - " + e.Message;
+                this.m_lastErrorMsg = "CompareWithExistingTable: " + DelimitString(newTableAttr.name) + " Failed - " + e.Message;
             }
             return -1;          // Table is not created
         }

@@ -21,26 +21,26 @@ namespace PanelExpress
 
             try
             {
-                Bitmap mem = Bitmap.FromHbitmap(hCurrentScreen);
-                int total = 0;
+                Bitmap screenBitmap = Bitmap.FromHbitmap(hCurrentScreen);
+                int pageHeight = 0;
 
                 if (attr != 0)
                 {
-                    total = mem.Height + 60;
+                    pageHeight = screenBitmap.Height + 60;
                 }
                 else
                 {
-                    total = mem.Height + 20;
+                    pageHeight = screenBitmap.Height + 20;
                 }
 
                 // The page is the image plus 10-point margins, with 40 more points at the bottom
                 // for the line and caption when any attr bit is set: an 800x600 image gives
                 // 820x660, or 820x620 with attr 0.
-                Document doc = new Document(new iTextSharp.text.Rectangle(0, 0, mem.Width + 20, total), 10, 10, 10, 10);
+                Document doc = new Document(new iTextSharp.text.Rectangle(0, 0, screenBitmap.Width + 20, pageHeight), 10, 10, 10, 10);
                 PdfWriter pw = PdfWriter.GetInstance(doc, new FileStream(fileName, FileMode.Create));
                 doc.Open();
                 MemoryStream stream = new MemoryStream();
-                mem.Save(stream, ImageFormat.Bmp);
+                screenBitmap.Save(stream, ImageFormat.Bmp);
                 iTextSharp.text.Image photo = iTextSharp.text.Image.GetInstance(stream.ToArray());
                 doc.Add(photo);
                 stream.Close();
@@ -68,7 +68,7 @@ namespace PanelExpress
                 // Bit 1 adds "name(#number);WxH" at the left.
                 if ((attr & 0x00000001) == 0x00000001)
                 {
-                    Phrase p = new Phrase(screenName + "(#" + screenNo.ToString() + ");" + mem.Width.ToString() + "x" + mem.Height.ToString(), f);
+                    Phrase p = new Phrase(screenName + "(#" + screenNo.ToString() + ");" + screenBitmap.Width.ToString() + "x" + screenBitmap.Height.ToString(), f);
                     ColumnText.ShowTextAligned(cb, Element.ALIGN_LEFT, p, doc.LeftMargin, doc.Bottom + 20, 0);
                 }
 
@@ -78,7 +78,7 @@ namespace PanelExpress
                 {
                     String dateTimeString = DateTime.Now.ToString();
                     Phrase p2 = new Phrase(dateTimeString, f);
-                    Graphics g = Graphics.FromImage(mem);
+                    Graphics g = Graphics.FromImage(screenBitmap);
                     g.PageUnit = GraphicsUnit.Pixel;
                     System.Drawing.SizeF sz = g.MeasureString(dateTimeString, ITextSharpFont2Font(f));
                     ColumnText.ShowTextAligned(cb, Element.ALIGN_LEFT, p2, doc.Right - 35 - sz.Width / 2, doc.Bottom + 20, 0);
@@ -103,7 +103,7 @@ namespace PanelExpress
 
         static iTextSharp.text.Font BaseFontAndSize(string language, int size, int style,  iTextSharp.text.BaseColor baseColor)
         {
-            string fileExt = Environment.GetEnvironmentVariable("windir") + @"\fonts\";
+            string fontDir = Environment.GetEnvironmentVariable("windir") + @"\fonts\";
             string strFontName = "";
             string fileFullName = "";
 
@@ -114,7 +114,7 @@ namespace PanelExpress
                     strFontName = "simsun.ttc";//大宋体
                     // ",1" selects the second face in the .ttc collection; the existence check
                     // below uses the path without it.
-                    fileFullName = fileFullName + fileExt + strFontName + ",1";
+                    fileFullName = fileFullName + fontDir + strFontName + ",1";
                     break;
                 case "zh-TW":
                 case "zh-HK":
@@ -122,28 +122,28 @@ namespace PanelExpress
                 case "zh-SG":
                 case "zh-Hant":
                     strFontName = "mingliu.ttc";//细明体
-                    fileFullName = fileFullName + fileExt + strFontName + ",1";
+                    fileFullName = fileFullName + fontDir + strFontName + ",1";
                     break;
                 case "en":
                 case "en-US":
                 case "en-GB":
                 case "en-CA":
                     strFontName = "times.ttf";//times new roman字体
-                    fileFullName = fileFullName + fileExt + strFontName;
+                    fileFullName = fileFullName + fontDir + strFontName;
                     break;
                 default:
                     strFontName = "times.TTF";
-                    fileFullName = fileFullName + fileExt + strFontName;
+                    fileFullName = fileFullName + fontDir + strFontName;
                     break;
             }
             // No %windir% outside Windows: Debian's fonts stand in (DroidSansFallback covers Chinese).
             if (Environment.GetEnvironmentVariable("windir") == null)
             {
-                fileExt = "/usr/share/fonts/truetype/";
+                fontDir = "/usr/share/fonts/truetype/";
                 strFontName = language.StartsWith("zh") ? "droid/DroidSansFallbackFull.ttf" : "dejavu/DejaVuSerif.ttf";
-                fileFullName = fileExt + strFontName;
+                fileFullName = fontDir + strFontName;
             }
-            if (!File.Exists(fileExt + strFontName))
+            if (!File.Exists(fontDir + strFontName))
             {
                 return null;
             }

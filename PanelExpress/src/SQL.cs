@@ -108,7 +108,7 @@ namespace PanelExpress
                 return -2;
             }
 
-            DataTable thisPassingDT = new DataTable();
+            DataTable bulkTable = new DataTable();
 
             string[] colArray = new string[columns.Count];
 
@@ -125,7 +125,7 @@ namespace PanelExpress
 
             for (int i = 0; i < colArray.Length; i++)
             {
-                thisPassingDT.Columns.Add(colArray[i], typeof(System.Object));
+                bulkTable.Columns.Add(colArray[i], typeof(System.Object));
             }
 
             for (int i = 0; i < dt.Rows.Count; i++)
@@ -138,7 +138,7 @@ namespace PanelExpress
                     return -3;
                 }
 
-                thisPassingDT.Rows.Add(dataRows);
+                bulkTable.Rows.Add(dataRows);
             }
 
             SqlBulkCopy bulkData = null;
@@ -148,13 +148,13 @@ namespace PanelExpress
                 if (bulkData != null)
                 {
                     bulkData.DestinationTableName = dt.TableName;
-                    bulkData.BatchSize = thisPassingDT.Rows.Count;
+                    bulkData.BatchSize = bulkTable.Rows.Count;
 
-                    for (int i = 0; i < thisPassingDT.Columns.Count; i++)
+                    for (int i = 0; i < bulkTable.Columns.Count; i++)
                     {
-                        bulkData.ColumnMappings.Add(thisPassingDT.Columns[i].ColumnName, thisPassingDT.Columns[i].ColumnName);
+                        bulkData.ColumnMappings.Add(bulkTable.Columns[i].ColumnName, bulkTable.Columns[i].ColumnName);
                     }
-                    bulkData.WriteToServer(thisPassingDT);
+                    bulkData.WriteToServer(bulkTable);
                 }
             }
             catch (Exception e)
@@ -224,9 +224,9 @@ namespace PanelExpress
 
         protected override bool Connect(string password)
         {
-            string strCmd = string.Format("Data Source = {0};Uid= {1};Pwd = {2};Persist Security Info = True;", m_dbLoginInfo.dbPath, m_dbLoginInfo.userName, password);
+            string connectionString = string.Format("Data Source = {0};Uid= {1};Pwd = {2};Persist Security Info = True;", m_dbLoginInfo.dbPath, m_dbLoginInfo.userName, password);
 
-            m_oConn = new SqlConnection(strCmd);
+            m_oConn = new SqlConnection(connectionString);
             try
             {
                 if (m_oConn != null)
@@ -308,7 +308,7 @@ namespace PanelExpress
             return 0;
         }
 
-        protected override int IsTableCreated(DBTableAttr newTableAttr)
+        protected override int CompareWithExistingTable(DBTableAttr newTableAttr)
         {
             try
             {
@@ -392,7 +392,7 @@ namespace PanelExpress
             }
             catch (Exception e)
             {
-                m_lastErrorMsg = "IsTableCreated: " + DelimitString(newTableAttr.name) + " Failed - " + e.Message;
+                m_lastErrorMsg = "CompareWithExistingTable: " + DelimitString(newTableAttr.name) + " Failed - " + e.Message;
                 return -1;
             }
 

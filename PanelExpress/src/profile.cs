@@ -29,8 +29,8 @@ namespace PanelExpress
         /// </summary>
         public static string CreateFile(string pe3Path, string nameSuffix, string ext, string version)
         {
-            string Path = null;
-            string TimeInfo = null;
+            string iniPath = null;
+            string pe3WriteTime = null;
             if (pe3Path == null)
             {
                 return null;
@@ -39,29 +39,29 @@ namespace PanelExpress
             string pathTemp = pe3Path;
 
             if (pathTemp.LastIndexOf(".pe3") > 0)
-                Path = pathTemp.Substring(0, pathTemp.LastIndexOf(".pe3")) + nameSuffix + ext;
+                iniPath = pathTemp.Substring(0, pathTemp.LastIndexOf(".pe3")) + nameSuffix + ext;
             else if (pathTemp.LastIndexOf(ext) > 0)
-                Path = pathTemp.Substring(0, pathTemp.LastIndexOf(ext)) + nameSuffix + ext;
+                iniPath = pathTemp.Substring(0, pathTemp.LastIndexOf(ext)) + nameSuffix + ext;
             else
             {
                 return null;
             }
 
-            FileInfo fn = new FileInfo(pe3Path);
+            FileInfo pe3Info = new FileInfo(pe3Path);
             // The time is stored as culture-formatted text and compared as an exact string, so a
             // change of culture format counts as a different time.
-            TimeInfo = fn.LastWriteTime.ToString();
+            pe3WriteTime = pe3Info.LastWriteTime.ToString();
 
             // An existing file with the same time and the same version is returned untouched.
             // In every other case both keys are written.
-            if (File.Exists(Path))
+            if (File.Exists(iniPath))
             {
-                string TimeTemp = GetString("File Information", "Create Time", Path);
-                if (String.Compare(TimeInfo, TimeTemp) == 0)
+                string storedWriteTime = GetString("File Information", "Create Time", iniPath);
+                if (String.Compare(pe3WriteTime, storedWriteTime) == 0)
                 {
-                    if (String.Compare(GetString("File Information", "Version", Path), version) == 0)
+                    if (String.Compare(GetString("File Information", "Version", iniPath), version) == 0)
                     {
-                        return Path;
+                        return iniPath;
                     }
                 }
             }
@@ -69,13 +69,13 @@ namespace PanelExpress
             {
                 // The stream is closed at once so no handle stays open when the INI write reopens
                 // the file.
-                FileStream fileStream = File.Create(Path);
+                FileStream fileStream = File.Create(iniPath);
                 fileStream.Close();
             }
 
-            SetValue("File Information", "Version", version, Path);
-            SetValue("File Information", "Create Time", TimeInfo, Path);
-            return Path;
+            SetValue("File Information", "Version", version, iniPath);
+            SetValue("File Information", "Create Time", pe3WriteTime, iniPath);
+            return iniPath;
         }
 
         public static Int64 SetValue(string section, string key, string value, string filePath)
@@ -94,12 +94,12 @@ namespace PanelExpress
             const int cMax = 255;
             int iStringSize;
 
-            int iTimeout = 0;
+            int nPass = 0;
             int iBufferSize;
             do
             {
-                iTimeout++;
-                iBufferSize = cMax * iTimeout;
+                nPass++;
+                iBufferSize = cMax * nPass;
                 byteArray = new byte[iBufferSize];
                 iStringSize = GetPrivateProfileString(section, key, "", byteArray, iBufferSize, filePath);
             }

@@ -96,17 +96,17 @@ namespace ObriNix
 				// On input this holds the buffer size. The call overwrites it with the size it
 				// actually wrote.
 				uint lpcbData = 1024;
-				StringBuilder AgeBuffer = new StringBuilder(1024); /* må være stor nok til å holde værdien */
+				StringBuilder valueBuffer = new StringBuilder(1024); /* må være stor nok til å holde værdien */
 
 				RegQueryValueEx(
 					hkey,
 					inPropertyName,
 					0,
 					ref lpType,
-					AgeBuffer,
+					valueBuffer,
 					ref lpcbData);
 
-				return AgeBuffer.ToString();
+				return valueBuffer.ToString();
 			}
 			finally
 			{
@@ -147,7 +147,7 @@ namespace ObriNix
 			if (uiSubKeyMaxValueCount > 0)
 			{
 				uint lpType = 1;
-				StringBuilder AgeBuffer = new StringBuilder(1024); /* må være stor nok til å holde værdien */
+				StringBuilder valueBuffer = new StringBuilder(1024); /* må være stor nok til å holde værdien */
 				uint lpcbData = 1023;
 
 				// Returns true only if the read succeeds and the text matches SoftwareName
@@ -157,8 +157,8 @@ namespace ObriNix
 					displayName,
 					0,
 					ref lpType,
-					AgeBuffer,
-					ref lpcbData) == 0 && AgeBuffer.ToString() == SoftwareName)
+					valueBuffer,
+					ref lpcbData) == 0 && valueBuffer.ToString() == SoftwareName)
 					return true;
 			}
 			return false;
