@@ -171,8 +171,8 @@ namespace ReportManager
 				strField = ca.name;
 
 				// These two fixed names and the x-axis item are never offered as chart values.
-				if(!strField.Equals("FE12C322_B900_47ee_9029_99AAAF1CA37C")
-					&& !strField.Equals("ED6ACC34_2F1A_4f7f_84F9_D9FA30211D57")
+				if(!strField.Equals(Report.xAxis)
+					&& !strField.Equals(Report.yAxis)
 					&& !strField.Equals(this.parentWnd.xAxisItem))
 				{
 					this.checkedListBox_col.Items.Add(strField);
@@ -181,11 +181,11 @@ namespace ReportManager
 					chartValue.dataItem = strField;
 					chartValue.ID = this.parentWnd.columnList[o];
 
-					ChartValueAttr tca = new ChartValueAttr(this.fmParentWnd);
-					tca.SetData(chartValue);
-					tca.ChangeLanguage();
+					ChartValueAttr chartValueAttr = new ChartValueAttr(this.fmParentWnd);
+					chartValueAttr.SetData(chartValue);
+					chartValueAttr.ChangeLanguage();
 
-					this.DataItems.Add(tca);
+					this.DataItems.Add(chartValueAttr);
 				}
 			}
 
@@ -202,9 +202,9 @@ namespace ReportManager
 					{
 						this.checkedListBox_col.SetItemChecked(j, true);
 
-						ChartValueAttr tca = (ChartValueAttr)this.DataItems[j];
-						tca.SetData(chartValue);
-						tca.ChangeLanguage();
+						ChartValueAttr chartValueAttr = (ChartValueAttr)this.DataItems[j];
+						chartValueAttr.SetData(chartValue);
+						chartValueAttr.ChangeLanguage();
 
 						break;
 					}
@@ -271,7 +271,7 @@ namespace ReportManager
 
 					// sort colum
 
-					Dictionary<object, int> colums = new Dictionary<object, int>();
+					Dictionary<object, int> columnIds = new Dictionary<object, int>();
 					// Rebuilds using the original key objects, so ColumnAttr keys keep their type.
 					// An entry with no matching key is skipped, and a name listed twice makes Add
 					// throw.
@@ -287,7 +287,7 @@ namespace ReportManager
 
 								if( strField.Equals(this.checkedListBox_col.Items[i]))
 								{
-									colums.Add(strField, this.parentWnd.columnList[o]);
+									columnIds.Add(strField, this.parentWnd.columnList[o]);
 									break;
 								}								
 							}
@@ -298,7 +298,7 @@ namespace ReportManager
 
 								if( strField.Equals(this.checkedListBox_col.Items[i]))
 								{
-									colums.Add(ca, this.parentWnd.columnList[o]);
+									columnIds.Add(ca, this.parentWnd.columnList[o]);
 									break;
 								}								
 							}
@@ -308,9 +308,9 @@ namespace ReportManager
 
 					this.parentWnd.columnList.Clear();
 
-					foreach(object o in colums.Keys)
+					foreach(object o in columnIds.Keys)
 					{
-						this.parentWnd.columnList.Add(o, colums[o]);
+						this.parentWnd.columnList.Add(o, columnIds[o]);
 					}
 
 
@@ -437,7 +437,7 @@ namespace ReportManager
 
                 // The name and check state are saved before this slot is overwritten.
                 string strItem = (string)this.checkedListBox_col.Items[inSelect];
-                bool flag = this.checkedListBox_col.GetItemChecked(inSelect);
+                bool isChecked = this.checkedListBox_col.GetItemChecked(inSelect);
 
 
                 this.checkedListBox_col.Items[inSelect] = this.checkedListBox_col.Items[inSelect - 1];
@@ -445,7 +445,7 @@ namespace ReportManager
 
 
                 this.checkedListBox_col.Items[inSelect - 1] = strItem;
-                this.checkedListBox_col.SetItemChecked(inSelect - 1, flag);
+                this.checkedListBox_col.SetItemChecked(inSelect - 1, isChecked);
                 if (inSelect > 0)
                 {
                     this.checkedListBox_col.SelectedIndex = inSelect - 1;
@@ -482,13 +482,13 @@ namespace ReportManager
                 }
 
                 string strItem = (string)this.checkedListBox_col.Items[inSelect];
-                bool flag = this.checkedListBox_col.GetItemChecked(inSelect);
+                bool isChecked = this.checkedListBox_col.GetItemChecked(inSelect);
 
                 this.checkedListBox_col.Items[inSelect] = this.checkedListBox_col.Items[inSelect + 1];
                 this.checkedListBox_col.SetItemChecked(inSelect, this.checkedListBox_col.GetItemChecked(inSelect + 1));
 
                 this.checkedListBox_col.Items[inSelect + 1] = strItem;
-                this.checkedListBox_col.SetItemChecked(inSelect + 1, flag);
+                this.checkedListBox_col.SetItemChecked(inSelect + 1, isChecked);
 
                 if (inSelect < this.checkedListBox_col.Items.Count - 1)
                 {

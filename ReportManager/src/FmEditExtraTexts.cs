@@ -142,53 +142,52 @@ namespace ReportManager {
         /// are numbered only after all stored IDs are known, and are listed after them.
         /// </summary>
         private void InitTextBoxItems(ArrayList items, SectionType type) {
-            List<int> list = new List<int>();
-            List<TextStyle> lstUnAss = new List<TextStyle>();
+            List<int> usedIds = new List<int>();
+            List<TextStyle> unassignedItems = new List<TextStyle>();
             for (int i = 0; i < items.Count; ++i) {
-                TextStyle obj1 = new TextStyle();
-                TextStyle obj2 = (TextStyle)items[i];
-                if (obj2.ID != -1) {
-                    this._clbItems.Items.Add(this._name + obj2.ID.ToString());
-                    list.Add(obj2.ID);
+                TextStyle textStyle = (TextStyle)items[i];
+                if (textStyle.ID != -1) {
+                    this._clbItems.Items.Add(this._name + textStyle.ID.ToString());
+                    usedIds.Add(textStyle.ID);
                     TextAttr textAttr = new TextAttr(this.fmParentWnd, type);
-                    textAttr.SetData(obj2);
+                    textAttr.SetData(textStyle);
                     this.DataItems.Add(textAttr);
                 }
                 else
-                    lstUnAss.Add(obj2);
+                    unassignedItems.Add(textStyle);
             }
             // Rebuilds the free-ID pool from gaps in the stored IDs, which start at 1. For
             // example, IDs {3, 5} give maxID = 5 and unusedItemID = {1, 2, 4}.
-            if (list.Count > 0) {
-                list.Sort();
-                int num1 = list[0];
-                this.maxID = list[list.Count - 1];
-                for (int index = 1; index < num1; ++index)
+            if (usedIds.Count > 0) {
+                usedIds.Sort();
+                int lowestId = usedIds[0];
+                this.maxID = usedIds[usedIds.Count - 1];
+                for (int index = 1; index < lowestId; ++index)
                     this.unusedItemID.Add(index);
-                int num2 = num1 + 1;
-                for (int index = num2; index < this.maxID; ++index) {
-                    if (!list.Contains(index))
+                int nextId = lowestId + 1;
+                for (int index = nextId; index < this.maxID; ++index) {
+                    if (!usedIds.Contains(index))
                         this.unusedItemID.Add(index);
                 }
             }
             // Stops numbering when IDs run out, so the unassigned items left over are dropped from
             // the dialog.
-            for (int i = 0; i < lstUnAss.Count; i++) {
+            for (int i = 0; i < unassignedItems.Count; i++) {
                 int id = NewItemId();
                 if (id == -1) {
                     break;
                 }
-                lstUnAss[i].ID = id;
+                unassignedItems[i].ID = id;
                 this._clbItems.Items.Add(this._name + id);
                 TextAttr textAttr = new TextAttr(this.fmParentWnd, type);
-                    textAttr.SetData(lstUnAss[i]);
+                    textAttr.SetData(unassignedItems[i]);
                     this.DataItems.Add(textAttr);
                     // Reserves the ID just taken: if it was the head of the sorted free pool,
                     // remove it there; if it was maxID + 1, raise maxID.
-                    int num = 0;
+                    int freeHead = 0;
                 if (this.unusedItemID.Count > 0)
-                    num = this.unusedItemID[0];
-                if (id == num && this.unusedItemID.Count > 0)
+                    freeHead = this.unusedItemID[0];
+                if (id == freeHead && this.unusedItemID.Count > 0)
                     this.unusedItemID.RemoveAt(0);
                 else if (id == 1 + this.maxID)
                     ++this.maxID;
@@ -238,16 +237,16 @@ namespace ReportManager {
         }
 
         private void _btnAdd_Click(object sender, EventArgs e) {
-            int num = this.NewItemId();
+            int newId = this.NewItemId();
             // Once the 65535 ID limit is hit, Add stays disabled for the rest of this dialog.
-            if (num == -1) {
+            if (newId == -1) {
                 this._btnAdd.Enabled = false;
             }
             else {
-                string str = this._name + num.ToString();
+                string str = this._name + newId.ToString();
                 this._clbItems.Items.Add(str);
                 TextStyle obj = new TextStyle {
-                    ID = num,
+                    ID = newId,
                     caption = str
                 };
                 TextAttr textAttr = new TextAttr(this.fmParentWnd, this._type);
@@ -260,12 +259,12 @@ namespace ReportManager {
                     this._clbItems.SelectedIndex = this.DataItems.Count - 1;
                 // Same reservation step as in InitTextBoxItems, so that NewItemId does not return
                 // this ID again.
-                int num2 = 0;
+                int freeHead = 0;
                 if (this.unusedItemID.Count > 0)
-                    num2 = this.unusedItemID[0];
-                if (num == num2 && this.unusedItemID.Count > 0)
+                    freeHead = this.unusedItemID[0];
+                if (newId == freeHead && this.unusedItemID.Count > 0)
                     this.unusedItemID.RemoveAt(0);
-                else if (num == 1 + this.maxID)
+                else if (newId == 1 + this.maxID)
                     ++this.maxID;
                 this._btnDel.Enabled = true;
             }
@@ -276,7 +275,7 @@ namespace ReportManager {
         /// Freed IDs go back to the pool for reuse, while maxID is left as it is.
         /// </summary>
         private void _btnDel_Click(object sender, EventArgs e) {
-            bool flag = true;
+            bool noneChecked = true;
             for (int index = 0; index < this._clbItems.Items.Count; ++index) {
                 if (this._clbItems.GetItemChecked(index)) {
                     this._clbItems.Items.Remove(this._clbItems.Items[index]);
@@ -288,10 +287,10 @@ namespace ReportManager {
                     this._clbItems.Refresh();
                     // Removal shifts later items down by one, so the same index is checked again.
                     --index;
-                    flag = false;
+                    noneChecked = false;
                 }
             }
-            if (flag) {
+            if (noneChecked) {
                 int selectedIndex = this._clbItems.SelectedIndex;
                 if (selectedIndex > -1 && selectedIndex < this._clbItems.Items.Count) {
                     this._clbItems.Items.Remove(this._clbItems.Items[selectedIndex]);

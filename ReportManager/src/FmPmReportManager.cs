@@ -481,17 +481,17 @@ namespace ReportManager
                         iPos += Marshal.SizeOf(columnAttr.scaling);
                         // Four bytes are copied and decoded with BitConverter, which uses the
                         // machine's byte order. The same array is reused for gain and then offset.
-                        byte[] bias = new byte[4];
-                        bias[0] = Marshal.ReadByte(ptr, iPos++);
-                        bias[1] = Marshal.ReadByte(ptr, iPos++);
-                        bias[2] = Marshal.ReadByte(ptr, iPos++);
-                        bias[3] = Marshal.ReadByte(ptr, iPos++);
-                        columnAttr.gain = BitConverter.ToSingle(bias, 0);
-                        bias[0] = Marshal.ReadByte(ptr, iPos++);
-                        bias[1] = Marshal.ReadByte(ptr, iPos++);
-                        bias[2] = Marshal.ReadByte(ptr, iPos++);
-                        bias[3] = Marshal.ReadByte(ptr, iPos++);
-                        columnAttr.offset = BitConverter.ToSingle(bias, 0);
+                        byte[] floatBytes = new byte[4];
+                        floatBytes[0] = Marshal.ReadByte(ptr, iPos++);
+                        floatBytes[1] = Marshal.ReadByte(ptr, iPos++);
+                        floatBytes[2] = Marshal.ReadByte(ptr, iPos++);
+                        floatBytes[3] = Marshal.ReadByte(ptr, iPos++);
+                        columnAttr.gain = BitConverter.ToSingle(floatBytes, 0);
+                        floatBytes[0] = Marshal.ReadByte(ptr, iPos++);
+                        floatBytes[1] = Marshal.ReadByte(ptr, iPos++);
+                        floatBytes[2] = Marshal.ReadByte(ptr, iPos++);
+                        floatBytes[3] = Marshal.ReadByte(ptr, iPos++);
+                        columnAttr.offset = BitConverter.ToSingle(floatBytes, 0);
                         columnAttr.rangeCheck = Marshal.ReadByte(ptr, iPos);
                         iPos += Marshal.SizeOf(columnAttr.rangeCheck);
                         columnAttr.iTextTable = Marshal.ReadByte(ptr, iPos);
@@ -505,18 +505,18 @@ namespace ReportManager
                         DataItems.Add(columnAttr, j);
                     }
                 }
-                int nChart = 0;
+                int fixedColumnCount = 0;
                 if (isChart)
                 {
-                    nChart = 2;
+                    fixedColumnCount = 2;
                 }
                 else
                 {
-                    nChart = 0;
+                    fixedColumnCount = 0;
                 }
                 // With a chart, GetDataSets has already added its two fixed columns, so a count of
                 // 2 (or 0 without a chart) means the buffer supplied no usable column.
-                if (DataItems.Count == nChart)
+                if (DataItems.Count == fixedColumnCount)
                 {
                     return -1;
                 }
@@ -585,16 +585,16 @@ namespace ReportManager
                     // CreateVirtualDataForChart looks them up by these exact names.
                     if (chart)
                     {
-                        ColumnAttr Column1 = new ColumnAttr();
-                        Column1.name = "FE12C322_B900_47ee_9029_99AAAF1CA37C";
-                        Column1.dataType = 0;
-                        Column1.displayType = 0;
-                        ColumnAttr Column2 = new ColumnAttr();
-                        Column2.name = "ED6ACC34_2F1A_4f7f_84F9_D9FA30211D57";
-                        Column2.dataType = 0;
-                        Column2.displayType = 0;
-                        DataItems.Add(Column1, -1);
-                        DataItems.Add(Column2, -1);
+                        ColumnAttr xAxisColumn = new ColumnAttr();
+                        xAxisColumn.name = Report.xAxis;
+                        xAxisColumn.dataType = 0;
+                        xAxisColumn.displayType = 0;
+                        ColumnAttr yAxisColumn = new ColumnAttr();
+                        yAxisColumn.name = Report.yAxis;
+                        yAxisColumn.dataType = 0;
+                        yAxisColumn.displayType = 0;
+                        DataItems.Add(xAxisColumn, -1);
+                        DataItems.Add(yAxisColumn, -1);
                     }                        
                     errorCode = ReadColumnsData(basePtr, DataItems, chart);
                     break;
@@ -736,7 +736,7 @@ namespace ReportManager
                 for (int i = 0; i < propertiesData.Chart.yDataSets.Count; i++)
                 {
                     ChartValue chartValue = (ChartValue)propertiesData.Chart.yDataSets[i];
-                    if (chartValue.dataItem.Equals("ED6ACC34_2F1A_4f7f_84F9_D9FA30211D57"))
+                    if (chartValue.dataItem.Equals(Report.yAxis))
                     {
                         bAddColumn = false;
                         break;
@@ -746,7 +746,7 @@ namespace ReportManager
                 {
                     ChartValue chartValue = new ChartValue();
                     chartValue.connectedLine.borderStyle = 3;
-                    chartValue.dataItem = "ED6ACC34_2F1A_4f7f_84F9_D9FA30211D57";
+                    chartValue.dataItem = Report.yAxis;
                     chartValue.ID = -1;
                     propertiesData.Chart.yDataSets.Add(chartValue);
                 }
@@ -803,19 +803,19 @@ namespace ReportManager
                             }
                             if (xInterVal > 0)
                             {
-                                dr["FE12C322_B900_47ee_9029_99AAAF1CA37C"] = dateTime.ToLongDateString() + " " + dateTime.ToLongTimeString();
+                                dr[Report.xAxis] = dateTime.ToLongDateString() + " " + dateTime.ToLongTimeString();
                             }
                             else
                             {
-                                dr["FE12C322_B900_47ee_9029_99AAAF1CA37C"] = dateTime.ToLongDateString() + " " + dateTime.ToLongTimeString();
+                                dr[Report.xAxis] = dateTime.ToLongDateString() + " " + dateTime.ToLongTimeString();
                             }
                             if (yInterVal > 0)
                             {
-                                dr["ED6ACC34_2F1A_4f7f_84F9_D9FA30211D57"] = (i * yInterVal);
+                                dr[Report.yAxis] = (i * yInterVal);
                             }
                             else
                             {
-                                dr["ED6ACC34_2F1A_4f7f_84F9_D9FA30211D57"] = i;
+                                dr[Report.yAxis] = i;
                             }
                             data.Rows.Add(dr);
                         }
@@ -836,19 +836,19 @@ namespace ReportManager
                             }
                             if (xInterVal > 0)
                             {
-                                dr["FE12C322_B900_47ee_9029_99AAAF1CA37C"] = dateTime.ToLongDateString() + " " + dateTime.ToLongTimeString();
+                                dr[Report.xAxis] = dateTime.ToLongDateString() + " " + dateTime.ToLongTimeString();
                             }
                             else
                             {
-                                dr["FE12C322_B900_47ee_9029_99AAAF1CA37C"] = dateTime.ToLongDateString() + " " + dateTime.ToLongTimeString();
+                                dr[Report.xAxis] = dateTime.ToLongDateString() + " " + dateTime.ToLongTimeString();
                             }
                             if (yInterVal > 0)
                             {
-                                dr["ED6ACC34_2F1A_4f7f_84F9_D9FA30211D57"] = (i * yInterVal);
+                                dr[Report.yAxis] = (i * yInterVal);
                             }
                             else
                             {
-                                dr["ED6ACC34_2F1A_4f7f_84F9_D9FA30211D57"] = i;
+                                dr[Report.yAxis] = i;
                             }
                             data.Rows.Add(dr);
                         }
@@ -864,19 +864,19 @@ namespace ReportManager
                             }
                             if (xInterVal > 0)
                             {
-                                dr["FE12C322_B900_47ee_9029_99AAAF1CA37C"] = (i * xInterVal);
+                                dr[Report.xAxis] = (i * xInterVal);
                             }
                             else
                             {
-                                dr["FE12C322_B900_47ee_9029_99AAAF1CA37C"] = i;
+                                dr[Report.xAxis] = i;
                             }
                             if (yInterVal > 0)
                             {
-                                dr["ED6ACC34_2F1A_4f7f_84F9_D9FA30211D57"] = (i * yInterVal);
+                                dr[Report.yAxis] = (i * yInterVal);
                             }
                             else
                             {
-                                dr["ED6ACC34_2F1A_4f7f_84F9_D9FA30211D57"] = i;
+                                dr[Report.yAxis] = i;
                             }
                             data.Rows.Add(dr);
                         }

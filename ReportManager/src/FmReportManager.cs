@@ -1294,22 +1294,22 @@ namespace ReportManager
                 {
                     tailHeight = GetTailHeight(data.Tail);
                 }
-                int oneTablePages = 0;
-                // oneTablePages ends up as data rows per page. 650 usable after the header with
+                int rowsPerPage = 0;
+                // rowsPerPage ends up as data rows per page. 650 usable after the header with
                 // rows of 20 gives 32, because the loop stops once 20 or less remains.
                 int validHeight = pageHeight - data.Table.headerHeight;
                 while (validHeight > data.Table.dataRowHeight)
                 {
-                    oneTablePages += 1;
+                    rowsPerPage += 1;
                     validHeight -= data.Table.dataRowHeight;
                 }
-                int whole = count / oneTablePages;
-                printPage += whole;
-                int left = count % oneTablePages;
+                int fullPages = count / rowsPerPage;
+                printPage += fullPages;
+                int remainingRows = count % rowsPerPage;
                 int leftHeight = data.Table.location.X + tailHeight;
-                if (left > 0)
+                if (remainingRows > 0)
                 {
-                    leftHeight += data.Table.headerHeight + data.Table.dataRowHeight * left;
+                    leftHeight += data.Table.headerHeight + data.Table.dataRowHeight * remainingRows;
                 }
                 validHeight = pageHeight;
                 while (leftHeight > 0)

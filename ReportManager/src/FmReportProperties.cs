@@ -112,9 +112,9 @@ namespace ReportManager
                     break;
 
                 case 10007:
-                    int flag = (int)m.WParam;
+                    int tickState = (int)m.WParam;
                     // Only a WParam of 1 enables the state; any other value disables it.
-                    reportAttr.SetXAxisMaxMinTickState(flag == 1 ? true : false);
+                    reportAttr.SetXAxisMaxMinTickState(tickState == 1 ? true : false);
                     break;
 
                 default: base.DefWndProc(ref m); break;

@@ -154,10 +154,10 @@ namespace ReportManager
             }
         }
 
-        /// <summary>langId is the host's language index: 0 English, 1 Simplified Chinese, 2 Traditional Chinese.</summary>
-        public void ChangeLanguage(ushort langId)
+        /// <summary>languageIndex is the host's language index: 0 English, 1 Simplified Chinese, 2 Traditional Chinese.</summary>
+        public void ChangeLanguage(ushort languageIndex)
         {
-            switch (langId)
+            switch (languageIndex)
             {
                 case 1:
                     language = "zh-CN";

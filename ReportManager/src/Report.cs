@@ -53,44 +53,44 @@ namespace ReportManager
         internal static string FormatDate(int format)
         {
             string expression = "";
-            string together = "(Globals!ExecutionTime)";
+            string executionTime = "(Globals!ExecutionTime)";
 
             switch (format)
             {
                 case (int)DateTimeFormat.yyyyMMdd:
-                    expression = "Year" + together + " & \"-\" & Month" + together + " & \"-\" & Day" + together;
+                    expression = "Year" + executionTime + " & \"-\" & Month" + executionTime + " & \"-\" & Day" + executionTime;
                     break;
                 case (int)DateTimeFormat.yyMMdd:
                     // Right(...,2) keeps the last two digits of the year.
-                    expression = "Right(Year" + together + ",2) & \"-\" & Month" + together + " & \"-\" & Day" + together;
+                    expression = "Right(Year" + executionTime + ",2) & \"-\" & Month" + executionTime + " & \"-\" & Day" + executionTime;
                     break;
                 case (int)DateTimeFormat.MMddyy:
-                    expression = "Month" + together + " & \"-\" & Day" + together + "& \"-\" & Right(Year" + together + ",2)";
+                    expression = "Month" + executionTime + " & \"-\" & Day" + executionTime + "& \"-\" & Right(Year" + executionTime + ",2)";
                     break;
                 case (int)DateTimeFormat.ddMMyy:
-                    expression = "Day" + together + " & \"-\" & Month" + together + "& \"-\" & Right(Year" + together + ",2)";
+                    expression = "Day" + executionTime + " & \"-\" & Month" + executionTime + "& \"-\" & Right(Year" + executionTime + ",2)";
                     break;
                 case (int)DateTimeFormat.yy_MM_dd:
-                    expression = "Right(Year" + together + ",2) & \".\" & Month" + together + " & \".\" & Day" + together;
+                    expression = "Right(Year" + executionTime + ",2) & \".\" & Month" + executionTime + " & \".\" & Day" + executionTime;
                     break;
                 case (int)DateTimeFormat.MM_dd_yy:
-                    expression = "Month" + together + " & \".\" & Day" + together + "& \".\" & Right(Year" + together + ",2)";
+                    expression = "Month" + executionTime + " & \".\" & Day" + executionTime + "& \".\" & Right(Year" + executionTime + ",2)";
                     break;
                 case (int)DateTimeFormat.dd_MM_yy:
-                    expression = "Day" + together + " & \".\" & Month" + together + "& \".\" & Right(Year" + together + ",2)";
+                    expression = "Day" + executionTime + " & \".\" & Month" + executionTime + "& \".\" & Right(Year" + executionTime + ",2)";
                     break;
                 case (int)DateTimeFormat.yy_MM_dd_S:
-                    expression = "Right(Year" + together + ",2) & \"/\" & Month" + together + " & \"/\" & Day" + together;
+                    expression = "Right(Year" + executionTime + ",2) & \"/\" & Month" + executionTime + " & \"/\" & Day" + executionTime;
                     break;
                 case (int)DateTimeFormat.MM_dd_yy_S:
-                    expression = "Month" + together + " & \"/\" & Day" + together + "& \"/\" & Right(Year" + together + ",2)";
+                    expression = "Month" + executionTime + " & \"/\" & Day" + executionTime + "& \"/\" & Right(Year" + executionTime + ",2)";
                     break;
                 case (int)DateTimeFormat.dd_MM_yy_S:
-                    expression = "Day" + together + " & \"/\" & Month" + together + "& \"/\" & Right(Year" + together + ",2)";
+                    expression = "Day" + executionTime + " & \"/\" & Month" + executionTime + "& \"/\" & Right(Year" + executionTime + ",2)";
                     break;
                 // An unknown format falls back to the year-month-day form with hyphens.
                 default:
-                    expression = "Year" + together + " & \"-\" & Month" + together + " & \"-\" & Day" + together;
+                    expression = "Year" + executionTime + " & \"-\" & Month" + executionTime + " & \"-\" & Day" + executionTime;
                     break;
             }
 
@@ -104,20 +104,20 @@ namespace ReportManager
         internal static string FormatTime(int format)
         {
             string expression = "";
-            string together = "(Globals!ExecutionTime)";
+            string executionTime = "(Globals!ExecutionTime)";
 
             switch (format)
             {
                 case (int)DateTimeFormat.hmm24:
                     // Starts with a quoted space, so a time placed right after a date stays
                     // separated from it.
-                    expression = "\" \" & Hour" + together + " & \":\" & Minute" + together;
+                    expression = "\" \" & Hour" + executionTime + " & \":\" & Minute" + executionTime;
                     break;
                 case (int)DateTimeFormat.hms24:
-                    expression = "\" \" & Hour" + together + " & \":\" & Minute" + together + " & \":\" & Second" + together;
+                    expression = "\" \" & Hour" + executionTime + " & \":\" & Minute" + executionTime + " & \":\" & Second" + executionTime;
                     break;
                 default:
-                    expression = "\" \" & Hour" + together + " & \":\" & Minute" + together;
+                    expression = "\" \" & Hour" + executionTime + " & \":\" & Minute" + executionTime;
                     break;
             }
 
@@ -446,10 +446,10 @@ namespace ReportManager
         /// Maps a data type to its data set name for one culture. An unknown culture or type leaves
         /// the name empty. Write always asks for "en" so the names read back through GetDataType.
         /// </summary>
-        internal static string GetDataSetName(byte dataType, string cluture)
+        internal static string GetDataSetName(byte dataType, string culture)
         {
             string dataSetName = "";
-            switch (cluture)
+            switch (culture)
             {
                 case "en":
                     switch (dataType)
@@ -1233,19 +1233,19 @@ namespace ReportManager
             GetAttribute(title, "Color", ref data.titleColor);
             GetAttribute(title, "Align", ref data.titleAlign);
 
-            XmlNode marjorgrid = axis.SelectSingleNode("MajorGrid");
-            GetAttribute(marjorgrid, "Interval", ref data.majorGridInterval);
-            GetAttribute(marjorgrid, "Style", ref data.majorGridStyle);
-            GetAttribute(marjorgrid, "Width", ref data.majorGridWidth);
-            GetAttribute(marjorgrid, "Color", ref data.majorGridColor);
-            GetAttribute(marjorgrid, "Visibel", ref data.majorGridVisible);
+            XmlNode majorGridNode = axis.SelectSingleNode("MajorGrid");
+            GetAttribute(majorGridNode, "Interval", ref data.majorGridInterval);
+            GetAttribute(majorGridNode, "Style", ref data.majorGridStyle);
+            GetAttribute(majorGridNode, "Width", ref data.majorGridWidth);
+            GetAttribute(majorGridNode, "Color", ref data.majorGridColor);
+            GetAttribute(majorGridNode, "Visibel", ref data.majorGridVisible);
 
-            XmlNode miorgrid = axis.SelectSingleNode("MinorGrid");
-            GetAttribute(miorgrid, "Interval", ref data.minorGridInterval);
-            GetAttribute(miorgrid, "Style", ref data.minorGridStyle);
-            GetAttribute(miorgrid, "Width", ref data.minorGridWidth);
-            GetAttribute(miorgrid, "Color", ref data.minorGridColor);
-            GetAttribute(miorgrid, "Visibel", ref data.minorGridVisible);
+            XmlNode minorGridNode = axis.SelectSingleNode("MinorGrid");
+            GetAttribute(minorGridNode, "Interval", ref data.minorGridInterval);
+            GetAttribute(minorGridNode, "Style", ref data.minorGridStyle);
+            GetAttribute(minorGridNode, "Width", ref data.minorGridWidth);
+            GetAttribute(minorGridNode, "Color", ref data.minorGridColor);
+            GetAttribute(minorGridNode, "Visibel", ref data.minorGridVisible);
 
             XmlNode tick = axis.SelectSingleNode("Tick");
             GetAttribute(tick, "Major", ref data.majorTick);
@@ -1357,53 +1357,53 @@ namespace ReportManager
 
         private void ReadChart(XmlNode chart)
         {
-            XmlNode node = chart.SelectSingleNode("General");
-            if (node != null)
+            XmlNode generalNode = chart.SelectSingleNode("General");
+            if (generalNode != null)
             {
-                ReadChartGeneral(node);
+                ReadChartGeneral(generalNode);
             }
-            XmlNode node2 = chart.SelectSingleNode("BgArea");
-            if (node2 != null)
+            XmlNode areaNode = chart.SelectSingleNode("BgArea");
+            if (areaNode != null)
             {
-                GetAttribute(node2, ref Chart.bgArea);
+                GetAttribute(areaNode, ref Chart.bgArea);
             }
             // Files use either ChartArea or PlotArea for the plot area. WriteChart emits PlotArea,
             // which is read through the fallback. When neither exists, the ChartArea overload
-            // ignores the null node.
-            node2 = chart.SelectSingleNode("ChartArea");
-            if (node2 != null)
+            // ignores the null generalNode.
+            areaNode = chart.SelectSingleNode("ChartArea");
+            if (areaNode != null)
             {
-                GetAttribute(node2, ref Chart.plotArea);
+                GetAttribute(areaNode, ref Chart.plotArea);
             }
             else //for compatibility
             {
-                node2 = chart.SelectSingleNode("PlotArea");
-                GetAttribute(node2, ref Chart.plotArea);
+                areaNode = chart.SelectSingleNode("PlotArea");
+                GetAttribute(areaNode, ref Chart.plotArea);
             }
-            XmlNode node3 = chart.SelectSingleNode("Legend");
-            if (node3 != null)
+            XmlNode legendNode = chart.SelectSingleNode("Legend");
+            if (legendNode != null)
             {
-                ReadChartLegend(node3);
+                ReadChartLegend(legendNode);
             }
-            XmlNode node4 = chart.SelectSingleNode("X");
-            if (node4 != null)
+            XmlNode xAxisNode = chart.SelectSingleNode("X");
+            if (xAxisNode != null)
             {
-                ReadChartAxis(node4, Chart.xAxis);
+                ReadChartAxis(xAxisNode, Chart.xAxis);
             }
-            XmlNode node5 = chart.SelectSingleNode("Y");
-            if (node5 != null)
+            XmlNode yAxisNode = chart.SelectSingleNode("Y");
+            if (yAxisNode != null)
             {
-                ReadChartAxis(node5, Chart.yAxis);
+                ReadChartAxis(yAxisNode, Chart.yAxis);
             }
-            XmlNode node6 = chart.SelectSingleNode("Category");
-            if (node6 != null)
+            XmlNode categoryNode = chart.SelectSingleNode("Category");
+            if (categoryNode != null)
             {
-                ReadCategory(node6, Chart.xDataSet);
+                ReadCategory(categoryNode, Chart.xDataSet);
             }
-            XmlNode node7 = chart.SelectSingleNode("ValueGroup");
-            if (node7 != null)
+            XmlNode valueGroupNode = chart.SelectSingleNode("ValueGroup");
+            if (valueGroupNode != null)
             {
-                ReadChartValueGroup(node7);
+                ReadChartValueGroup(valueGroupNode);
             }
         }
 
@@ -1773,39 +1773,39 @@ namespace ReportManager
 
         private void WriteChart(XmlElement chart, XmlDocument xmlDoc)
         {
-            XmlElement node = xmlDoc.CreateElement("General");
-            WriteChartGeneral(node);
-            chart.AppendChild(node);
+            XmlElement generalNode = xmlDoc.CreateElement("General");
+            WriteChartGeneral(generalNode);
+            chart.AppendChild(generalNode);
 
-            XmlElement node2 = xmlDoc.CreateElement("BgArea");
-            WriteChartComAttr(node2, Chart.bgArea);
-            chart.AppendChild(node2);
+            XmlElement bgAreaNode = xmlDoc.CreateElement("BgArea");
+            WriteChartComAttr(bgAreaNode, Chart.bgArea);
+            chart.AppendChild(bgAreaNode);
 
             // Written as PlotArea. ReadChart checks ChartArea first and then falls back to this
             // name.
-            XmlElement node3 = xmlDoc.CreateElement("PlotArea");
-            WriteChartComAttr(node3, Chart.plotArea);
-            chart.AppendChild(node3);
+            XmlElement plotAreaNode = xmlDoc.CreateElement("PlotArea");
+            WriteChartComAttr(plotAreaNode, Chart.plotArea);
+            chart.AppendChild(plotAreaNode);
 
-            XmlElement node4 = xmlDoc.CreateElement("Legend");
-            WriteChartLegend(node4, xmlDoc);
-            chart.AppendChild(node4);
+            XmlElement legendNode = xmlDoc.CreateElement("Legend");
+            WriteChartLegend(legendNode, xmlDoc);
+            chart.AppendChild(legendNode);
 
-            XmlElement node5 = xmlDoc.CreateElement("X");
-            WriteChartAxis(node5, xmlDoc, Chart.xAxis);
-            chart.AppendChild(node5);
+            XmlElement xAxisNode = xmlDoc.CreateElement("X");
+            WriteChartAxis(xAxisNode, xmlDoc, Chart.xAxis);
+            chart.AppendChild(xAxisNode);
 
-            XmlElement node6 = xmlDoc.CreateElement("Y");
-            WriteChartAxis(node6, xmlDoc, Chart.yAxis);
-            chart.AppendChild(node6);
+            XmlElement yAxisNode = xmlDoc.CreateElement("Y");
+            WriteChartAxis(yAxisNode, xmlDoc, Chart.yAxis);
+            chart.AppendChild(yAxisNode);
 
-            XmlElement node7 = xmlDoc.CreateElement("Category");
-            WriteCategory(node7, xmlDoc, Chart.xDataSet);
-            chart.AppendChild(node7);
+            XmlElement categoryNode = xmlDoc.CreateElement("Category");
+            WriteCategory(categoryNode, xmlDoc, Chart.xDataSet);
+            chart.AppendChild(categoryNode);
 
-            XmlElement node8 = xmlDoc.CreateElement("ValueGroup");
-            WriteValueGroup(node8, xmlDoc);
-            chart.AppendChild(node8);
+            XmlElement valueGroupNode = xmlDoc.CreateElement("ValueGroup");
+            WriteValueGroup(valueGroupNode, xmlDoc);
+            chart.AppendChild(valueGroupNode);
         }
 
         /// <summary>

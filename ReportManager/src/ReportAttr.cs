@@ -1487,7 +1487,7 @@ namespace ReportManager
                         // Columns named by either of these two fixed identifiers are left out of
                         // the list offered for the category axis. Every other key, string or
                         // ColumnAttr, is offered under its name.
-                        if (!(columnName.Equals("FE12C322_B900_47ee_9029_99AAAF1CA37C") || columnName.Equals("ED6ACC34_2F1A_4f7f_84F9_D9FA30211D57")))
+                        if (!(columnName.Equals(Report.xAxis) || columnName.Equals(Report.yAxis)))
                         {
                             showColumnList.Add(columnName);
                         }
