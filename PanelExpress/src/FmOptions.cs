@@ -750,17 +750,17 @@ namespace PanelExpress
                             if (value != null)
                             {
                                 //build the path of the program executable
-                                string s_strCurrentPath = System.Reflection.Assembly.GetExecutingAssembly().Location;
+                                string strExePath = System.Reflection.Assembly.GetExecutingAssembly().Location;
                                 // Keeps the assembly's directory with a trailing separator and
                                 // appends the application name plus ".exe". For an assembly at
                                 // C:\App\Lib.dll this gives "C:\App\" + PanelSim.appName + ".exe".
                                 // The comparison below is exact and case-sensitive, so a value
                                 // with quotes or different casing reads as off.
-                                s_strCurrentPath = Path.GetDirectoryName(s_strCurrentPath) + Path.DirectorySeparatorChar;
-                                s_strCurrentPath += (PanelSim.appName);
-                                s_strCurrentPath += ".exe";
+                                strExePath = Path.GetDirectoryName(strExePath) + Path.DirectorySeparatorChar;
+                                strExePath += (PanelSim.appName);
+                                strExePath += ".exe";
                                 //
-                                if (value == s_strCurrentPath)
+                                if (value == strExePath)
                                 {
                                     _chkbAutoRun.Checked = true;
                                 }
@@ -1073,14 +1073,14 @@ namespace PanelExpress
                                         // This must build the same string as InitializeForm does,
                                         // or the box reads as unchecked the next time the dialog
                                         // opens.
-                                        string s_strCurrentPath = System.Reflection.Assembly.GetExecutingAssembly().Location;
+                                        string strExePath = System.Reflection.Assembly.GetExecutingAssembly().Location;
 
                                         // create new path
-                                        s_strCurrentPath = Path.GetDirectoryName(s_strCurrentPath) + Path.DirectorySeparatorChar;
-                                        s_strCurrentPath += (PanelSim.appName);
-                                        s_strCurrentPath += ".exe";
+                                        strExePath = Path.GetDirectoryName(strExePath) + Path.DirectorySeparatorChar;
+                                        strExePath += (PanelSim.appName);
+                                        strExePath += ".exe";
 
-                                        regSubKey1.SetValue("PanelExpress", s_strCurrentPath);
+                                        regSubKey1.SetValue("PanelExpress", strExePath);
                                     }
                                     else if (regSubKey1.GetValue("PanelExpress") != null)
                                     {
@@ -1095,8 +1095,8 @@ namespace PanelExpress
                 catch (Exception exc)
                 {
                     // ""Not enough permission to tweak the registry""
-                    string s_strMessageBoxShow = string.Format(m_resource.GetString("IDS_WRITE_REG_KEY_FAILED", s_resourceCulture), exc.Message);
-                    MessageBox.Show(s_strMessageBoxShow, s_strPanelExpressTitle, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    string strMessage = string.Format(m_resource.GetString("IDS_WRITE_REG_KEY_FAILED", s_resourceCulture), exc.Message);
+                    MessageBox.Show(strMessage, s_strPanelExpressTitle, MessageBoxButtons.OK, MessageBoxIcon.Warning);
 
                 }
             }

@@ -330,8 +330,8 @@ namespace PanelExpress
                     ret = fmDB.databaseId;
 
                     m_dbList.Serialize(m_XmlDocument, false);
-                    string dbPath = _opnFDlg.FileName.Substring(0, _opnFDlg.FileName.LastIndexOf(".pe3")) + ".xml";  
-                    m_XmlDocument.Save(dbPath);
+                    string xmlPath = _opnFDlg.FileName.Substring(0, _opnFDlg.FileName.LastIndexOf(".pe3")) + ".xml";  
+                    m_XmlDocument.Save(xmlPath);
                 }
             }
             else
@@ -712,11 +712,11 @@ namespace PanelExpress
         //to remove the temp path which will not be use
         private void RemoveTempPath(string parentPath)
         {
-            String[] childDirection = Directory.GetDirectories(parentPath);
-            foreach(string path in childDirection)
+            String[] childDirectories = Directory.GetDirectories(parentPath);
+            foreach(string path in childDirectories)
             {
-                string tmpString = Path.GetFileName(path);
-                if(tmpString.StartsWith("PEPT_", StringComparison.Ordinal))
+                string folderName = Path.GetFileName(path);
+                if(folderName.StartsWith("PEPT_", StringComparison.Ordinal))
                 {
                     Directory.Delete(path, true);
                 }
@@ -734,12 +734,12 @@ namespace PanelExpress
                 return -1;
             }
 
-            PCCameraView_PV pPCb = (PCCameraView_PV)Marshal.PtrToStructure(obj, typeof(PCCameraView_PV));
+            PCCameraView_PV cameraView = (PCCameraView_PV)Marshal.PtrToStructure(obj, typeof(PCCameraView_PV));
             PCCameraView_DM pDirtyRectInfo = (PCCameraView_DM)Marshal.PtrToStructure(dm, typeof(PCCameraView_DM));
 
             foreach (int key in cameraList.Keys)
             {
-                if (key == pPCb.cameraId)
+                if (key == cameraView.cameraId)
                 {
                     Graphics gfx;
                    
@@ -751,7 +751,7 @@ namespace PanelExpress
                     cameraList[key].Lock();
                     gfx = Graphics.FromHdc(hdc);
                     
-                    gfx.DrawImage(cameraList[key].LastFrame, new Rectangle(pPCb.dRect.left, pPCb.dRect.top, pPCb.dRect.right - pPCb.dRect.left, pPCb.dRect.bottom - pPCb.dRect.top));
+                    gfx.DrawImage(cameraList[key].LastFrame, new Rectangle(cameraView.dRect.left, cameraView.dRect.top, cameraView.dRect.right - cameraView.dRect.left, cameraView.dRect.bottom - cameraView.dRect.top));
                     if (cameraList[key].State == DShowNET.CameraState.ls_capturing)
                     {//录像状态
                         //save a photo

@@ -146,7 +146,7 @@ namespace PanelExpress
             {
                 DBColumn dbc = (DBColumn)columns[i];
                 colArray[i] = dbc.name;
-                object[] op = new object[dt.Rows.Count];
+                object[] columnValues = new object[dt.Rows.Count];
                 for (int j = 0; j < dt.Rows.Count; j++)
                 {
                     // Each record is one string of fields split by the unit separator U+001F, in
@@ -157,9 +157,9 @@ namespace PanelExpress
                         this.m_lastErrorMsg = "Insert Failed - The column count doesn't match value count!";
                         return -3;
                     }
-                    op[j] = arrColValues[i];
+                    columnValues[j] = arrColValues[i];
                 }
-                valuesByColumn.Add(colArray[i], op);
+                valuesByColumn.Add(colArray[i], columnValues);
             }
             System.Text.StringBuilder strbInsert = new System.Text.StringBuilder();
             strbInsert.AppendFormat("INSERT INTO {0}(", dt.TableName);
@@ -182,11 +182,11 @@ namespace PanelExpress
                 foreach (DBColumn dbc in columns)
                 {
                     OracleDbType oType = this.GetOracleDbType(dbc.dataType.ToString());
-                    OracleParameter op = new OracleParameter(dbc.name, oType);
-                    op.Direction = ParameterDirection.Input;
-                    op.OracleDbType = oType;
-                    op.Value = valuesByColumn[dbc.name];
-                    insertCmd.Parameters.Add(op);
+                    OracleParameter parameter = new OracleParameter(dbc.name, oType);
+                    parameter.Direction = ParameterDirection.Input;
+                    parameter.OracleDbType = oType;
+                    parameter.Value = valuesByColumn[dbc.name];
+                    insertCmd.Parameters.Add(parameter);
                 }
 
                 OracleTransaction batchTrans = (OracleTransaction)this.m_oConn.BeginTransaction();

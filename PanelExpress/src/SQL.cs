@@ -130,15 +130,15 @@ namespace PanelExpress
 
             for (int i = 0; i < dt.Rows.Count; i++)
             {
-                string[] dataRows = ((String)dt.Rows[i][0]).Split(PEDB_SEPARATOR);
+                string[] fieldValues = ((String)dt.Rows[i][0]).Split(PEDB_SEPARATOR);
                 
-                if (dataRows.Length != columns.Count)
+                if (fieldValues.Length != columns.Count)
                 {
                     m_lastErrorMsg = "Insert Failed - The column count doesn't match value count!";
                     return -3;
                 }
 
-                bulkTable.Rows.Add(dataRows);
+                bulkTable.Rows.Add(fieldValues);
             }
 
             SqlBulkCopy bulkData = null;
