@@ -15,6 +15,11 @@ namespace PanelExpress
 		// Kind of project file OpenPE3File reports: the current format, or an older (e3) one.
 		public enum LINK_FILE_TYPE { LINK_BACK_eD = 0, LINK_FRONT_e3 = 1 }
 
+		// Sub-link .lkp keys and their kernel parameter indexes, as ResetSubEthernet writes them;
+		// ResetSubCOM writes the first two.
+		static readonly string[] s_subLinkKeys = { "Communication", "Show Error Message", "Timeout", "Command Delay", "Network", "Priority" };
+		static readonly int[] s_subLinkParas = { 2, 3, 7, 8, 9, 10 };
+
 		public LinkParameter()
 		{
 		}
@@ -176,27 +181,6 @@ namespace PanelExpress
                         // and -1 applies the setting to the link itself.
                         PanelSim.psEnableLink(rowIndex, -1, System.Convert.ToBoolean(System.Convert.ToInt32(Param)));
                     }
-
-                    // Ethernet sub-links read back the six keys ResetSubEthernet writes, with its
-                    // parameter indexes.
-                    string[] subLinkKeys = { "Communication", "Show Error Message", "Timeout", "Command Delay", "Network", "Priority" };
-                    int[] subLinkParas = { 2, 3, 7, 8, 9, 10 };
-                    int subLinkTotalNum = PanelSim.psGetTotalSubLinks(rowIndex);
-
-                    for (int subRowIndex = 0; subRowIndex < subLinkTotalNum; subRowIndex++)
-                    {
-                        string subLinkSectionNum = System.Convert.ToString(rowIndex + 1) + "-" + System.Convert.ToString(subRowIndex + 1);
-
-                        for (int k = 0; k < subLinkKeys.Length; k++)
-                        {
-                            Param = Profile.GetString(subLinkSectionNum, subLinkKeys[k], lkpPath);
-
-                            if (Param.Length > 0)
-                            {
-                                PanelSim.psSetSubLinkPara(rowIndex, subRowIndex, subLinkParas[k], System.Convert.ToInt32(Param));
-                            }
-                        }
-                    }
 				}
 				else
 				{
@@ -280,30 +264,26 @@ namespace PanelExpress
                     {
                         PanelSim.psEnableLink(rowIndex, -1, System.Convert.ToBoolean(System.Convert.ToInt32(Param)));
                     }		
+				}
 
-					// Serial sub-links read back the two keys ResetSubCOM writes.
-					int subLinkTotalNum = PanelSim.psGetTotalSubLinks(rowIndex);
+				// Sub-links read back the keys their writers store: ResetSubEthernet all six,
+				// ResetSubCOM the first two. Row 1, sub-row 2 gives section "2-3".
+				int subLinkKeyCount = PanelSim.psIsEthernet(rowIndex) ? s_subLinkKeys.Length : 2;
+				int subLinkTotalNum = PanelSim.psGetTotalSubLinks(rowIndex);
 
-                    for (int subRowIndex = 0; subRowIndex < subLinkTotalNum; subRowIndex++)
-                    {
+				for (int subRowIndex = 0; subRowIndex < subLinkTotalNum; subRowIndex++)
+				{
+					string subLinkSectionNum = System.Convert.ToString(rowIndex + 1) + "-" + System.Convert.ToString(subRowIndex + 1);
 
-                        // Row 1, sub-row 2 gives section "2-3".
-                        string subLinkSectionNum = System.Convert.ToString(rowIndex + 1) + "-" + System.Convert.ToString(subRowIndex + 1);
+					for (int k = 0; k < subLinkKeyCount; k++)
+					{
+						Param = Profile.GetString(subLinkSectionNum, s_subLinkKeys[k], lkpPath);
 
-                        Param = Profile.GetString(subLinkSectionNum, "Communication", lkpPath);
-
-                        if (Param.Length > 0)
-                        {
-                            PanelSim.psSetSubLinkPara(rowIndex, subRowIndex, 2, System.Convert.ToInt32(Param));
-                        }
-
-                        Param = Profile.GetString(subLinkSectionNum, "Show Error Message", lkpPath);
-
-                        if (Param.Length > 0)
-                        {
-                            PanelSim.psSetSubLinkPara(rowIndex, subRowIndex, 3,System.Convert.ToInt32(Param));
-                        }
-                    }					
+						if (Param.Length > 0)
+						{
+							PanelSim.psSetSubLinkPara(rowIndex, subRowIndex, s_subLinkParas[k], System.Convert.ToInt32(Param));
+						}
+					}
 				}
 			}
 		}
