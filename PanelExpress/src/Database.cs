@@ -225,31 +225,13 @@ namespace PanelExpress
 			for (int i = 0; i < m_tableAttrList.Count; i++)
 			{
 				tableAttr = (DBTableAttr)m_tableAttrList[i];
-				if (newTableAttr.name.Equals(tableAttr.name) && IsSameColumnList(newTableAttr.columnList, tableAttr.columnList))
+				if (newTableAttr.name.Equals(tableAttr.name) && System.Linq.Enumerable.SequenceEqual(newTableAttr.columnList.ToArray(), tableAttr.columnList.ToArray()))
 				{
 					// The index is 1-based so that 0 can mean not found.
 					return i + 1;
 				}
 			}
 			return 0;
-		}
-
-		private static bool IsSameColumnList(ArrayList a, ArrayList b)
-		{
-			if (a.Count != b.Count)
-			{
-				return false;
-			}
-			for (int i = 0; i < a.Count; i++)
-			{
-				DBColumn x = (DBColumn)a[i];
-				DBColumn y = (DBColumn)b[i];
-				if (!Object.Equals(x.dataType, y.dataType) || !Object.Equals(x.name, y.name) || x.strLen != y.strLen)
-				{
-					return false;
-				}
-			}
-			return true;
 		}
 
 		/// <summary>
