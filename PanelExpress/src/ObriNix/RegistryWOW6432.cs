@@ -19,14 +19,14 @@ namespace ObriNix
 						string lpSubKey,
 						uint ulOptions,
 						int samDesired,
-						out int phkResult);
+						out IntPtr phkResult);
 
 		[DllImport("Advapi32.dll")]
-		public static extern uint RegCloseKey(int hKey);
+		public static extern uint RegCloseKey(IntPtr hKey);
 
 		[DllImport("advapi32.dll")]
 		public static extern int RegQueryValueEx(
-		   int hKey,
+		   IntPtr hKey,
 		   string lpValueName,
 		   int lpReserved,
 		   ref uint lpType,
@@ -36,14 +36,14 @@ namespace ObriNix
 
 
 		[DllImport("advapi32.dll", SetLastError = true)]
-		public extern static Int32 RegQueryInfoKey(int hkey, StringBuilder lpClass, ref UInt32 lpcbClass, IntPtr lpReserved, out UInt32 lpcSubKeys, out UInt32 lpcbMaxSubKeyLen, out UInt32 lpcbMaxClassLen, out UInt32 lpcValues, out UInt32 lpcbMaxValueNameLen, out UInt32 lpcbMaxValueLen, out UInt32 lpcbSecurityDescriptor, out Int64 lpftLastWriteTime);
+		public extern static Int32 RegQueryInfoKey(IntPtr hkey, StringBuilder lpClass, ref UInt32 lpcbClass, IntPtr lpReserved, out UInt32 lpcSubKeys, out UInt32 lpcbMaxSubKeyLen, out UInt32 lpcbMaxClassLen, out UInt32 lpcValues, out UInt32 lpcbMaxValueNameLen, out UInt32 lpcbMaxValueLen, out UInt32 lpcbSecurityDescriptor, out Int64 lpftLastWriteTime);
 
 		[DllImport("advapi32.dll")]
-		public extern static Int32 RegEnumKeyEx(Int32 hkey, UInt32 index, StringBuilder lpName, ref UInt32 lpcbName, IntPtr reserved, IntPtr lpClass, IntPtr lpcClass, out Int64 lpftLastWriteTime);
+		public extern static Int32 RegEnumKeyEx(IntPtr hkey, UInt32 index, StringBuilder lpName, ref UInt32 lpcbName, IntPtr reserved, IntPtr lpClass, IntPtr lpcClass, out Int64 lpftLastWriteTime);
 
 
 		[DllImport("Advapi32.dll")]
-		public extern static int RegEnumValue(Int32 hKey, uint dwIndex, StringBuilder lpValueName, ref uint lpcbValueName,
+		public extern static int RegEnumValue(IntPtr hKey, uint dwIndex, StringBuilder lpValueName, ref uint lpcbValueName,
 			IntPtr lpReserved, IntPtr lpType, StringBuilder lpData, IntPtr lpcbData);
 
 		public static string SubKeyName = @"SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall\DWG TrueView 2014";
@@ -77,7 +77,7 @@ namespace ObriNix
 
 			// Zero marks a handle that was never opened, so the finally block closes only a handle
 			// that was really obtained.
-			int hkey = 0;
+			IntPtr hkey = IntPtr.Zero;
 			try
 			{
 				int result = RegOpenKeyEx(
@@ -110,7 +110,7 @@ namespace ObriNix
 			}
 			finally
 			{
-				if (hkey != 0)
+				if (hkey != IntPtr.Zero)
 					RegCloseKey(hkey);
 			}
 
@@ -120,7 +120,7 @@ namespace ObriNix
 		/// <summary>
 		/// hKey must already be open. The caller keeps ownership and closes it.
 		/// </summary>
-		public static bool QueryKey(int hKey, string displayName)
+		public static bool QueryKey(IntPtr hKey, string displayName)
 		{
 
 			StringBuilder sbClass = new StringBuilder(255);
