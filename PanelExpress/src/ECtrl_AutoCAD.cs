@@ -7,8 +7,8 @@ namespace PanelExpress
 {
     /// <summary>
     /// Hosts the DWG TrueView ActiveX viewer. The viewer is created only when the product is found
-    /// installed. Otherwise axAcCtrls stays null, and only the CADFilePath setter and
-    /// ControlsMethod check the flag before using it.
+    /// installed. Otherwise axAcCtrls stays null: the CADFilePath setter and ControlsMethod
+    /// check the flag, and the pan and zoom methods and the getter do nothing (the getter gives null).
     /// </summary>
     public class ECtrl_AutoCAD : UserControlEx
     {
@@ -65,7 +65,7 @@ namespace PanelExpress
             }
             get
             {
-                return axAcCtrls.GetSourcePath();
+                return axAcCtrls?.GetSourcePath();
             }
         }
 
@@ -104,16 +104,16 @@ namespace PanelExpress
         public void Pan(bool realTime)
         {
             if (realTime)
-                axAcCtrls.Pan_Realtime();
+                axAcCtrls?.Pan_Realtime();
             else
-                axAcCtrls.Pan_Point();
+                axAcCtrls?.Pan_Point();
         }
         /// <summary>
         /// Zoom in on a view
         /// </summary>
         public void ZoomIn()
         {
-            axAcCtrls.Zoom_In();
+            axAcCtrls?.Zoom_In();
         }
         
         /// <summary>
@@ -121,7 +121,7 @@ namespace PanelExpress
         /// </summary>
         public void ZoomOut()
         {
-            axAcCtrls.Zoom_Out();
+            axAcCtrls?.Zoom_Out();
         }
 
         /// <summary>
@@ -129,7 +129,7 @@ namespace PanelExpress
         /// </summary>
         public void ZoomWindow()
         {
-            axAcCtrls.Zoom_Window();
+            axAcCtrls?.Zoom_Window();
         }
 
         /// <summary>
@@ -137,7 +137,7 @@ namespace PanelExpress
         /// </summary>
         public void ZoomCenter()
         {
-            axAcCtrls.Zoom_Center();
+            axAcCtrls?.Zoom_Center();
         }
         
         /// <summary>
@@ -145,7 +145,7 @@ namespace PanelExpress
         /// </summary>
         public void ZoomAll()
         {
-            axAcCtrls.Zoom_All();
+            axAcCtrls?.Zoom_All();
         }
         
         /// <summary>
@@ -153,7 +153,7 @@ namespace PanelExpress
         /// </summary>
         public void ZoomExtents()
         {
-            axAcCtrls.Zoom_Extents();
+            axAcCtrls?.Zoom_Extents();
         }
 		
         public void OpenFile()

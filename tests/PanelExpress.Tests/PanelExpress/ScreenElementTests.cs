@@ -88,6 +88,7 @@ namespace PanelExpress.Tests.PanelExpress
             Assert.IsType<ECtrl_AutoCAD>(viewer.control);
             Assert.Equal(new Rectangle(10, 10, 160, 120), player.panel.Bounds);
             Assert.Contains("Please Install Autodesk DWG TrueView 2014", host.Messages.Single());
+            ((ECtrl_AutoCAD)viewer.control).ZoomIn();      // not installed: nothing to zoom
             Assert.True(host.Pump(5000, () => ((ECtrl_VLCMPlayer)player.control).CurrentPlayTime() > 0.2), "the clip plays");
             Assert.Equal(libvlc_state_t.libvlc_Playing, ((ECtrl_VLCMPlayer)player.control).MediaPlayerState);
 
