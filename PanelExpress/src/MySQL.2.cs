@@ -44,7 +44,8 @@ namespace PanelExpress
                 // returns false.
                 this.m_oConn.Open();
                 // Delimiting lets names with spaces or reserved words through.
-                this.ExecuteNonQuery("CREATE DATABASE " + this.DelimitString(this.m_dbLoginInfo.dbName) + " DEFAULT CHARACTER SET utf8 COLLATE utf8_general_ci;");
+                // Run directly, so a failure reaches the catch below and Create returns false.
+                new MySqlCommand("CREATE DATABASE " + this.DelimitString(this.m_dbLoginInfo.dbName) + " DEFAULT CHARACTER SET utf8 COLLATE utf8_general_ci;", (MySqlConnection)this.m_oConn).ExecuteNonQuery();
                 this.m_oConn.Close();
                 return true;
             }
@@ -79,7 +80,8 @@ namespace PanelExpress
         }      
 
         /// <summary>
-        /// Errors are shown in a message box and reported as -1, never thrown.
+        /// Errors are shown in a message box and reported as -2 (apart from the -1 a DDL statement may
+        /// return), never thrown.
         /// </summary>
         protected override int ExecuteNonQuery(string strCmd)
         {
@@ -93,7 +95,7 @@ namespace PanelExpress
                 MessageBox.Show(excep.Message, PanelSim.titleName, MessageBoxButtons.OK, MessageBoxIcon.Warning);
             }
 
-            return -1;
+            return -2;
         }
 
         /// <summary>

@@ -69,7 +69,8 @@ namespace PanelExpress
                 // Expects a closed connection; opening one that is already open throws and this
                 // returns false.
                 m_oConn.Open();
-                ExecuteNonQuery("CREATE DATABASE " + DelimitString(m_dbLoginInfo.dbName));
+                // Run directly, so a failure reaches the catch below and Create returns false.
+                new SqlCommand("CREATE DATABASE " + DelimitString(m_dbLoginInfo.dbName), (SqlConnection)m_oConn).ExecuteNonQuery();
                 m_oConn.Close();
                 return true;
             }
@@ -121,8 +122,9 @@ namespace PanelExpress
                 MessageBox.Show(excep.Message, PanelSim.titleName, MessageBoxButtons.OK, MessageBoxIcon.Warning);
             }
             
-            // Also reached when the connection was not open, without running the command.
-            return -1;
+            // Also reached when the connection was not open, without running the command. -2 marks
+            // failure, apart from the -1 a DDL statement such as CREATE TABLE returns.
+            return -2;
         }
 
         public override bool Fill(string strCmd, ref DataTable dt)
