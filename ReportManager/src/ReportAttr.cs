@@ -1974,9 +1974,8 @@ namespace ReportManager
                     return;
                 case "页面":
                 case "PageSetup":
-                    // Unlike the full GetData, a rejected setup stores null here, because the
-                    // result of GetPageSetup is assigned directly.
-                    value.PageSetup = GetPageSetup();
+                    // As in the full GetData, a rejected setup (null) keeps the old PageSetup.
+                    value.PageSetup = GetPageSetup() ?? value.PageSetup;
                     return;
                 default: return;
             }
