@@ -262,87 +262,48 @@ namespace ReportManager
                 switch (tempString)
                 {
                     case "Date":
-                        tempIndexValue = caption.IndexOf("Date", tempIndexValue);
-                        if (tempIndexValue != -1)
+                        // The bracketed form is searched for, so the bare word in the text before
+                        // it is not taken for it. A segment with no placeholder ahead adds no mark.
+                        if (caption.IndexOf("[Date]", tempIndexValue) != -1)
                         {
-                            // A hit counts only when it sits directly between '[' and ']'. The > 0
-                            // and < Length tests keep both neighbour reads inside the string. A
-                            // hit without brackets is stepped over and adds no mark for this
-                            // segment.
-                            if (tempIndexValue > 0 && tempIndexValue + 4 < caption.Length && caption[tempIndexValue - 1] == '[' && caption[tempIndexValue + 4] == ']')
-                            {
-                                marks.Add("[Date]");
-                                // Moves past the name and its closing bracket, so the next search
-                                // starts after this placeholder.
-                                tempIndexValue += 5;
-                            }
-                            else
-                                tempIndexValue += 4;
+                            marks.Add("[Date]");
+                            // Moves past the placeholder, so the next search starts after it.
+                            tempIndexValue = caption.IndexOf("[Date]", tempIndexValue) + 6;
                         }
                         break;
                     case "Time":
-                        tempIndexValue = caption.IndexOf("Time", tempIndexValue);
-                        if (tempIndexValue != -1)
+                        if (caption.IndexOf("[Time]", tempIndexValue) != -1)
                         {
-                            if (tempIndexValue > 0 && tempIndexValue + 4 < caption.Length && caption[tempIndexValue - 1] == '[' && caption[tempIndexValue + 4] == ']')
-                            {
-                                marks.Add("[Time]");
-                                tempIndexValue += 5;
-                            }
-                            else
-                                tempIndexValue += 4;
+                            marks.Add("[Time]");
+                            tempIndexValue = caption.IndexOf("[Time]", tempIndexValue) + 6;
                         }
                         break;
                     case "Page#":
-                        tempIndexValue = caption.IndexOf("Page#", tempIndexValue);
-                        if (tempIndexValue != -1)
+                        if (caption.IndexOf("[Page#]", tempIndexValue) != -1)
                         {
-                            if (tempIndexValue > 0 && tempIndexValue + 5 < caption.Length && caption[tempIndexValue - 1] == '[' && caption[tempIndexValue + 5] == ']')
-                            {
-                                marks.Add("[Page#]");
-                                tempIndexValue += 6;
-                            }
-                            else
-                                tempIndexValue += 5;
+                            marks.Add("[Page#]");
+                            tempIndexValue = caption.IndexOf("[Page#]", tempIndexValue) + 7;
                         }
                         break;
                     case "PageNumber":
-                        tempIndexValue = caption.IndexOf("PageNumber", tempIndexValue);
-                        if (tempIndexValue != -1)
+                        if (caption.IndexOf("[PageNumber]", tempIndexValue) != -1)
                         {
-                            if (tempIndexValue > 0 && tempIndexValue + 10 < caption.Length && caption[tempIndexValue - 1] == '[' && caption[tempIndexValue + 10] == ']')
-                            {
-                                marks.Add("[PageNumber]");
-                                tempIndexValue += 11;
-                            }
-                            else
-                                tempIndexValue += 10;
+                            marks.Add("[PageNumber]");
+                            tempIndexValue = caption.IndexOf("[PageNumber]", tempIndexValue) + 12;
                         }
                         break;
                     case "Total#":
-                        tempIndexValue = caption.IndexOf("Total#", tempIndexValue);
-                        if (tempIndexValue != -1)
+                        if (caption.IndexOf("[Total#]", tempIndexValue) != -1)
                         {
-                            if (tempIndexValue > 0 && tempIndexValue + 6 < caption.Length && caption[tempIndexValue - 1] == '[' && caption[tempIndexValue + 6] == ']')
-                            {
-                                marks.Add("[Total#]");
-                                tempIndexValue += 7;
-                            }
-                            else
-                                tempIndexValue += 6;
+                            marks.Add("[Total#]");
+                            tempIndexValue = caption.IndexOf("[Total#]", tempIndexValue) + 8;
                         }
                         break;
                     case "TotalPages":
-                        tempIndexValue = caption.IndexOf("TotalPages", tempIndexValue);
-                        if (tempIndexValue != -1)
+                        if (caption.IndexOf("[TotalPages]", tempIndexValue) != -1)
                         {
-                            if (tempIndexValue > 0 && tempIndexValue + 10 < caption.Length && caption[tempIndexValue - 1] == '[' && caption[tempIndexValue + 10] == ']')
-                            {
-                                marks.Add("[TotalPages]");
-                                tempIndexValue += 11;
-                            }
-                            else
-                                tempIndexValue += 10;
+                            marks.Add("[TotalPages]");
+                            tempIndexValue = caption.IndexOf("[TotalPages]", tempIndexValue) + 12;
                         }
                         break;
                     default:
@@ -731,13 +692,15 @@ namespace ReportManager
 
         /// <summary>
         /// Fills arr[0..2] with red, green and blue, so arr needs at least three slots. Only a
-        /// 7-character "#rrggbb" string is read as hex; anything else is tried as a known colour
-        /// name. Returns 0 on success, or -1 with arr left at zero. Non-hex digits in the
-        /// 7-character form throw FormatException.
+        /// 7-character "#rrggbb" string, or the ARGB value a Color.Name gives ("ff123456"), is read
+        /// as hex; anything else is tried as a known colour name. Returns 0 on success, or -1 with
+        /// arr left at zero. Non-hex digits in the 7-character form throw FormatException.
         /// </summary>
         internal static int ColorNameToRGB(string strcolor, int[] arr)
         {
             arr[0] = arr[1] = arr[2] = 0;
+            if (int.TryParse(strcolor, System.Globalization.NumberStyles.HexNumber, null, out int argb))
+                strcolor = RGBToColorName(Color.FromArgb(argb));
 
             if ((strcolor.Length != 7) || (strcolor[0] != '#'))
             {
@@ -878,8 +841,11 @@ namespace ReportManager
             {
                 string str = node.Attributes[key].Value;
                 // The text goes through Color.FromName, the counterpart of the Color.Name values
-                // the writers store.
+                // the writers store. A name that is no known colour is hex, "#rrggbb" or the ARGB
+                // value of Color.Name ("ff123456"), and the colour is rebuilt from it.
                 value = Color.FromName(str);
+                if (!value.IsKnownColor && int.TryParse(str.TrimStart('#'), System.Globalization.NumberStyles.HexNumber, null, out int argb))
+                    value = Color.FromArgb(str[0] == '#' ? argb | unchecked((int)0xff000000) : argb);
             }
         }
 

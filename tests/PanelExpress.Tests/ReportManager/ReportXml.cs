@@ -37,7 +37,7 @@ namespace PanelExpress.Tests.ReportManager
             r.showTable = r.Table.showTable = true;
             r.Table.grids.dataGridStyle = 2;
             r.Table.columnsStyle.Add(new TableColumnStyle { headerText = "Temp", headerCaption = "Temperature", width = 120, headTextColor = Color.Blue });
-            r.Table.columnsStyle.Add(new TableColumnStyle { headerText = "Bar", headerCaption = "Pressure", dataGridAlign = 2 });
+            r.Table.columnsStyle.Add(new TableColumnStyle { headerText = "Bar", headerCaption = "Pressure", dataGridAlign = 2, headTextColor = Color.FromName("#123456") });
             r.showChart = r.Chart.visible = true;
             r.Chart.general.chartType = (int)ReportChart.ChartType.ctScatter;
             r.Chart.general.chartWidth = 500;
@@ -70,7 +70,8 @@ namespace PanelExpress.Tests.ReportManager
             TableColumnStyle temp = (TableColumnStyle)back.Table.columnsStyle[0];
             Assert.Equal(new object[] { "Temp", "Temperature", 120, Color.Blue, 0 }, new object[] { temp.headerText, temp.headerCaption, temp.width, temp.headTextColor, temp.ID });
             TableColumnStyle bar = (TableColumnStyle)back.Table.columnsStyle[1];
-            Assert.Equal(new object[] { "Pressure", 2, 1 }, new object[] { bar.headerCaption, bar.dataGridAlign, bar.ID });
+            // A colour that is no known one (the designer names it "#rrggbb") comes back with its value.
+            Assert.Equal(new object[] { "Pressure", 2, 1, Color.FromArgb(0x12, 0x34, 0x56).ToArgb() }, new object[] { bar.headerCaption, bar.dataGridAlign, bar.ID, bar.headTextColor.ToArgb() });
             Assert.Equal(2, back.Table.grids.dataGridStyle);
 
             Assert.Equal((int)ReportChart.ChartType.ctScatter, back.Chart.general.chartType);
@@ -127,6 +128,7 @@ namespace PanelExpress.Tests.ReportManager
         {
             Assert.Equal(new[] { "Page ", "[Page#]", " of ", "[TotalPages]" }, Report.ParseTextCaption("Page [Page#] of [TotalPages]"));
             Assert.Equal(new[] { "Plain [Page]" }, Report.ParseTextCaption("Plain [Page]"));
+            Assert.Equal(new[] { "Date ", "[Date]" }, Report.ParseTextCaption("Date [Date]"));
         }
     }
 }
