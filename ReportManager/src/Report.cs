@@ -262,48 +262,19 @@ namespace ReportManager
                 switch (tempString)
                 {
                     case "Date":
+                    case "Time":
+                    case "Page#":
+                    case "PageNumber":
+                    case "Total#":
+                    case "TotalPages":
                         // The bracketed form is searched for, so the bare word in the text before
                         // it is not taken for it. A segment with no placeholder ahead adds no mark.
-                        if (caption.IndexOf("[Date]", tempIndexValue) != -1)
+                        int found = caption.IndexOf("[" + tempString + "]", tempIndexValue);
+                        if (found != -1)
                         {
-                            marks.Add("[Date]");
+                            marks.Add("[" + tempString + "]");
                             // Moves past the placeholder, so the next search starts after it.
-                            tempIndexValue = caption.IndexOf("[Date]", tempIndexValue) + 6;
-                        }
-                        break;
-                    case "Time":
-                        if (caption.IndexOf("[Time]", tempIndexValue) != -1)
-                        {
-                            marks.Add("[Time]");
-                            tempIndexValue = caption.IndexOf("[Time]", tempIndexValue) + 6;
-                        }
-                        break;
-                    case "Page#":
-                        if (caption.IndexOf("[Page#]", tempIndexValue) != -1)
-                        {
-                            marks.Add("[Page#]");
-                            tempIndexValue = caption.IndexOf("[Page#]", tempIndexValue) + 7;
-                        }
-                        break;
-                    case "PageNumber":
-                        if (caption.IndexOf("[PageNumber]", tempIndexValue) != -1)
-                        {
-                            marks.Add("[PageNumber]");
-                            tempIndexValue = caption.IndexOf("[PageNumber]", tempIndexValue) + 12;
-                        }
-                        break;
-                    case "Total#":
-                        if (caption.IndexOf("[Total#]", tempIndexValue) != -1)
-                        {
-                            marks.Add("[Total#]");
-                            tempIndexValue = caption.IndexOf("[Total#]", tempIndexValue) + 8;
-                        }
-                        break;
-                    case "TotalPages":
-                        if (caption.IndexOf("[TotalPages]", tempIndexValue) != -1)
-                        {
-                            marks.Add("[TotalPages]");
-                            tempIndexValue = caption.IndexOf("[TotalPages]", tempIndexValue) + 12;
+                            tempIndexValue = found + tempString.Length + 2;
                         }
                         break;
                     default:
